@@ -1,0 +1,394 @@
+using System;
+using System.Diagnostics;
+using UnityEngine;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+using System.IO;
+using System.Collections.Generic;
+using UnityEngine.Networking;
+using UnityEngine.UI;
+using UnityEngine.EventSystems;
+using TMPro;
+
+
+public class printSorat : MonoBehaviour
+{  
+    public string path;
+    public wheelRotation wheelrotation;
+
+    public long codeDemo;
+
+    private int noOfAns;
+
+    public string CurrentDataPath;
+    public rePrintTwelve[] reprintObj;
+
+
+    string fileName;
+    rePrintTwelve reprintT;
+
+    private string threeGap = "     ";
+    private string fourGap = "    ";
+    private string fiveGap = " ";
+
+    public void reprint()
+    {
+    
+    string dataPath = "";
+    
+    if(wheelrotation.sceneName != "newWheel"){
+         dataPath = Application.dataPath+ "/printHistory/sorat/";
+    }
+    else{
+        dataPath = Application.dataPath + "/printHistory/luckyWheel/";
+    }
+
+    DirectoryInfo dirData = new DirectoryInfo(dataPath);
+
+
+    int deleteCounter = 0;
+
+    int count = 0;
+    List<FileInfo> names = new List<FileInfo>();
+    
+
+    foreach( var file in dirData.GetFiles("*.pdf"))
+    {
+        names.Add(file);
+        if(count > 7){
+           deleteCounter ++; 
+        }
+        count++;
+
+    }
+    
+    if(deleteCounter > 0){
+    for(int i = 0; i < deleteCounter; i++){
+        names[i].Delete();
+    }
+    }
+
+
+    List<FileInfo> listNames = new List<FileInfo>(8);
+
+    foreach( var file in dirData.GetFiles("*.pdf"))
+    {
+        listNames.Add(file);
+    }
+
+    int loopHelp = 0;
+    
+    for(int i = listNames.Count -1; i>= 0; i--){
+        UnityEngine.Debug.Log(i);
+        reprintObj[loopHelp].dataPath = (listNames[i].DirectoryName + "/" + listNames[i].Name);
+        
+        if(listNames[i].Name.Contains("rep") || listNames[i].Name.Contains("del")){
+        reprintObj[loopHelp].button.interactable = false;
+        }
+        else
+        {
+            reprintObj[loopHelp].button.interactable = true;
+        }
+
+          string fileName = listNames[i].Name.Substring(0, listNames[i].Name.Length - 4).Replace("_",":").Replace("(","             ");
+
+        
+        
+            reprintObj[loopHelp].textName.text = fileName;
+         
+          
+            
+            loopHelp++;
+        
+    }
+
+    }
+
+      
+        public void closePrint(){
+
+            CurrentDataPath = null;
+            wheelrotation.reprintObj.SetActive(false);
+        }
+
+        public void pathSelect(){
+            reprintT = EventSystem.current.currentSelectedGameObject.GetComponent<rePrintTwelve>();
+            CurrentDataPath = reprintT.dataPath;
+            fileName = reprintT.textName.text;
+        }
+
+        public void ReprintButton(){
+
+
+            reprintT.button.interactable = false;
+        if (File.Exists(CurrentDataPath))
+        {
+            UnityEngine.Debug.Log("file found");
+        }
+        else
+        {
+            UnityEngine.Debug.Log("file not found");
+            return;
+        }
+
+        try
+            {
+                Process p = new Process()
+                {
+                    StartInfo = new ProcessStartInfo()
+                    {
+                        CreateNoWindow = true,
+                        WindowStyle = ProcessWindowStyle.Normal,
+                        UseShellExecute = true,
+                        FileName = CurrentDataPath,
+                        Verb = "Print"
+                    }
+                };
+                p.Start();
+                p.EnableRaisingEvents = true;
+                p.Exited += (sender,e)=>{
+
+                    string help = CurrentDataPath.Substring(0,(CurrentDataPath.Length)-4);
+
+                    File.Move(CurrentDataPath, help + "  reprinted.pdf");
+                
+                };
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.Log(e);
+            }
+        }
+
+
+
+        public void GenerateFile(){
+            if(wheelrotation.sceneName != "newWheel"){
+            path = path = Application.dataPath + "/printHistory/sorat/" + wheelrotation.prevTransaction.text + "(" + wheelrotation.dateValue5.ToString("h_mm") + "(" + wheelrotation.betMoney.ToString() + "(" + ".pdf";
+            }
+            else{
+                path = path = Application.dataPath + "/printHistory/luckyWheel/" + wheelrotation.prevTransaction.text + "(" + wheelrotation.dateValue5.ToString("h_mm") + "(" + wheelrotation.betMoney.ToString() + "(" + ".pdf";
+            }
+            using (FileStream stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write))
+            {
+
+                Document doc = new Document(new iTextSharp.text.Rectangle(210, 800), 1, 1, 1, 1);
+
+                PdfWriter writer = PdfWriter.GetInstance(doc, stream);
+                
+                doc.Open();
+                doc.NewPage();
+
+        iTextSharp.text.Font times = FontFactory.GetFont("Arial" , 8,iTextSharp.text.Font.BOLD , BaseColor.BLACK); 
+
+        iTextSharp.text.Font helv = FontFactory.GetFont("Arial" , 10,iTextSharp.text.Font.BOLD , BaseColor.BLACK); 
+
+            Paragraph wonder = new Paragraph(string.Format(loginPanel.logedId ?? ""), times);
+            wonder.Alignment = 0;
+            doc.Add(wonder);
+
+              Paragraph headerBetween = new Paragraph(string.Format("---------------------------------------------------------------------"), times);
+            headerBetween.Alignment = 0;
+             doc.Add(headerBetween);
+            
+            headerBetween.Alignment = 0;
+             
+            string DrawT = "Draw Time :";
+            string drawId = wheelrotation.currentdrawid.text;
+            string date1 = "        Date: ";
+            
+             Paragraph date = new Paragraph(string.Format(DrawT + drawId +date1 + System.DateTime.Today.Date.ToString("d")), times);
+            date.Alignment = 0;
+             doc.Add(date);
+        
+            if(wheelrotation.sceneName != "newWheel"){
+             Paragraph toketNo = new Paragraph(string.Format("Ticket Number  : 2S" + wheelrotation.prevTransaction.text), times);
+            toketNo.Alignment = 0;
+             doc.Add(toketNo);
+            }
+            else
+            {
+                Paragraph toketNo = new Paragraph(string.Format("Ticket Number  : 2L" + wheelrotation.prevTransaction.text), times);
+            toketNo.Alignment = 0;
+             doc.Add(toketNo);
+            }
+            
+          Paragraph pargap1 = new Paragraph(string.Format("                                    "), times);
+            pargap1.Alignment = 0;
+             doc.Add(pargap1);
+           
+            Paragraph pargap2 = new Paragraph(string.Format("                                    "), times);
+            pargap2.Alignment = 0;
+             doc.Add(pargap2);
+            
+            PdfContentByte cb = writer.DirectContent;
+
+            Barcode128 code128 = new Barcode128();
+
+            code128.TextAlignment = Element.ALIGN_LEFT;
+            
+
+            if(wheelrotation.sceneName != "newWheel")
+                code128.Code = "2S" +  wheelrotation.prevTransaction.text;
+
+            else
+             code128.Code = "2L" +  wheelrotation.prevTransaction.text;
+
+            code128.StartStopText = false;
+            code128.CodeType = Barcode.EAN13;
+            code128.Extended = true;
+            iTextSharp.text.Image code128Image = code128.CreateImageWithBarcode(cb, BaseColor.BLACK, BaseColor.BLACK);
+            Paragraph bars = new Paragraph();
+            bars.Add(new Chunk(code128Image, 0, 0));
+              bars.Alignment = 0;
+            doc.Add(bars);
+      
+
+            string DoP = "DOP    :   ";
+            Paragraph DopTime = new Paragraph(string.Format(DoP + System.DateTime.Now.ToString()), times);
+            DopTime.Alignment = 0;
+             doc.Add(DopTime);
+
+              Paragraph retId = new Paragraph(string.Format("Retailer ID  : " + loginID.logedId), times);
+            retId.Alignment = 0;
+             doc.Add(retId);
+           
+            Paragraph headerBetween2 = new Paragraph(string.Format(" ----------------------------------------------------------"), times);
+            headerBetween2.Alignment = 0;
+             doc.Add(headerBetween2);
+
+            if(wheelrotation.sceneName != "newWheel"){
+                 Paragraph name1 = new Paragraph(string.Format(" Name                 Qty       " ), helv);
+            name1.Alignment = 0;
+             doc.Add(name1);
+            }
+            else{
+                Paragraph name1 = new Paragraph(string.Format(" Name       Qty      " ), helv);
+            name1.Alignment = 0;
+             doc.Add(name1);
+            }
+           
+             Paragraph headerBetween3 = new Paragraph(string.Format("  ----------------------------------------------------------"), times);
+            headerBetween3.Alignment = 0;
+             doc.Add(headerBetween3);
+
+             Paragraph downyGap = new Paragraph(string.Format("                             "), times);
+            downyGap.Alignment = 0;
+             doc.Add(downyGap);
+           
+            iTextSharp.text.Font imFont = FontFactory.GetFont("Arial" , 10,iTextSharp.text.Font.BOLD , BaseColor.BLACK); 
+
+                //image code pdf
+            for(int i = 0; i < wheelrotation.moneyclass.Length; i ++){  
+
+                if(wheelrotation.moneyclass[i].money > 0){
+
+                     Paragraph headerBetween4 = new Paragraph(string.Format(""), times);
+            headerBetween4.Alignment = 0;
+             doc.Add(headerBetween4);
+
+                if(wheelrotation.sceneName != "newWheel"){
+                iTextSharp.text.Image imgMain = iTextSharp.text.Image.GetInstance(Application.dataPath+ "/Sprites/Print_sprites/" + i + ".png");
+                imgMain.ScaleToFit(70f,70f);
+            
+            Paragraph imCode = new Paragraph();
+            imCode.Add(new Chunk(imgMain, 0, 0));
+            imCode.Add(new Phrase("    " + wheelrotation.moneyclass[i].money.ToString(),imFont));
+            imCode.Alignment = 0;
+            doc.Add(imCode);
+        
+           
+                }
+                else{
+                    iTextSharp.text.Image imgMain = iTextSharp.text.Image.GetInstance(Application.dataPath+ "/Sprites/PrintM/" + i + ".jpg");
+                imgMain.ScaleToFit(40f,40f);
+            
+            Paragraph imCode = new Paragraph();
+            imCode.Add(new Chunk(imgMain, 0, 0));
+            imCode.Add(new Phrase("    " + wheelrotation.moneyclass[i].money.ToString(),imFont));
+            imCode.Alignment = 0;
+            doc.Add(imCode);
+                }
+        
+                    if(i != wheelrotation.moneyclass.Length - 1){
+             Paragraph downyGap1 = new Paragraph(string.Format("                             "), times);
+            downyGap1.Alignment = 0;
+             doc.Add(downyGap1);
+                    }
+                }
+                    
+                }
+                
+               
+                Paragraph headerBetween5 = new Paragraph(string.Format(" -----------------------------------------------------------"), times);
+            headerBetween5.Alignment = 0;
+             doc.Add(headerBetween5);
+           
+            Paragraph qty = new Paragraph(string.Format("Qty : " + wheelrotation.betMoney.ToString() ), helv);
+            qty.Alignment = 0;
+             doc.Add(qty);
+           
+            Paragraph headerBetween6 = new Paragraph(string.Format(" -----------------------------------------------------------"), times);
+            headerBetween6.Alignment = 0;
+             doc.Add(headerBetween6);
+            
+            Paragraph freeline = new Paragraph(string.Format("FOR AMUSEMENT PURPOSE ONLY." ), times);
+
+            freeline.Alignment = 0;
+             doc.Add(freeline);
+
+            doc.Close();
+            writer.Close();
+
+    }
+    PrintFiles();
+        }
+
+        
+        void PrintFiles()
+        {
+        UnityEngine.Debug.Log(path);
+        if (path == null)
+            return;
+        if (File.Exists(path))
+        {
+            UnityEngine.Debug.Log("file found");
+        }
+        else
+        {
+            UnityEngine.Debug.Log("file not found");
+            return;
+        }
+
+        try
+            {
+                Process p = new Process();
+                p = new Process()
+                {
+                    StartInfo = new ProcessStartInfo()
+                    {
+                        CreateNoWindow = true,
+                        WindowStyle = ProcessWindowStyle.Normal,
+                        UseShellExecute = true,
+                        FileName = path,
+                        Verb = "Print"
+                    }
+                };
+                p.Start();
+                p.WaitForExit();
+                
+            }
+            
+            catch (Exception e)
+            {
+                UnityEngine.Debug.Log(e);
+            }
+        }
+        
+        public void ViewFile()
+        {
+            if(CurrentDataPath != null)
+                Application.OpenURL(CurrentDataPath);
+        }
+
+}

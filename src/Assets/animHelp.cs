@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class animHelp : MonoBehaviour {
+
+    public mainLogicSuperseven ml;
+    public void hel()
+    {
+    }
+}

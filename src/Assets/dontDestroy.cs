@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class dontDestroy : MonoBehaviour {
+
+
+	void Start () {
+        Debug.Log("notDestroy");
+        DontDestroyOnLoad(gameObject);
+	}
+
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using TMPro;
+using UnityEngine.UI;
+
+public class indiResultAtwo : MonoBehaviour
+{
+    public TextMeshProUGUI nums;
+    
+    public Image image;
+}
