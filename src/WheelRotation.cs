@@ -69,7 +69,7 @@ public class wheelRotation : MonoBehaviour
     bool submitBet;
     public GameObject num, numTwo;
     public float mainMoney, betMoney, winMoney, chipMoney;
-    public glowBG[] glowImage;
+    public blinkAtwo[] glowImage;
     public GameObject[] glows;
     public moneyClass[] moneyclass;
     public info Info;

@@ -11,6 +11,7 @@ using UnityEngine.EventSystems;
 using System.Linq;
 using iTextSharp.text.pdf;
 using iTextSharp.text;
+using Image = UnityEngine.UI.Image;
 
 public class webglDoubleWheel : MonoBehaviour
 {
@@ -209,7 +210,7 @@ public class webglDoubleWheel : MonoBehaviour
     }
     public GameObject num,numTwo,resultObj;
     public float mainMoney,betMoney,winMoney,chipMoney;
-    public glowBG[] glowImage;
+    public blinkAtwo[] glowImage;
     public GameObject[] glows;
     public moneyClass[] moneyclass;
     public info Info;
@@ -233,7 +234,7 @@ public class webglDoubleWheel : MonoBehaviour
     public Image imResult;
     bool outer, inner;
     string imeii;
-    string ticketNumprint;
+    public string ticketNumprint;
     allval allVal;
     public DateTime dateValue5;
     public string sceneName;
@@ -305,6 +306,7 @@ public class webglDoubleWheel : MonoBehaviour
         loginID.urlFour = "https://gameapi.example/Home/";
         firstFrame = true;
         opti = false;
+        allVal = GameObject.Find("allVal").GetComponent<allval>();
         StartCoroutine(lastfiveAPI());
     }
     void timeFunc()

@@ -17,6 +17,11 @@ public class claimHelp : MonoBehaviour
     public resultData[] sent;
     float total=0;
 
+    void Start()
+    {
+        resultTab.claimObjHelp = this;
+    }
+
     public void claimPoints()
     {
         this.gameObject.SetActive(true);

@@ -85,6 +85,7 @@ public class loginPanel : MonoBehaviour
     private void loginTrig()
     {
         logedId = logId.text;
+        loginID.logedId = logedId;
         password = passwordId.text;
         invalid.SetActive(false);
         if (string.IsNullOrWhiteSpace(logedId) || string.IsNullOrWhiteSpace(password))

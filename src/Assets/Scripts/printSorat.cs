@@ -15,6 +15,7 @@ public class printSorat : MonoBehaviour
 {  
     public string path;
     public wheelRotation wheelrotation;
+    public webglDoubleWheel webWheel;
 
     public long codeDemo;
 
@@ -36,7 +37,7 @@ public class printSorat : MonoBehaviour
     
     string dataPath = "";
     
-    if(wheelrotation.sceneName != "newWheel"){
+    if((wheelrotation != null ? wheelrotation.sceneName : webWheel.sceneName) != "newWheel"){
          dataPath = Application.dataPath+ "/printHistory/sorat/";
     }
     else{
@@ -108,7 +109,7 @@ public class printSorat : MonoBehaviour
         public void closePrint(){
 
             CurrentDataPath = null;
-            wheelrotation.reprintObj.SetActive(false);
+            (wheelrotation != null ? wheelrotation.reprintObj : webWheel.reprintObj).SetActive(false);
         }
 
         public void pathSelect(){
@@ -163,11 +164,16 @@ public class printSorat : MonoBehaviour
 
 
         public void GenerateFile(){
-            if(wheelrotation.sceneName != "newWheel"){
-            path = path = Application.dataPath + "/printHistory/sorat/" + wheelrotation.prevTransaction.text + "(" + wheelrotation.dateValue5.ToString("h_mm") + "(" + wheelrotation.betMoney.ToString() + "(" + ".pdf";
+            string sceneName = wheelrotation != null ? wheelrotation.sceneName : webWheel.sceneName;
+            string prevTransaction = wheelrotation != null ? wheelrotation.prevTransaction.text : webWheel.ticketNumprint;
+            DateTime dateValue5 = wheelrotation != null ? wheelrotation.dateValue5 : webWheel.dateValue5;
+            float betMoney = wheelrotation != null ? wheelrotation.betMoney : webWheel.betMoney;
+            moneyClass[] moneyclass = wheelrotation != null ? wheelrotation.moneyclass : webWheel.moneyclass;
+            if(sceneName != "newWheel"){
+            path = path = Application.dataPath + "/printHistory/sorat/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
             }
             else{
-                path = path = Application.dataPath + "/printHistory/luckyWheel/" + wheelrotation.prevTransaction.text + "(" + wheelrotation.dateValue5.ToString("h_mm") + "(" + wheelrotation.betMoney.ToString() + "(" + ".pdf";
+                path = path = Application.dataPath + "/printHistory/luckyWheel/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
             }
             using (FileStream stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write))
             {
@@ -194,21 +200,21 @@ public class printSorat : MonoBehaviour
             headerBetween.Alignment = 0;
              
             string DrawT = "Draw Time :";
-            string drawId = wheelrotation.currentdrawid.text;
+            string drawId = wheelrotation != null ? wheelrotation.currentdrawid.text : webWheel.nextDraw.text;
             string date1 = "        Date: ";
             
              Paragraph date = new Paragraph(string.Format(DrawT + drawId +date1 + System.DateTime.Today.Date.ToString("d")), times);
             date.Alignment = 0;
              doc.Add(date);
         
-            if(wheelrotation.sceneName != "newWheel"){
-             Paragraph toketNo = new Paragraph(string.Format("Ticket Number  : 2S" + wheelrotation.prevTransaction.text), times);
+            if(sceneName != "newWheel"){
+             Paragraph toketNo = new Paragraph(string.Format("Ticket Number  : 2S" + prevTransaction), times);
             toketNo.Alignment = 0;
              doc.Add(toketNo);
             }
             else
             {
-                Paragraph toketNo = new Paragraph(string.Format("Ticket Number  : 2L" + wheelrotation.prevTransaction.text), times);
+                Paragraph toketNo = new Paragraph(string.Format("Ticket Number  : 2L" + prevTransaction), times);
             toketNo.Alignment = 0;
              doc.Add(toketNo);
             }
@@ -228,11 +234,11 @@ public class printSorat : MonoBehaviour
             code128.TextAlignment = Element.ALIGN_LEFT;
             
 
-            if(wheelrotation.sceneName != "newWheel")
-                code128.Code = "2S" +  wheelrotation.prevTransaction.text;
+            if(sceneName != "newWheel")
+                code128.Code = "2S" +  prevTransaction;
 
             else
-             code128.Code = "2L" +  wheelrotation.prevTransaction.text;
+             code128.Code = "2L" +  prevTransaction;
 
             code128.StartStopText = false;
             code128.CodeType = Barcode.EAN13;
@@ -257,7 +263,7 @@ public class printSorat : MonoBehaviour
             headerBetween2.Alignment = 0;
              doc.Add(headerBetween2);
 
-            if(wheelrotation.sceneName != "newWheel"){
+            if(sceneName != "newWheel"){
                  Paragraph name1 = new Paragraph(string.Format(" Name                 Qty       " ), helv);
             name1.Alignment = 0;
              doc.Add(name1);
@@ -279,21 +285,21 @@ public class printSorat : MonoBehaviour
             iTextSharp.text.Font imFont = FontFactory.GetFont("Arial" , 10,iTextSharp.text.Font.BOLD , BaseColor.BLACK); 
 
                 //image code pdf
-            for(int i = 0; i < wheelrotation.moneyclass.Length; i ++){  
+            for(int i = 0; i < moneyclass.Length; i ++){  
 
-                if(wheelrotation.moneyclass[i].money > 0){
+                if(moneyclass[i].money > 0){
 
                      Paragraph headerBetween4 = new Paragraph(string.Format(""), times);
             headerBetween4.Alignment = 0;
              doc.Add(headerBetween4);
 
-                if(wheelrotation.sceneName != "newWheel"){
+                if(sceneName != "newWheel"){
                 iTextSharp.text.Image imgMain = iTextSharp.text.Image.GetInstance(Application.dataPath+ "/Sprites/Print_sprites/" + i + ".png");
                 imgMain.ScaleToFit(70f,70f);
             
             Paragraph imCode = new Paragraph();
             imCode.Add(new Chunk(imgMain, 0, 0));
-            imCode.Add(new Phrase("    " + wheelrotation.moneyclass[i].money.ToString(),imFont));
+            imCode.Add(new Phrase("    " + moneyclass[i].money.ToString(),imFont));
             imCode.Alignment = 0;
             doc.Add(imCode);
         
@@ -305,12 +311,12 @@ public class printSorat : MonoBehaviour
             
             Paragraph imCode = new Paragraph();
             imCode.Add(new Chunk(imgMain, 0, 0));
-            imCode.Add(new Phrase("    " + wheelrotation.moneyclass[i].money.ToString(),imFont));
+            imCode.Add(new Phrase("    " + moneyclass[i].money.ToString(),imFont));
             imCode.Alignment = 0;
             doc.Add(imCode);
                 }
         
-                    if(i != wheelrotation.moneyclass.Length - 1){
+                    if(i != moneyclass.Length - 1){
              Paragraph downyGap1 = new Paragraph(string.Format("                             "), times);
             downyGap1.Alignment = 0;
              doc.Add(downyGap1);
@@ -324,7 +330,7 @@ public class printSorat : MonoBehaviour
             headerBetween5.Alignment = 0;
              doc.Add(headerBetween5);
            
-            Paragraph qty = new Paragraph(string.Format("Qty : " + wheelrotation.betMoney.ToString() ), helv);
+            Paragraph qty = new Paragraph(string.Format("Qty : " + betMoney.ToString() ), helv);
             qty.Alignment = 0;
              doc.Add(qty);
            

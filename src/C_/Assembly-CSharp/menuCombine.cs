@@ -17,6 +17,7 @@ using Font = iTextSharp.text.Font;
 public class menuCombine : MonoBehaviour
 {
     int sceneLoad;
+    public static bool authenticate;
     //Main Buttons
     public Button playBut;
     public Button okButton;

@@ -88,7 +88,7 @@ public class loginID : MonoBehaviour
         }
         UnityEngine.Debug.Log("network = " + networkError);
         logId.text = PlayerPrefs.GetString("playerName");
-        menuPanel.authenticate = true;
+        menuCombine.authenticate = true;
         deviceName = SystemInfo.deviceModel;
         imei = SystemInfo.deviceUniqueIdentifier;
         int ram1 = SystemInfo.systemMemorySize;

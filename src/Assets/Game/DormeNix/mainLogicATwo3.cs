@@ -40,7 +40,7 @@ public class mainLogicATwo3 : MonoBehaviour {
     public TextMeshProUGUI timetext, instructions, result, mainMoneyText, betText, lastTransaction, nextDrawTime, IDtext;
     public Button previousbetButton, exitButton, deleteButton, saveBet;
     public GameObject touchDisable,disableAll, takeGlow, disableGlowObj, reprintObj;
-    public blinkAtwo3[] glowImage;
+    public blinkAtwo[] glowImage;
     public GameObject[] highlights;
     public UnityEngine.UI.Image resultImage;
 

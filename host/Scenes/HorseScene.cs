@@ -1,0 +1,7 @@
+// Scene builder (the engine's part): not yet written.
+public static class HorseScene
+{
+    public static void Build()
+    {
+    }
+}
