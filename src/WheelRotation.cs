@@ -264,7 +264,7 @@ public class wheelRotation : MonoBehaviour
             if(saveButton.interactable) { clearMoney(); }
             disableGlowFunc();
             touchDisable.SetActive(true);
-            deleteButton.enabled = false;
+            deleteButton.interactable = false;
             opti = true;
         }
         TimeSpan t = TimeSpan.FromSeconds(milli);
