@@ -75,7 +75,7 @@ public static class Host
         Find(path).GetComponent<TMP_Dropdown>().value = value;
     }
 
-    // What a person sees: the active scene's visible texts, inputs, dropdowns, buttons and toggles.
+    // What a person sees: the active scene's visible texts, images' sprites, inputs, dropdowns, buttons and toggles.
     public static string Show()
     {
         StringBuilder s = new StringBuilder("scene " + SceneManager.GetActiveScene().name + "\n");
@@ -87,6 +87,8 @@ public static class Host
             TextMeshProUGUI text = go.GetComponent<TextMeshProUGUI>();
             Button button = go.GetComponent<Button>();
             Toggle toggle = go.GetComponent<Toggle>();
+            Image image = go.GetComponent<Image>();
+            if (image != null && image.sprite != null && image.enabled) s.Append(go.name + " = " + image.sprite.name + "\n");
             if (input != null) s.Append("[" + go.name + "] " + input.text + "\n");
             else if (drop != null) s.Append("<" + go.name + "> " + drop.value + "\n");
             else if (text != null && !string.IsNullOrEmpty(text.text) && text.enabled) s.Append(go.name + ": " + text.text + "\n");
@@ -116,8 +118,9 @@ public static class Host
             case "pause": Engine.SendApplicationPause(true); break;
             case "resume": Engine.SendApplicationPause(false); break;
             case "show": Console.Write(Show()); break;
+            case "load": SceneManager.LoadScene(w[1]); break; // a scene no button of the build leads to
             case "quit": return false;
-            default: Console.WriteLine("commands: click NAME [right], hold NAME SECONDS, type NAME TEXT, pick NAME N, key KEY, wait SECONDS, pause, resume, show, quit"); break;
+            default: Console.WriteLine("commands: click NAME [right], hold NAME SECONDS, type NAME TEXT, pick NAME N, key KEY, wait SECONDS, pause, resume, show, load SCENE, quit"); break;
         }
         return true;
     }

@@ -308,6 +308,7 @@ public class webglDoubleWheel : MonoBehaviour
         opti = false;
         allVal = GameObject.Find("allVal").GetComponent<allval>();
         StartCoroutine(lastfiveAPI());
+        StartCoroutine(balanceAPI());
     }
     void timeFunc()
     {
