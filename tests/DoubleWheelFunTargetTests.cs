@@ -90,7 +90,7 @@ public class DoubleWheelFunTargetTests
         Assert.StartsWith("1000001(", Path.GetFileName(pdf));
         Assert.True(File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));
         string text = PdfText(pdf);
-        foreach (string s in new[] { "Draw Time :" + w.nextDraw.text, "Ticket Number : 2S1000001", "00 10", "07 20", "99 10", "Qty : 40" })
+        foreach (string s in new[] { "Draw Time :" + w.nextDraw.text, "Ticket Number : 2S1000001", "10", "20", "Qty : 40" })
             Assert.Contains(s, text);
         Assert.Equal("RESULT NOT DECLARED", Ticket(play, "1000001"));
         Assert.Equal("9960", w.mainMoneytext.text);

@@ -293,12 +293,7 @@ public class printSorat : MonoBehaviour
             headerBetween4.Alignment = 0;
              doc.Add(headerBetween4);
 
-                if(webWheel != null){
-            Paragraph numCode = new Paragraph(string.Format(moneyclass[i].name + "    " + moneyclass[i].money.ToString()), imFont);
-            numCode.Alignment = 0;
-            doc.Add(numCode);
-                }
-                else if(sceneName != "newWheel"){
+                if(sceneName != "newWheel"){
                 iTextSharp.text.Image imgMain = iTextSharp.text.Image.GetInstance(Application.dataPath+ "/Sprites/Print_sprites/" + i + ".png");
                 imgMain.ScaleToFit(70f,70f);
             
