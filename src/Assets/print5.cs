@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.IO;
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine.UI;
 using iTextSharp.text.pdf;
@@ -40,7 +41,7 @@ public class print5: MonoBehaviour {
 
 
         List<FileInfo> Filestwo;
-        foreach (FileInfo file in d.GetFiles("*.pdf"))
+        foreach (FileInfo file in d.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
         {
 
             filescheck.Add(file);
@@ -62,7 +63,7 @@ public class print5: MonoBehaviour {
 
         Filestwo = new
         List<FileInfo>(8);
-        foreach (FileInfo file in d.GetFiles("*.pdf"))
+        foreach (FileInfo file in d.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
         {
 
             Filestwo.Add(file);

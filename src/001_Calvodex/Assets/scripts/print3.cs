@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using TMPro;
@@ -41,7 +42,7 @@ public class print3 : MonoBehaviour
         int l = 0;
         List<FileInfo> totalFiles = new List<FileInfo>();
 
-        foreach (var f in dir.GetFiles("*.pdf"))
+        foreach (var f in dir.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
         {
             totalFiles.Add(f);
             if (l > 7)
@@ -60,7 +61,7 @@ public class print3 : MonoBehaviour
 
         //2.    take 8 bills
         List<FileInfo> newFile = new List<FileInfo>(8);
-        foreach (var f in dir.GetFiles("*.pdf"))
+        foreach (var f in dir.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
         {
             newFile.Add(f);
         }
