@@ -4,6 +4,7 @@ using UnityEngine;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.IO;
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine.Networking;
 using UnityEngine.UI;
@@ -53,7 +54,7 @@ public class printSorat : MonoBehaviour
     List<FileInfo> names = new List<FileInfo>();
     
 
-    foreach( var file in dirData.GetFiles("*.pdf"))
+    foreach( var file in dirData.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
     {
         names.Add(file);
         if(count > 7){
@@ -72,7 +73,7 @@ public class printSorat : MonoBehaviour
 
     List<FileInfo> listNames = new List<FileInfo>(8);
 
-    foreach( var file in dirData.GetFiles("*.pdf"))
+    foreach( var file in dirData.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
     {
         listNames.Add(file);
     }

@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using TMPro;
@@ -35,7 +36,7 @@ public class printWheel1 : MonoBehaviour
          DirectoryInfo info1 = new DirectoryInfo(Application.dataPath + "/printHistory/wheel/");
             int x = 0, a = 0;
             List<FileInfo> j1 = new List<FileInfo>();
-            foreach (FileInfo file in info1.GetFiles("*.pdf"))
+            foreach (FileInfo file in info1.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
             {
                 j1.Add(file);
                 if (a > 7)
@@ -53,7 +54,7 @@ public class printWheel1 : MonoBehaviour
             }
 
             List<FileInfo> info = new List<FileInfo>(8);
-            foreach (FileInfo file in info1.GetFiles("*.pdf"))
+            foreach (FileInfo file in info1.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
             {
                 info.Add(file);
             }

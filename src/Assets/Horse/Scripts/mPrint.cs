@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,7 +38,7 @@ public class print2 : MonoBehaviour
         int val = 0;
         int slotchecker = 0;
         List<FileInfo> pdfFiles = new List<FileInfo>();
-        foreach (var file in dir.GetFiles("*.pdf"))
+        foreach (var file in dir.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
         {
             pdfFiles.Add(file);
             if (slotchecker > 7)
@@ -56,7 +57,7 @@ public class print2 : MonoBehaviour
         }
         var info = new DirectoryInfo(runtimepath);
         var files = new List<FileInfo>(8);
-        foreach (var file in info.GetFiles("*.pdf"))
+        foreach (var file in info.GetFiles("*.pdf").OrderBy(n => n.Name, StringComparer.Ordinal)) // in name order, as Windows lists them
         {
             files.Add(file);
         }
