@@ -22,13 +22,14 @@ public class ATwoTests
     {
         Play play = new Play();
         play.Login();
-        JsonElement r = Json(play, (scene == 4 ? A2 : scene == 6 ? TW : DI) + "Fun_sp_last5result/?PlayerID=1001").GetProperty("api_result")[0];
-        play.AdvanceServer((int)(DateTime.Parse(r.GetProperty("CURRENTDRAWTIME").GetString()) - DateTime.Parse(r.GetProperty("ServerTime").GetString())).TotalSeconds + 1);
+        play.ToNextDraw(GameHost(scene));
         buttonLogic.mainMoney = -1; // until the game's balance request is answered
         play.Load(scene);
         play.Until(() => Text("nextDrawTime") != "" && buttonLogic.mainMoney >= 0);
         return play;
     }
+
+    static string GameHost(int scene) => scene == 4 ? A2 : scene == 6 ? TW : DI;
 
     static string Text(string path) => Host.Find(path).GetComponent<TextMeshProUGUI>().text;
 
@@ -59,10 +60,10 @@ public class ATwoTests
 
     // steps the game's countdown and the server's clock past the draw; the result animation then runs, game time held
     // still until the new results are in (they come well within the animation's seconds)
-    static void Draw(Play play, double timer)
+    static void Draw(Play play, double timer, int scene)
     {
         string next = Text("nextDrawTime");
-        play.AdvanceServer((int)Math.Ceiling(timer) + 1);
+        play.ToNextDraw(GameHost(scene));
         play.Wait((float)timer + 0.2f, 0.5f);
         play.Until(() => Text("nextDrawTime") != next, 10, 0);
     }
@@ -252,7 +253,7 @@ public class ATwoTests
         using Play play = Open(4);
         mainLogicATwo game = play.Script<mainLogicATwo>();
         Bet(play, "fiveCoins", 0, 1, 2, 3, 4, 5, 6, 7, 8, 9);
-        Draw(play, game.timer);
+        Draw(play, game.timer, 4);
         Assert.Single(game.buttonHighlights, h => h.gameObject.activeSelf);
         play.Until(() => game.glowImage.Any(g => g.startBlink));
         int result = int.Parse(LastResult(play, A2));
@@ -281,7 +282,7 @@ public class ATwoTests
         Scan(play, "1000003", "deleteText");
         Scan(play, "9999999", "invalidtext");
         Scan(play, "1000001", "notDecText");
-        Draw(play, game.timer);
+        Draw(play, game.timer, 4);
         play.Until(() => game.glowImage.Any(g => g.startBlink));
 
         string win = int.Parse(LastResult(play, A2)) < 5 ? "1000001" : "1000002", lose = win == "1000001" ? "1000002" : "1000001";
@@ -358,7 +359,7 @@ public class ATwoTests
         using Play play = Open(6);
         mainLogicATwo3 game = play.Script<mainLogicATwo3>();
         Bet(play, "tenCoins", Enumerable.Range(0, 12).ToArray());
-        Draw(play, game.timer);
+        Draw(play, game.timer, 6);
         Assert.Equal("sphereAnim", game.sphereAnim.playedState);
         List<int> lit = new List<int>();
         play.Until(() =>
@@ -431,7 +432,7 @@ public class ATwoTests
             play.Run("click ranges/" + r + "\nclick add\nclick saveBet");
             play.Until(() => Text("lastTransaction") == "100000" + (r + 1));
         }
-        Draw(play, game.timer);
+        Draw(play, game.timer, 3);
         play.Until(() => seven.bwl.activeSelf);
         int sum = int.Parse(LastResult(play, DI));
         Assert.Equal(sum, seven.diceOne + seven.diceTwo);

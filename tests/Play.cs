@@ -98,6 +98,13 @@ public class Play : IDisposable
 
     public void AdvanceServer(int seconds) => Get("/_clock/advance?seconds=" + seconds);
 
+    // Moves the server clock just past the game's next draw (a game's own countdown is stepped faster than real time).
+    public void ToNextDraw(string host)
+    {
+        System.Text.Json.JsonElement r = System.Text.Json.JsonDocument.Parse(Get(host + "Fun_sp_last5result/?PlayerID=1001")).RootElement.GetProperty("api_result")[0];
+        AdvanceServer((int)(DateTime.Parse(r.GetProperty("CURRENTDRAWTIME").GetString()) - DateTime.Parse(r.GetProperty("ServerTime").GetString())).TotalSeconds + 1);
+    }
+
     public T Script<T>() where T : MonoBehaviour => UnityEngine.Object.FindObjectsOfType<T>().First();
 
     static int FreePort()

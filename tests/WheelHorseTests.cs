@@ -18,17 +18,10 @@ public class WheelHorseTests
     {
         Play p = new Play();
         p.Login(id, password);
-        ToNextDraw(p, scene == 5 ? WheelHost : HorseHost);
+        p.ToNextDraw(scene == 5 ? WheelHost : HorseHost);
         p.Load(scene);
         p.Until(() => T("nextDrawText") != "");
         return p;
-    }
-
-    // moves the server clock just past the next draw (the game's own countdown is stepped faster than real time)
-    static void ToNextDraw(Play p, string host)
-    {
-        JsonElement r = JsonDocument.Parse(p.Get(host + "Fun_sp_last5result/?PlayerID=1001")).RootElement.GetProperty("api_result")[0];
-        p.AdvanceServer((int)(DateTime.Parse(r.GetProperty("CURRENTDRAWTIME").GetString()) - DateTime.Parse(r.GetProperty("ServerTime").GetString())).TotalSeconds + 1);
     }
 
     static string T(string path) => Host.Find(path).GetComponent<TextMeshProUGUI>().text;
@@ -61,7 +54,7 @@ public class WheelHorseTests
     static void WheelDraw(Play p)
     {
         mainLogicATwoWheel1 w = W(p);
-        ToNextDraw(p, WheelHost);
+        p.ToNextDraw(WheelHost);
         while (w.timer > 1.5) p.Frames(1, (float)Math.Min(1.0, w.timer - 1.4));
         p.Until(() => !w.rotate && w.speed == 0 && !w.resetOpti, 20, 0.02f);
     }
@@ -70,7 +63,7 @@ public class WheelHorseTests
     static raceMain HorseDraw(Play p)
     {
         mainLogicATwo2 h = H(p);
-        ToNextDraw(p, HorseHost);
+        p.ToNextDraw(HorseHost);
         while (h.timer > 1.5) p.Frames(1, (float)Math.Min(1.0, h.timer - 1.4));
         p.Until(() => h.racemain.gameObject.activeSelf, 10, 0.1f);
         return h.racemain;
