@@ -94,6 +94,24 @@ public static class Kit
         return b;
     }
 
+    // A game's reprint panel (inactive): its ticket printer's eight rows (each selects itself through pathSelect) and the
+    // printer's buttons; the game's Reprint button opens it.
+    public static GameObject ReprintPanel(MonoBehaviour game, MonoBehaviour printer, Transform root)
+    {
+        GameObject panel = Obj("reprintPanel", root, false);
+        MethodInfo select = printer.GetType().GetMethod("pathSelect");
+        printer.GetType().GetField("reprintObj").SetValue(printer, Many(8, i =>
+        {
+            rePrintTwelve row = Button("slip" + i, panel.transform, () => select.Invoke(printer, null)).gameObject.AddComponent<rePrintTwelve>();
+            row.button = row.GetComponent<Button>();
+            row.textName = Text("textName", row.transform);
+            return row;
+        }));
+        foreach (string method in new[] { "ReprintButton", "ViewFile", "closePrint" }) On(printer, method, method, panel.transform);
+        On(game, "Reprint", "Reprint", root);
+        return panel;
+    }
+
     // Gives every public field of the script that the scene left empty an object of its own, named after the field,
     // as the scene's inspector does; the names listed in inactive start switched off. Arrays left empty get no element.
     public static void Fill(MonoBehaviour script, params string[] inactive)

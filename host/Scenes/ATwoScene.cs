@@ -100,18 +100,7 @@ public static class ATwoScene
         print printer = Kit.Add<print>("print", root);
         printer.wheelrotation = game;
         game.Print = printer;
-        game.reprintObj = Kit.Obj("reprintPanel", root, false);
-        printer.reprintObj = Kit.Many(8, i =>
-        {
-            rePrintTwelve row = Kit.Button("slip" + i, game.reprintObj.transform, printer.pathSelect).gameObject.AddComponent<rePrintTwelve>();
-            row.button = row.GetComponent<Button>();
-            row.textName = Kit.Text("textName", row.transform);
-            return row;
-        });
-        Kit.On(printer, "ReprintButton", "ReprintButton", game.reprintObj.transform);
-        Kit.On(printer, "ViewFile", "ViewFile", game.reprintObj.transform);
-        Kit.On(printer, "closePrint", "closePrint", game.reprintObj.transform);
-        Kit.On(game, "Reprint", "Reprint", root);
+        game.reprintObj = Kit.ReprintPanel(game, printer, root);
 
         game.tickSound = Kit.Add<AudioSource>("tickSound", root);
         game.tickSound.gameObject.AddComponent<audio>();

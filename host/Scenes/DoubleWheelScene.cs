@@ -86,18 +86,7 @@ public static class DoubleWheelScene
         printSorat print = Kit.Add<printSorat>("print", root);
         print.webWheel = w;
         w.Print = print;
-        w.reprintObj = Kit.Obj("reprintPanel", root, false);
-        print.reprintObj = Kit.Many(8, i =>
-        {
-            rePrintTwelve row = Kit.Button("slip" + i, w.reprintObj.transform, print.pathSelect).gameObject.AddComponent<rePrintTwelve>();
-            row.button = row.GetComponent<Button>();
-            row.textName = Kit.Text("textName", row.transform);
-            return row;
-        });
-        Kit.On(print, "ReprintButton", "ReprintButton", w.reprintObj.transform);
-        Kit.On(print, "ViewFile", "ViewFile", w.reprintObj.transform);
-        Kit.On(print, "closePrint", "closePrint", w.reprintObj.transform);
-        Kit.On(w, "Reprint", "Reprint", root);
+        w.reprintObj = Kit.ReprintPanel(w, print, root);
 
         // dates (month "01".."12", year "22".. as Start picks value = yy - 22; Start fills the days) and results by date
         w.dayContain = new List<int> { 0, 2, 4, 6, 7, 9, 11 };

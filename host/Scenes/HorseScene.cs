@@ -97,18 +97,7 @@ public static class HorseScene
         print2 print = Kit.Add<print2>("print", root);
         print.wheelrotation = h;
         h.Print = print;
-        h.reprintObj = Kit.Obj("reprintPanel", root, false);
-        print.reprintObj = Kit.Many(8, i =>
-        {
-            rePrintTwelve row = Kit.Button("slip" + i, h.reprintObj.transform, print.pathSelect).gameObject.AddComponent<rePrintTwelve>();
-            row.button = row.GetComponent<Button>();
-            row.textName = Kit.Text("textName", row.transform);
-            return row;
-        });
-        Kit.On(print, "ReprintButton", "ReprintButton", h.reprintObj.transform);
-        Kit.On(print, "ViewFile", "ViewFile", h.reprintObj.transform);
-        Kit.On(print, "closePrint", "closePrint", h.reprintObj.transform);
-        Kit.On(h, "Reprint", "Reprint", root);
+        h.reprintObj = Kit.ReprintPanel(h, print, root);
 
         h.racemain = Race(root, h);
         Kit.Fill(h, "touchDisable");

@@ -118,18 +118,7 @@ public static class SoratScene
         printSorat print = Kit.Add<printSorat>("print", root);
         print.wheelrotation = wheel;
         wheel.Print = print;
-        wheel.reprintObj = Kit.Obj("reprintPanel", root, false);
-        print.reprintObj = Kit.Many(8, i =>
-        {
-            rePrintTwelve row = Kit.Button("slip" + i, wheel.reprintObj.transform, print.pathSelect).gameObject.AddComponent<rePrintTwelve>();
-            row.button = row.GetComponent<Button>();
-            row.textName = Kit.Text("textName", row.transform);
-            return row;
-        });
-        Kit.On(print, "ReprintButton", "ReprintButton", wheel.reprintObj.transform);
-        Kit.On(print, "ViewFile", "ViewFile", wheel.reprintObj.transform);
-        Kit.On(print, "closePrint", "closePrint", wheel.reprintObj.transform);
-        Kit.On(wheel, "Reprint", "Reprint", root);
+        wheel.reprintObj = Kit.ReprintPanel(wheel, print, root);
 
         // results by date (row prefab under the inactive holder)
         Transform results = Kit.Obj("results", root).transform;

@@ -123,18 +123,7 @@ public static class WheelScene
         printWheel1 print = Kit.Add<printWheel1>("print", root);
         print.wheelrotation = w;
         w.Print = print;
-        w.reprintObj = Kit.Obj("reprintPanel", root, false);
-        print.reprintObj = Kit.Many(8, i =>
-        {
-            rePrintTwelve row = Kit.Button("slip" + i, w.reprintObj.transform, print.pathSelect).gameObject.AddComponent<rePrintTwelve>();
-            row.button = row.GetComponent<Button>();
-            row.textName = Kit.Text("textName", row.transform);
-            return row;
-        });
-        Kit.On(print, "ReprintButton", "ReprintButton", w.reprintObj.transform);
-        Kit.On(print, "ViewFile", "ViewFile", w.reprintObj.transform);
-        Kit.On(print, "closePrint", "closePrint", w.reprintObj.transform);
-        Kit.On(w, "Reprint", "Reprint", root);
+        w.reprintObj = Kit.ReprintPanel(w, print, root);
 
         // results by date (row prefab under the inactive holder)
         Transform results = Kit.Obj("results", root).transform;
