@@ -94,6 +94,24 @@ public static class Kit
         return b;
     }
 
+    // A game's ticket scanner (an info script): the scan input, which hands each change on to the game, and the inactive
+    // pop-up with the win and status images and the scan text.
+    public static TMP_InputField Scanner(MonoBehaviour info, Transform root, UnityAction<string> scanAuto)
+    {
+        TMP_InputField scan = Input("scanNum", root, scanAuto);
+        GameObject anim = Obj("scanResult", root, false);
+        GameObject ticketInfoText = Obj("ticketInfoText", anim.transform, false);
+        Type t = info.GetType();
+        t.GetField("scanNum").SetValue(info, scan);
+        t.GetField("anim").SetValue(info, anim);
+        t.GetField("winImage").SetValue(info, Image("winImage", anim.transform));
+        t.GetField("textIm").SetValue(info, Image("textIm", anim.transform));
+        t.GetField("ticketInfoText").SetValue(info, ticketInfoText);
+        t.GetField("scanText").SetValue(info, Text("scanText", ticketInfoText.transform));
+        On(info, "gifDone", "gifDone", anim.transform);
+        return scan;
+    }
+
     // A game's reprint panel (inactive): its ticket printer's eight rows (each selects itself through pathSelect) and the
     // printer's buttons; the game's Reprint button opens it.
     public static GameObject ReprintPanel(MonoBehaviour game, MonoBehaviour printer, Transform root)

@@ -73,13 +73,7 @@ public static class DoubleWheelScene
         w.Info = inf;
         inf.webWheel = w;
         inf.imageRef = Kit.Sprites("number", 100);
-        inf.scanNum = Kit.Input("scanNum", root, s => w.scanAuto());
-        inf.anim = Kit.Obj("scanResult", root, false);
-        inf.winImage = Kit.Image("winImage", inf.anim.transform);
-        inf.textIm = Kit.Image("textIm", inf.anim.transform);
-        inf.ticketInfoText = Kit.Obj("ticketInfoText", inf.anim.transform, false);
-        inf.scanText = Kit.Text("scanText", inf.ticketInfoText.transform);
-        Kit.On(inf, "gifDone", "gifDone", inf.anim.transform);
+        Kit.Scanner(inf, root, s => w.scanAuto());
         Kit.Fill(inf);
 
         // the ticket printer (printSorat through its webWheel field) and its reprint panel (8 rows)

@@ -80,13 +80,7 @@ public static class HorseScene
         Transform strip = Kit.Obj("lastResults", inf.transform).transform;
         inf.image = Kit.Many(9, i => Kit.Image("result" + i, strip));
         inf.texts = Kit.Many(9, i => Kit.Text("time", inf.image[i].transform));
-        h.ticketNumfield = inf.scanNum = Kit.Input("scanNum", root, s => h.scanAuto());
-        inf.anim = Kit.Obj("scanResult", root, false);
-        inf.winImage = Kit.Image("winImage", inf.anim.transform);
-        inf.textIm = Kit.Image("textIm", inf.anim.transform);
-        inf.ticketInfoText = Kit.Obj("ticketInfoText", inf.anim.transform, false);
-        inf.scanText = Kit.Text("scanText", inf.ticketInfoText.transform);
-        Kit.On(inf, "gifDone", "gifDone", inf.anim.transform);
+        h.ticketNumfield = Kit.Scanner(inf, root, s => h.scanAuto());
         Kit.On(h, "claim", "claimPointsFunc", root);
         Kit.Fill(inf);
         h.splitArray = new string[9];

@@ -103,13 +103,7 @@ public static class SoratScene
         Transform strip = Kit.Obj("lastResults", inf.transform).transform;
         inf.image = Kit.Many(9, i => Kit.Image("result" + i, strip));
         inf.texts = Kit.Many(9, i => Kit.Text("time", inf.image[i].transform));
-        inf.scanNum = Kit.Input("scanNum", root, s => wheel.scanAuto());
-        inf.anim = Kit.Obj("scanResult", root, false);
-        inf.winImage = Kit.Image("winImage", inf.anim.transform);
-        inf.textIm = Kit.Image("textIm", inf.anim.transform);
-        inf.ticketInfoText = Kit.Obj("ticketInfoText", inf.anim.transform, false);
-        inf.scanText = Kit.Text("scanText", inf.ticketInfoText.transform);
-        Kit.On(inf, "gifDone", "gifDone", inf.anim.transform);
+        Kit.Scanner(inf, root, s => wheel.scanAuto());
         Kit.Fill(inf);
         wheel.splitArray = new string[9];
         wheel.lastNineTimes = new string[9];

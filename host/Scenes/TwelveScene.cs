@@ -104,13 +104,7 @@ public static class TwelveScene
         Transform strip = Kit.Obj("lastResults", info.transform).transform;
         info.image = Kit.Many(9, i => Kit.Image("result" + i, strip));
         info.texts = Kit.Many(9, i => Kit.Text("time", info.image[i].transform));
-        game.ticketNumfield = info.scanNum = Kit.Input("scanNum", root, s => game.scanAuto());
-        info.anim = Kit.Obj("scanResult", root, false);
-        info.winImage = Kit.Image("winImage", info.anim.transform);
-        info.textIm = Kit.Image("textIm", info.anim.transform);
-        info.ticketInfoText = Kit.Obj("ticketInfoText", info.anim.transform, false);
-        info.scanText = Kit.Text("scanText", info.ticketInfoText.transform);
-        Kit.On(info, "gifDone", "gifDone", info.anim.transform);
+        game.ticketNumfield = Kit.Scanner(info, root, s => game.scanAuto());
         Kit.Fill(info);
 
         // the ticket printer and its reprint panel (8 rows)

@@ -106,13 +106,7 @@ public static class WheelScene
         inf.imageRef = Kit.Sprites("number", 10);
         Transform strip = Kit.Obj("lastResults", inf.transform).transform;
         inf.image = Kit.Many(9, i => Kit.Image("result" + i, strip));
-        w.ticketNumfield = inf.scanNum = Kit.Input("scanNum", root, s => w.scanAuto());
-        inf.anim = Kit.Obj("scanResult", root, false);
-        inf.winImage = Kit.Image("winImage", inf.anim.transform);
-        inf.textIm = Kit.Image("textIm", inf.anim.transform);
-        inf.ticketInfoText = Kit.Obj("ticketInfoText", inf.anim.transform, false);
-        inf.scanText = Kit.Text("scanText", inf.ticketInfoText.transform);
-        Kit.On(inf, "gifDone", "gifDone", inf.anim.transform);
+        w.ticketNumfield = Kit.Scanner(inf, root, s => w.scanAuto());
         Kit.On(w, "claim", "claimPointsFunc", root);
         Kit.Fill(inf);
         w.splitArray = new string[9];
