@@ -60,24 +60,8 @@ public static class ATwoScene
         game.timetexts = new string[9];
 
         // bet, change, take, delete, result, leave
-        Button save = Kit.On(game, "saveBet", "showList", root);
-        save.gameObject.AddComponent<buttonSprite>().glow = Kit.Obj("glow", save.transform, false);
-        Kit.On(game, "clearBet", "cancelBetOpti", root);
-        Kit.On(game, "undoBet", "cancelSpecificBet", root);
-        Kit.On(game, "previousbetButton", "previousBet", root);
-        Kit.On(game, "takeButton", "takeMoney", root).interactable = false;
-        game.takeGlow = Kit.Obj("takeGlow", root, false);
-        game.takeGlow.AddComponent<Image>();
-        game.takeGlow.AddComponent<blinkButton>().startBlink = true;
-        Kit.On(game, "deleteButton", "deleteticket", root);
-        Kit.On(game, "resultButton", "winCheck", root);
-        game.disableGlowObj = Kit.On(game, "disableGlowObj", "disableGlow", root).gameObject;
-        game.disableGlowObj.SetActive(false);
-        Kit.On(game, "claim", "claimPointsFunc", root);
-        Kit.On(game, "report", "reportScene", root);
-        Kit.On(game, "exitButton", "exit", root);
-        Transform games = Kit.Obj("games", root).transform;
-        foreach (string scene in new[] { "Sorat", "Dice", "Wheel", "Twelve", "Horse" }) Kit.Button(scene, games, game.loadOtherGame);
+        Controls(game, root, "Sorat", "Dice", "Wheel", "Twelve", "Horse");
+        game.takeButton.interactable = false;
 
         // last results and the ticket scanner (its input is also the field the claim reads)
         infoAB info = Kit.Add<infoAB>("info", root);
@@ -99,5 +83,31 @@ public static class ATwoScene
         game.tickSound = Kit.Add<AudioSource>("tickSound", root);
         game.tickSound.gameObject.AddComponent<audio>();
         Kit.Fill(game, "touchDisable");
+    }
+
+    // The A-Two shell's controls: bet, change, take, delete, result, claim and leave, and a button for each other game
+    // (loadOtherGame loads the clicked button's name).
+    public static void Controls(MonoBehaviour game, Transform root, params string[] otherGames)
+    {
+        Button save = Kit.On(game, "saveBet", "showList", root);
+        save.gameObject.AddComponent<buttonSprite>().glow = Kit.Obj("glow", save.transform, false);
+        Kit.On(game, "clearBet", "cancelBetOpti", root);
+        Kit.On(game, "undoBet", "cancelSpecificBet", root);
+        Kit.On(game, "previousbetButton", "previousBet", root);
+        Kit.On(game, "takeButton", "takeMoney", root);
+        GameObject takeGlow = Kit.Obj("takeGlow", root, false);
+        takeGlow.AddComponent<Image>();
+        takeGlow.AddComponent<blinkButton>().startBlink = true;
+        game.GetType().GetField("takeGlow").SetValue(game, takeGlow);
+        Kit.On(game, "deleteButton", "deleteticket", root);
+        Kit.On(game, "resultButton", "winCheck", root);
+        GameObject glowOff = Kit.On(game, "disableGlowObj", "disableGlow", root).gameObject;
+        glowOff.SetActive(false);
+        game.GetType().GetField("disableGlowObj").SetValue(game, glowOff);
+        Kit.On(game, "claim", "claimPointsFunc", root);
+        Kit.On(game, "report", "reportScene", root);
+        Kit.On(game, "exitButton", "exit", root);
+        Transform games = Kit.Obj("games", root).transform;
+        foreach (string scene in otherGames) Kit.On(game, scene, "loadOtherGame", games);
     }
 }

@@ -53,23 +53,7 @@ public static class DiceScene
         game.timetexts = new string[9];
 
         // bet, change, take, delete, result, leave
-        Button save = Kit.On(game, "saveBet", "showList", root);
-        save.gameObject.AddComponent<buttonSprite>().glow = Kit.Obj("glow", save.transform, false);
-        Kit.On(game, "clearBet", "cancelBetOpti", root);
-        Kit.On(game, "previousbetButton", "previousBet", root);
-        Kit.On(game, "takeButton", "takeMoney", root);
-        game.takeGlow = Kit.Obj("takeGlow", root, false);
-        game.takeGlow.AddComponent<Image>();
-        game.takeGlow.AddComponent<blinkButton>().startBlink = true;
-        Kit.On(game, "deleteButton", "deleteticket", root);
-        Kit.On(game, "resultButton", "winCheck", root);
-        game.disableGlowObj = Kit.On(game, "disableGlowObj", "disableGlow", root).gameObject;
-        game.disableGlowObj.SetActive(false);
-        Kit.On(game, "claim", "claimPointsFunc", root);
-        Kit.On(game, "report", "reportScene", root);
-        Kit.On(game, "exitButton", "exit", root);
-        Transform games = Kit.Obj("games", root).transform;
-        foreach (string scene in new[] { "Sorat", "A2B2", "Wheel", "Twelve", "Horse" }) Kit.Button(scene, games, game.loadOtherGame);
+        ATwoScene.Controls(game, root, "Sorat", "A2B2", "Wheel", "Twelve", "Horse");
 
         // last results and the ticket scanner (its input is also the field the claim reads)
         infoAB5 info = Kit.Add<infoAB5>("info", root);

@@ -77,24 +77,7 @@ public static class TwelveScene
         sphere.rotPos = Kit.Many(12, i => 30f * i);
 
         // bet, change, take, delete, result, leave
-        Button save = Kit.On(game, "saveBet", "showList", root);
-        save.gameObject.AddComponent<buttonSprite>().glow = Kit.Obj("glow", save.transform, false);
-        Kit.On(game, "clearBet", "cancelBetOpti", root);
-        Kit.On(game, "undoBet", "cancelSpecificBet", root);
-        Kit.On(game, "previousbetButton", "previousBet", root);
-        Kit.On(game, "takeButton", "takeMoney", root);
-        game.takeGlow = Kit.Obj("takeGlow", root, false);
-        game.takeGlow.AddComponent<Image>();
-        game.takeGlow.AddComponent<blinkButton>().startBlink = true;
-        Kit.On(game, "deleteButton", "deleteticket", root);
-        Kit.On(game, "resultButton", "winCheck", root);
-        game.disableGlowObj = Kit.On(game, "disableGlowObj", "disableGlow", root).gameObject;
-        game.disableGlowObj.SetActive(false);
-        Kit.On(game, "claim", "claimPointsFunc", root);
-        Kit.On(game, "report", "reportScene", root);
-        Kit.On(game, "exitButton", "exit", root);
-        Transform games = Kit.Obj("games", root).transform;
-        foreach (string scene in new[] { "Sorat", "Dice", "A2B2", "Wheel", "Horse" }) Kit.Button(scene, games, game.loadOtherGame);
+        ATwoScene.Controls(game, root, "Sorat", "Dice", "A2B2", "Wheel", "Horse");
 
         // last results and the ticket scanner (its input is also the field the claim reads)
         infoAB3 info = Kit.Add<infoAB3>("info", root);
