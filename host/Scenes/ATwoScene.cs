@@ -22,15 +22,7 @@ public static class ATwoScene
         Transform chipRow = Kit.Obj("chips", root).transform;
         chipRow.localPosition = new Vector3(0, -300, 0);
         GameObject passer = Kit.Obj("passer", chipRow);
-        string[] lit = { "fiveCoins", "tenCoins", "fifityCoins", "hundredCoins", "fiveHundredCoins", "thousandCoins", "fiveThousandCoins" };
-        game.chipHighlights = Kit.Many(7, i =>
-        {
-            Button chip = Kit.On(game, lit[i], lit[i], chipRow);
-            chip.gameObject.AddComponent<chips>();
-            chip.transform.localPosition = new Vector3(100 * i, 0, 0);
-            return Kit.Obj("chosen", chip.transform, false);
-        });
-        Kit.On(game, "oneCoins", "oneCoins", chipRow).gameObject.AddComponent<chips>();
+        game.chipHighlights = Chips(game, chipRow);
 
         // the board: cells named by their numbers, each with its money text and highlight (which blinks on the result)
         Transform board = Kit.Obj("board", root).transform;
@@ -109,5 +101,20 @@ public static class ATwoScene
         Kit.On(game, "exitButton", "exit", root);
         Transform games = Kit.Obj("games", root).transform;
         foreach (string scene in otherGames) Kit.On(game, scene, "loadOtherGame", games);
+    }
+
+    // The chip buttons, each with its highlight (the script's chipHighlights: 0 five and one, 1 ten, 2 fifty, 3 hundred,
+    // 4 five hundred, 5 thousand, 6 five thousand).
+    public static GameObject[] Chips(MonoBehaviour game, Transform chipRow)
+    {
+        string[] lit = { "fiveCoins", "tenCoins", "fifityCoins", "hundredCoins", "fiveHundredCoins", "thousandCoins", "fiveThousandCoins" };
+        Kit.On(game, "oneCoins", "oneCoins", chipRow).gameObject.AddComponent<chips>();
+        return Kit.Many(7, i =>
+        {
+            Button chip = Kit.On(game, lit[i], lit[i], chipRow);
+            chip.gameObject.AddComponent<chips>();
+            chip.transform.localPosition = new Vector3(100 * i, 0, 0);
+            return Kit.Obj("chosen", chip.transform, false);
+        });
     }
 }

@@ -24,15 +24,7 @@ public static class TwelveScene
         Transform chipRow = Kit.Obj("chips", root).transform;
         chipRow.localPosition = new Vector3(0, -300, 0);
         game.passer = Kit.Obj("passer", chipRow).transform;
-        string[] lit = { "fiveCoins", "tenCoins", "fifityCoins", "hundredCoins", "fiveHundredCoins", "thousandCoins", "fiveThousandCoins" };
-        game.chipHighlights = Kit.Many(7, i =>
-        {
-            Button chip = Kit.On(game, lit[i], lit[i], chipRow);
-            chip.gameObject.AddComponent<chips>();
-            chip.transform.localPosition = new Vector3(100 * i, 0, 0);
-            return Kit.Obj("chosen", chip.transform, false);
-        });
-        Kit.On(game, "oneCoins", "oneCoins", chipRow).gameObject.AddComponent<chips>();
+        game.chipHighlights = ATwoScene.Chips(game, chipRow);
 
         // the board: cells named by their numbers, each with its money text and highlight (which blinks on the result)
         Transform board = Kit.Obj("board", root).transform;
