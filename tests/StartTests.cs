@@ -137,6 +137,7 @@ public class StartTests
         play.Until(() => Scene == "menu");
         play.Frames(3);
         Assert.Equal("1001", Text("id"));
+        Assert.Equal("10000", Text("balance"));
     }
 
     // ---- 3. the lobby ----
@@ -327,6 +328,7 @@ public class StartTests
             Assert.Equal(n < 12, h.sent[n].gameObject.activeSelf);
             if (n < 12) Assert.Equal(n == 11 ? "20" : "10", h.sent[n].time.text);
         }
+        Assert.Equal("Total Points : 130", h.totalNums.text);
         play.Run("click ClosePanel");
         Assert.False(h.ticketPanel.activeSelf);
 

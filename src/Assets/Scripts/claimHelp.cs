@@ -624,6 +624,7 @@ public class claimHelp : MonoBehaviour
                 sent[37].gameObject.SetActive(false);
             }
 
+            total = float.Parse(data.getticketdetials_Result[0].points);
             Debug.Log(total);
             totalNums.text = "Total Points : " + total.ToString("f0");
 

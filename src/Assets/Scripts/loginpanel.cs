@@ -111,6 +111,7 @@ public class loginPanel : MonoBehaviour
                     Debug.Log(www.downloadHandler.text);
                     recievedpoints = pl.LoginClient_Result[0].recievedPoints;
                     sentPoints = pl.LoginClient_Result[0].sentPoints;
+                    buttonLogic.mainMoney = pl.LoginClient_Result[0].BALANCE_POINTS;
                     password = passwordText;
                     StartCoroutine(logInSuccess());
                 }
