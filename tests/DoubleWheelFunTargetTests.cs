@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Text.RegularExpressions;
+using System.Threading;
 using UglyToad.PdfPig;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -20,6 +21,12 @@ public class DoubleWheelFunTargetTests
         play.Load("doubleWheel");
         webglDoubleWheel w = play.Script<webglDoubleWheel>();
         play.Until(() => w.resultText.text != "" && w.mainMoneytext.text != "", 10, 0.04f);
+        TimeSpan left = DateTime.Parse(LastDraw(play).GetProperty("drawtime").GetString()).AddMinutes(10) - DateTime.Now;
+        if (left.TotalSeconds < 20)   // opened at the end of a round (the client's clock): open it again on the next one
+        {
+            Thread.Sleep(TimeSpan.FromSeconds(Math.Max(0, left.TotalSeconds) + 2));
+            return OpenWheel(play, id, password);
+        }
         return w;
     }
 
