@@ -21,7 +21,7 @@ public class DoubleWheelFunTargetTests
         play.Load("doubleWheel");
         webglDoubleWheel w = play.Script<webglDoubleWheel>();
         play.Until(() => w.resultText.text != "" && w.mainMoneytext.text != "", 10, 0.04f);
-        TimeSpan left = DateTime.Parse(LastDraw(play).GetProperty("drawtime").GetString()).AddMinutes(10) - DateTime.Now;
+        TimeSpan left = NextDraw(play) - DateTime.Now;
         if (left.TotalSeconds < 20)   // opened at the end of a round (the client's clock): open it again on the next one
         {
             Thread.Sleep(TimeSpan.FromSeconds(Math.Max(0, left.TotalSeconds) + 2));
@@ -31,6 +31,8 @@ public class DoubleWheelFunTargetTests
     }
 
     static JsonElement LastDraw(Play play) => JsonDocument.Parse(play.Get("/gameapi.example/Home/Fun_sp_lastresult")).RootElement[0];
+
+    static DateTime NextDraw(Play play) => DateTime.Parse(LastDraw(play).GetProperty("drawtime").GetString()).AddMinutes(10);
 
     static string Ticket(Play play, string number) =>
         JsonDocument.Parse(play.Get("/gameapi.example/Home/Get_TICKETDETAILS?username=1001&TICKETNUMBER=" + number))
@@ -46,7 +48,7 @@ public class DoubleWheelFunTargetTests
     // moved past that draw, so the server has made it when the script asks; then the rings spin and stop.
     static void Draw(Play play, webglDoubleWheel w)
     {
-        DateTime due = DateTime.Parse(LastDraw(play).GetProperty("drawtime").GetString()).AddMinutes(10);
+        DateTime due = NextDraw(play);
         play.AdvanceServer((int)(due - DateTime.Now).TotalSeconds + 2);
         play.Until(() => w.milli < 2, 10, 1f);
         play.Until(() => w.rotate, 10, 0.04f);
@@ -139,7 +141,7 @@ public class DoubleWheelFunTargetTests
     {
         using Play play = new Play();
         webglDoubleWheel w = OpenWheel(play);
-        DateTime due = DateTime.Parse(LastDraw(play).GetProperty("drawtime").GetString()).AddMinutes(10);
+        DateTime due = NextDraw(play);
         Draw(play, w);
         JsonElement last = LastDraw(play);
         Assert.Equal(due, DateTime.Parse(last.GetProperty("drawtime").GetString()));
