@@ -105,6 +105,9 @@ public class Play : IDisposable
         AdvanceServer((int)(DateTime.Parse(r.GetProperty("CURRENTDRAWTIME").GetString()) - DateTime.Parse(r.GetProperty("ServerTime").GetString())).TotalSeconds + 1);
     }
 
+    // Cuts the app off from the server (each request then fails to connect), or joins it again.
+    public void Offline(bool off = true) => Environment.SetEnvironmentVariable("UNITY_WEB_BASE", off ? "http://127.0.0.1:1" : Base);
+
     public T Script<T>() where T : MonoBehaviour => UnityEngine.Object.FindObjectsOfType<T>().First();
 
     static int FreePort()

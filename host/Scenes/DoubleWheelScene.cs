@@ -118,7 +118,7 @@ public static class DoubleWheelScene
         Transform pivot = Kit.Obj(name == "pointer" ? "marble" : "marbleTwo", root).transform;
         hitboxEbgl hit = Kit.Add<hitboxEbgl>(name, pivot);
         hit.transform.localPosition = new Vector3(radius, 0, 0);
-        hit.gameObject.AddComponent<Collider2D>().radius = r;
+        hit.gameObject.AddComponent<CircleCollider2D>().radius = r;
         hit.secondObj = second;
         hit.mainLog = w;
         return pivot;
@@ -132,7 +132,7 @@ public static class DoubleWheelScene
             GameObject seg = Kit.Obj("seg" + i, ring);
             double a = (90 - 36 * i) * Math.PI / 180;
             seg.transform.localPosition = new Vector3(radius * (float)Math.Cos(a), radius * (float)Math.Sin(a), 0);
-            seg.AddComponent<Collider2D>().radius = r;
+            seg.AddComponent<CircleCollider2D>().radius = r;
             return seg;
         });
     }

@@ -14,7 +14,7 @@ public static class FunTargetScene
         Transform root = Kit.Obj("funTarget").transform;
         funTargetmainLogic ft = Kit.Add<funTargetmainLogic>("pointer", root);
         ft.transform.localPosition = new Vector3(0, Radius, 0);
-        ft.gameObject.AddComponent<Collider2D>().radius = 1;
+        ft.gameObject.AddComponent<CircleCollider2D>().radius = 1;
 
         // the wheel and its segments
         ft.wheel = Kit.Obj("wheel", root);
@@ -23,7 +23,7 @@ public static class FunTargetScene
             GameObject seg = Kit.Obj("seg" + i, ft.wheel.transform);
             double a = (90 - 36 * i) * Math.PI / 180;
             seg.transform.localPosition = new Vector3(Radius * (float)Math.Cos(a), Radius * (float)Math.Sin(a), 0);
-            seg.AddComponent<Collider2D>().radius = 1;
+            seg.AddComponent<CircleCollider2D>().radius = 1;
             return seg;
         });
         ft.sphereRotateperfect = Kit.Many(10, i => 36f * i);

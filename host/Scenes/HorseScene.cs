@@ -143,7 +143,7 @@ public static class HorseScene
         {
             horseSpeed horse = Kit.Add<horseSpeed>("horse" + i, track);
             horse.transform.localPosition = new Vector3(0, 0, 0.01f * i);
-            horse.gameObject.AddComponent<Collider>().radius = 0.5f;
+            horse.gameObject.AddComponent<SphereCollider>().radius = 0.5f;
             horse.anim = horse.gameObject.AddComponent<Animator>();
             horse.Name = i;
             horse.racemain = race;
@@ -164,7 +164,7 @@ public static class HorseScene
         GameObject mark = Kit.Obj(tag, track);
         mark.tag = tag;
         mark.transform.localPosition = new Vector3(x, 0, 0.045f);
-        mark.AddComponent<Collider>().radius = 0.5f;
+        mark.AddComponent<SphereCollider>().radius = 0.5f;
         return mark;
     }
 }

@@ -20,7 +20,7 @@ public static class SoratScene
         Transform marble = Kit.Obj("marble", root).transform;
         wheelRotation wheel = Kit.Add<wheelRotation>("ball", marble);
         wheel.transform.localPosition = new Vector3(Outer, 0, 0);
-        wheel.gameObject.AddComponent<Collider2D>().radius = 4;
+        wheel.gameObject.AddComponent<CircleCollider2D>().radius = 4;
         wheel.marble = marble;
         wheel.rotateHelp = Kit.Many(12, i => 90f - 30f * i);
         wheel.numPos = Segments("ring", root, Outer, 12);
@@ -29,7 +29,7 @@ public static class SoratScene
             wheel.marbleTwo = Kit.Obj("marbleTwo", root).transform;
             secondWheel second = Kit.Add<secondWheel>("ballTwo", wheel.marbleTwo);
             second.transform.localPosition = new Vector3(Inner, 0, 0);
-            second.gameObject.AddComponent<Collider2D>().radius = 2;
+            second.gameObject.AddComponent<CircleCollider2D>().radius = 2;
             second.wheel = wheel;
             wheel.rotateHelpTwo = Kit.Many(12, i => 90f - 30f * i);
             wheel.numPosTwo = Segments("ringTwo", root, Inner, 5);
@@ -169,7 +169,7 @@ public static class SoratScene
             GameObject seg = Kit.Obj("seg" + i, ring);
             double a = (90 - 30 * i) * Math.PI / 180;
             seg.transform.localPosition = new Vector3(radius * (float)Math.Cos(a), radius * (float)Math.Sin(a), 0);
-            seg.AddComponent<Collider2D>().radius = r;
+            seg.AddComponent<CircleCollider2D>().radius = r;
             return seg;
         });
     }

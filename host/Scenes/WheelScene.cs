@@ -24,7 +24,7 @@ public static class WheelScene
         w.marble = Kit.Obj("marble", root);
         wheelHitbox1 pointer = Kit.Add<wheelHitbox1>("pointer", w.marble.transform);
         pointer.transform.localPosition = new Vector3(Radius, 0, 0);
-        pointer.gameObject.AddComponent<Collider2D>().radius = 4;
+        pointer.gameObject.AddComponent<CircleCollider2D>().radius = 4;
         pointer.mainLog = w;
         w.speed = 3;
         w.timer = 120; // the round's length until the first results answer sets it
@@ -35,7 +35,7 @@ public static class WheelScene
             GameObject seg = Kit.Obj("seg" + i, ring);
             double a = (90 - 36 * i) * Math.PI / 180;
             seg.transform.localPosition = new Vector3(Radius * (float)Math.Cos(a), Radius * (float)Math.Sin(a), 0);
-            seg.AddComponent<Collider2D>().radius = 25;
+            seg.AddComponent<CircleCollider2D>().radius = 25;
             return seg;
         });
 

@@ -1,5 +1,5 @@
 // Stand-in of the Unity engine: plain components and assets that remember what they were told
-// (Animator, AudioSource, Camera, Collider, Collider2D, Sprite, TextAsset, AudioMixer).
+// (Animator, AudioSource, Camera, Collider, SphereCollider, Collider2D, CircleCollider2D, Sprite, TextAsset, AudioMixer).
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -25,14 +25,18 @@ namespace UnityEngine
 
     public class Camera : Behaviour { }
 
-    // a sphere: overlap when the distance between world positions < the sum of the radii
-    public class Collider : Behaviour
+    public abstract class Collider : Behaviour { }
+
+    // overlap when the distance between world positions < the sum of the radii
+    public class SphereCollider : Collider
     {
         public float radius;
     }
 
+    public abstract class Collider2D : Behaviour { }
+
     // a circle in x, y
-    public class Collider2D : Behaviour
+    public class CircleCollider2D : Collider2D
     {
         public float radius;
     }

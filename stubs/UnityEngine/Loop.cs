@@ -63,8 +63,8 @@ namespace UnityEngine
                 if (!Dead(inv.owner)) CallInvoke(inv.owner, inv.method);
             }
 
-            Triggers<Collider2D>("OnTriggerEnter2D", c => c.radius, true);
-            Triggers<Collider>("OnTriggerEnter", c => c.radius, false);
+            Triggers<CircleCollider2D>("OnTriggerEnter2D", c => c.radius, true);
+            Triggers<SphereCollider>("OnTriggerEnter", c => c.radius, false);
 
             foreach (var d in destroys.ToArray())
                 if (d.due <= Time.time) { destroys.Remove(d); DestroyNow(d.obj); }

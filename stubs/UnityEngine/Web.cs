@@ -39,7 +39,7 @@ namespace UnityEngine.Networking
         public UnityWebRequest webRequest { get; }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = Timeout.InfiniteTimeSpan };
         byte[] body;
@@ -91,6 +91,9 @@ namespace UnityEngine.Networking
             catch (Exception e) when (e is UriFormatException || e is InvalidOperationException || e is ArgumentException) { errorValue = "Cannot resolve destination host"; }
             finally { op.isDone = true; }
         }
+
+        // nothing native to free here: the response is read whole in Run
+        public void Dispose() { }
 
         static string Redirect(string url)
         {
