@@ -115,6 +115,7 @@ public class print : MonoBehaviour
             info.UseShellExecute = true;
             info.FileName = CurrentDataPath;
             info.Verb = "Print";
+            string dataPath = CurrentDataPath;
             Process p = new Process();
             p.StartInfo = info;
             p.Start();
@@ -122,9 +123,9 @@ public class print : MonoBehaviour
 
             p.Exited+=(sender,e)=>{
 
-                string tickNumName = CurrentDataPath.Remove(CurrentDataPath.Length - 4, 4);
+                string tickNumName = dataPath.Remove(dataPath.Length - 4, 4);
 
-                System.IO.File.Move(CurrentDataPath,tickNumName+"     reprinted.pdf");
+                System.IO.File.Move(dataPath,tickNumName+"     reprinted.pdf");
                 return;
             };
 

@@ -247,6 +247,25 @@ public class ATwoTests
         Assert.Null(play.Script<print>().CurrentDataPath);
     }
 
+    // with two tickets printed: reprints the newest and chooses the other before the printer is done, then reprints
+    // that one and closes the panel before the printer is done; each time the ticket reprinted is the one renamed
+    static void ReprintThenChooseAnotherAndClose(Play play, string game, string newest, string other)
+    {
+        play.Run("click Reprint\nclick reprintPanel/slip0\nclick ReprintButton\nclick reprintPanel/slip1");
+        play.Until(() => Pdfs(play, game).Any(f => f.Contains(newest + "(") && f.EndsWith("reprinted.pdf")));
+        play.Run("click ReprintButton\nclick closePrint");
+        play.Until(() => Pdfs(play, game).Any(f => f.Contains(other + "(") && f.EndsWith("reprinted.pdf")));
+    }
+
+    [Fact]
+    public void ATwoReprintRenamesItsTicketThoughAnotherIsChosenOrThePanelClosedMeanwhile()
+    {
+        using Play play = Open(4);
+        Bet(play, "fiveCoins", 1);
+        Bet(play, "fiveCoins", 2);
+        ReprintThenChooseAnotherAndClose(play, "ATwo", "1000002", "1000001");
+    }
+
     [Fact]
     public void ATwoDrawRunsTheHighlightsAndAWinIsTaken()
     {
@@ -396,6 +415,15 @@ public class ATwoTests
         Assert.Equal(9995, buttonLogic.mainMoney);
     }
 
+    [Fact]
+    public void TwelveReprintRenamesItsTicketThoughAnotherIsChosenOrThePanelClosedMeanwhile()
+    {
+        using Play play = Open(6);
+        Bet(play, "fiveCoins", 4);
+        Bet(play, "fiveCoins", 7);
+        ReprintThenChooseAnotherAndClose(play, "twelve", "1000002", "1000001");
+    }
+
     // ---- Dice
 
     [Fact]
@@ -466,5 +494,17 @@ public class ATwoTests
         play.Until(() => Pdfs(play, "dice").Any(f => f.Contains("1000002(") && f.EndsWith("reprinted.pdf")));
         play.Run("click closePrint\nclick games/A2B2\nwait 0.1");
         Assert.Equal("A2B2", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
+    public void DiceReprintRenamesItsTicketThoughAnotherIsChosenOrThePanelClosedMeanwhile()
+    {
+        using Play play = Open(3);
+        foreach (string t in new[] { "1000001", "1000002" })
+        {
+            play.Run("click ranges/0\nclick add\nclick saveBet");
+            play.Until(() => Text("lastTransaction") == t);
+        }
+        ReprintThenChooseAnotherAndClose(play, "dice", "1000002", "1000001");
     }
 }

@@ -126,14 +126,15 @@ public class print5: MonoBehaviour {
                   Verb = "Print"
               };
 
+            string dataPath = CurrentDataPath;
             System.Diagnostics.Process p = new System.Diagnostics.Process() { StartInfo = info };
             p.Start();
             p.EnableRaisingEvents = true;
             p.Exited += (sender, e) =>
             {
-            	string sample = CurrentDataPath.Substring(0, CurrentDataPath.Length - 4);
+            	string sample = dataPath.Substring(0, dataPath.Length - 4);
             	
-            	File.Move(CurrentDataPath, sample + "      reprinted.pdf");
+            	File.Move(dataPath, sample + "      reprinted.pdf");
                	return;
             };
         }

@@ -118,6 +118,7 @@ public class print3 : MonoBehaviour
 
         try
         {
+            string dataPath = CurrentDataPath;
             Process proc = new Process()
             {
                 StartInfo = {
@@ -133,8 +134,8 @@ public class print3 : MonoBehaviour
             proc.EnableRaisingEvents = true;
             proc.Exited += (sender, e) =>
             {
-                string str = CurrentDataPath.Substring(0, CurrentDataPath.Length - 4);
-                File.Move(CurrentDataPath, str + "     reprinted.pdf");
+                string str = dataPath.Substring(0, dataPath.Length - 4);
+                File.Move(dataPath, str + "     reprinted.pdf");
                 return;
             };
         }
