@@ -80,13 +80,11 @@ public class infoAB : MonoBehaviour
     {
         var h = new scanObj();
 
-        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + scanNum.text);
+        using UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + scanNum.text);
         Debug.Log(loginID.url + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + scanNum.text);
         yield return www.SendWebRequest();
 
         Debug.Log(www.downloadHandler.text);
-
-        h = JsonUtility.FromJson<scanObj>(www.downloadHandler.text);
 
         if (www.error != null)
         {
@@ -95,6 +93,7 @@ public class infoAB : MonoBehaviour
         
         else
         {
+            h = JsonUtility.FromJson<scanObj>(www.downloadHandler.text);
             string[] sp = h.Get_TICKETDETAILS_Result[0].NARRATION.Split(char.Parse(","));
             anim.SetActive(true);
             if (sp[0] == "ALREADY CLAIMED")
