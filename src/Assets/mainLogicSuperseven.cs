@@ -210,7 +210,7 @@ public class mainLogicSuperseven: MonoBehaviour {
     public IEnumerator sendInfo(string info){
         resultsInfo resI = new resultsInfo();
         WWWForm form = new WWWForm();
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlThree + "SaveTicket?memberid="+loginID.logedId+"&amount="+mgat.betMoneyTarget.ToString()+info+"&points3=0"+"&points4=0"+"&points5=0"+"&points6=0"+"&points7=0"+"&points8=0"+"&points9=0"+"&points10=0"+"&points11=0"+"&points12=0"+"&points18=0"+"&points16=0"+"&points15=0"+"&points14=0"+"&points13=0"+"&points17=0"+"&points24=0"+"&points22=0"+"&points21=0"+"&points20=0"+"&points19=0"+"&points23=0"+"&points30=0"+"&points28=0"+"&points27=0"+"&points26=0"+"&points25=0"+"&points29=0"+"&points36=0"+"&points34=0"+"&points33=0"+"&points32=0"+"&points31=0"+"&points35=0"+"&points00=0");
+        using UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlThree + "SaveTicket?memberid="+loginID.logedId+"&amount="+mgat.betMoneyTarget.ToString()+info+"&points3=0"+"&points4=0"+"&points5=0"+"&points6=0"+"&points7=0"+"&points8=0"+"&points9=0"+"&points10=0"+"&points11=0"+"&points12=0"+"&points18=0"+"&points16=0"+"&points15=0"+"&points14=0"+"&points13=0"+"&points17=0"+"&points24=0"+"&points22=0"+"&points21=0"+"&points20=0"+"&points19=0"+"&points23=0"+"&points30=0"+"&points28=0"+"&points27=0"+"&points26=0"+"&points25=0"+"&points29=0"+"&points36=0"+"&points34=0"+"&points33=0"+"&points32=0"+"&points31=0"+"&points35=0"+"&points00=0");
         Debug.Log(loginID.urlTwo + "SaveTicket?memberid="+loginID.logedId+"&amount="+mgat.betMoneyTarget.ToString()+info+"&points3=0"+"&points4=0"+"&points5=0"+"&points6=0"+"&points7=0"+"&points8=0"+"&points9=0"+"&points10=0"+"&points11=0"+"&points12=0"+"&points18=0"+"&points16=0"+"&points15=0"+"&points14=0"+"&points13=0"+"&points17=0"+"&points24=0"+"&points22=0"+"&points21=0"+"&points20=0"+"&points19=0"+"&points23=0"+"&points30=0"+"&points28=0"+"&points27=0"+"&points26=0"+"&points25=0"+"&points29=0"+"&points36=0"+"&points34=0"+"&points33=0"+"&points32=0"+"&points31=0"+"&points35=0"+"&points00=0");
         yield return zzz.SendWebRequest();
         if(zzz.error != null){
@@ -320,7 +320,7 @@ public class mainLogicSuperseven: MonoBehaviour {
     {
         takeallTargetObj tato = new takeallTargetObj();
 
-        UnityWebRequest www = UnityWebRequest.Get(loginID.urlThree + "gettakepoints?PlayerID=" + loginID.logedId + "&amount=" + winMoneyNum.ToString());
+        using UnityWebRequest www = UnityWebRequest.Get(loginID.urlThree + "gettakepoints?PlayerID=" + loginID.logedId + "&amount=" + winMoneyNum.ToString());
 
         
         yield return www.SendWebRequest();
@@ -334,7 +334,8 @@ public class mainLogicSuperseven: MonoBehaviour {
         {
 
 
-            buttonLogic.mainMoney += winMoneyNum;
+            tato = JsonUtility.FromJson<takeallTargetObj>(www.downloadHandler.text);
+            buttonLogic.mainMoney += tato.gettakepoints_Result[0].WINAMOUNT;
               oneTime = true;
             
 
