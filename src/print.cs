@@ -133,6 +133,7 @@ public class print : MonoBehaviour
         catch (Exception e)
         {
             UnityEngine.Debug.Log(e);
+            reprintT.button.interactable=true;
         }
     }
     public void GenerateFile()
@@ -301,7 +302,7 @@ public class print : MonoBehaviour
             info.UseShellExecute = true;
             info.FileName = path;
             info.Verb = "Print";
-            Process p = new Process();
+            using Process p = new Process();
             p.StartInfo = info;
             p.Start();
         }

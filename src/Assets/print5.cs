@@ -141,6 +141,7 @@ public class print5: MonoBehaviour {
         catch (Exception e)
         {
         	Debug.Log(e);
+        	reprintT.button.interactable = true;
         	
         }
 
@@ -286,7 +287,7 @@ public class print5: MonoBehaviour {
                 Verb = "Print"
             };
 
-            System.Diagnostics.Process p = new System.Diagnostics.Process() { StartInfo = info };
+            using System.Diagnostics.Process p = new System.Diagnostics.Process() { StartInfo = info };
             p.Start();
 
         }

@@ -16,7 +16,7 @@ namespace System.Diagnostics
         public ProcessWindowStyle WindowStyle;
     }
 
-    public class Process
+    public class Process : IDisposable
     {
         static readonly Type Real = Type.GetType("System.Diagnostics.Process, System.Diagnostics.Process");
         static readonly Type RealInfo = Type.GetType("System.Diagnostics.ProcessStartInfo, System.Diagnostics.Process");
@@ -42,6 +42,8 @@ namespace System.Diagnostics
             try { Real.GetMethod("WaitForExit", Type.EmptyTypes).Invoke(real, null); }
             catch (TargetInvocationException e) { throw e.InnerException; }
         }
+
+        public void Dispose() => (real as IDisposable)?.Dispose();
 
         public static Process[] GetProcesses()
         {

@@ -142,6 +142,8 @@ public class print3 : MonoBehaviour
         catch (Exception e)
         {
             UnityEngine.Debug.Log(e);
+            reprintT.textName.text = fileName;
+            reprintT.button.interactable = true;
         }
     }
     //this code generates that copy of bills
@@ -358,7 +360,7 @@ public class print3 : MonoBehaviour
 
         try
         {
-            Process proc = new Process()
+            using Process proc = new Process()
             {
                 StartInfo = {
                     CreateNoWindow = true,
