@@ -97,7 +97,7 @@ public class DoubleWheelFunTargetTests
         Assert.All(w.moneyclass, c => Assert.Equal(0f, c.money));
         string pdf = Directory.GetFiles(play.Data + "/printHistory/sorat").Single();
         Assert.StartsWith("1000001(", Path.GetFileName(pdf));
-        Assert.True(File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));
+        play.Until(() => File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));   // the game does not wait for the printer
         string text = PdfText(pdf);
         foreach (string s in new[] { "Draw Time :" + w.nextDraw.text, "Ticket Number : 2S1000001", "10", "20", "Qty : 40" })
             Assert.Contains(s, text);

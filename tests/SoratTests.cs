@@ -114,7 +114,7 @@ public class SoratTests : IDisposable
         string text = PdfText(pdf);
         Assert.Contains("Ticket Number : 2S" + ticket, text);
         Assert.Contains("Qty : 40", text);
-        Assert.True(File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));
+        play.Until(() => File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));   // the game does not wait for the printer
         Assert.Equal(9960f, Balance(play));
         Assert.Equal(ticket, play.Script<allval>().lastsorat);
         Assert.True(w.deleteButton.interactable && w.repeat.interactable);
@@ -149,8 +149,40 @@ public class SoratTests : IDisposable
         play.Until(() => Pdfs(play, "sorat").Any(f => f.EndsWith(second + "(" + w.dateValue5.ToString("h_mm") + "(100(  reprinted.pdf")));
         play.Run("click closePrint");
         Assert.False(w.reprintObj.activeSelf);
-        Assert.Equal(2, Directory.GetFiles(play.Spool).Length);
+        play.Until(() => Directory.GetFiles(play.Spool).Length == 2);
         Assert.Equal("", errors.ToString());
+    }
+
+    [Fact]
+    public void TheGameRunsOnWhileTheTicketIsPrinting()
+    {
+        using Play play = new Play();
+        string printer = Path.Combine(Path.GetDirectoryName(play.Data), "slowPrinter"), path = Environment.GetEnvironmentVariable("PATH");
+        Directory.CreateDirectory(printer);
+        File.WriteAllText(Path.Combine(printer, "xdg-open"), "#!/bin/sh\nsleep 3\nmkdir -p \"$PRINTER_SPOOL\" && cp -- \"$1\" \"$PRINTER_SPOOL/\"\n");
+        File.SetUnixFileMode(Path.Combine(printer, "xdg-open"), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        Environment.SetEnvironmentVariable("PATH", printer + ":" + path);   // a printer that takes 3 s
+        try
+        {
+            wheelRotation w = Open(play, 2);
+            play.Run("click chips/tenCoins\nclick board/3\nclick saveButton");
+            play.Until(() => w.prevTransaction.text != "" && w.saveButton.interactable);
+            string printed = Path.Combine(play.Spool, Path.GetFileName(Assert.Single(Pdfs(play, "sorat"))));
+            Assert.False(File.Exists(printed));
+            play.Until(() => File.Exists(printed));
+        }
+        finally { Environment.SetEnvironmentVariable("PATH", path); }
+    }
+
+    [Fact]
+    public void AReprintClosedAtOnceStillMarksItsPdf()
+    {
+        using Play play = new Play();
+        wheelRotation w = Open(play, 2);
+        play.Run("click chips/tenCoins\nclick board/5\nclick saveButton");
+        play.Until(() => w.prevTransaction.text != "" && w.saveButton.interactable);
+        play.Run("click Reprint\nclick reprintPanel/" + w.Print.reprintObj[0].name + "\nclick ReprintButton\nclick closePrint");
+        play.Until(() => Pdfs(play, "sorat").Any(f => f.EndsWith("  reprinted.pdf")));
     }
 
     [Fact]

@@ -135,6 +135,7 @@ public class printSorat : MonoBehaviour
 
         try
             {
+                string printedPath = CurrentDataPath;
                 Process p = new Process()
                 {
                     StartInfo = new ProcessStartInfo()
@@ -150,9 +151,9 @@ public class printSorat : MonoBehaviour
                 p.EnableRaisingEvents = true;
                 p.Exited += (sender,e)=>{
 
-                    string help = CurrentDataPath.Substring(0,(CurrentDataPath.Length)-4);
+                    string help = printedPath.Substring(0,(printedPath.Length)-4);
 
-                    File.Move(CurrentDataPath, help + "  reprinted.pdf");
+                    File.Move(printedPath, help + "  reprinted.pdf");
                 
                 };
             }
@@ -382,7 +383,6 @@ public class printSorat : MonoBehaviour
                     }
                 };
                 p.Start();
-                p.WaitForExit();
                 
             }
             
