@@ -150,6 +150,20 @@ public class DoubleWheelFunTargetTests
     }
 
     [Fact]
+    public void ALastResultRequestThatFailsAtTheDrawShowsTheSlowConnectionNoticeAndIsSentAgain()
+    {
+        using Play play = new Play();
+        webglDoubleWheel w = OpenWheel(play);
+        play.AdvanceServer((int)(NextDraw(play) - DateTime.Now).TotalSeconds + 2);
+        play.Offline();
+        play.Until(() => w.slowCoonection.activeSelf, 10, 1f);
+        play.Offline(false);
+        play.Until(() => !w.slowCoonection.activeSelf);
+        play.Until(() => !w.rotate && !w.resetOptiOne && !w.resetOptiTwo, 10, 0.04f);
+        AssertRingsOn(w, LastDraw(play).GetProperty("result").GetString());
+    }
+
+    [Fact]
     public void ScanTellsATicketsStateAndClaimCreditsItsWinOnce()
     {
         using Play play = new Play();
@@ -207,7 +221,7 @@ public class DoubleWheelFunTargetTests
     }
 
     [Fact]
-    public void UnsentBetsAreTakenBackTenSecondsBeforeTheDrawAndF7ClearsWhileF6Saves()
+    public void UnsentBetsAreTakenBackTenSecondsBeforeTheDrawAndF7AndF6DoNothingFromThen()
     {
         using Play play = new Play();
         webglDoubleWheel w = OpenWheel(play);
@@ -217,11 +231,27 @@ public class DoubleWheelFunTargetTests
         Assert.Equal(0f, w.moneyclass[5].money);
         Assert.Equal("10000", w.mainMoneytext.text);
         play.Run("click 06\nkey F7\nwait 0.1");
+        Assert.Equal(10f, w.moneyclass[6].money);
+        play.Run("key F6\nwait 0.1");
+        Assert.True(w.saveButton.interactable && !w.deleteButton.interactable);   // nothing sent
+    }
+
+    [Fact]
+    public void F7ClearsF6SavesAndABetPlacedAfterASavedTicketIsTakenBackTenSecondsBeforeTheDraw()
+    {
+        using Play play = new Play();
+        webglDoubleWheel w = OpenWheel(play);
+        play.Run("click tenCoins\nclick 06\nkey F7\nwait 0.1");
         Assert.Equal(0f, w.moneyclass[6].money);
         Assert.Equal(10000f, w.mainMoney);
         play.Run("click 08\nkey F6");
         play.Until(() => w.deleteButton.interactable);
         Assert.Contains("9990", play.Get("/gameapi.example/Home/GetSP_GET_POINT_BALANCE/?username=1001"));
+        play.Run("click 05");
+        play.Until(() => w.milli < 9.5, 10, 1f);
+        play.Wait(0.1f);
+        Assert.Equal(0f, w.moneyclass[5].money);
+        Assert.Equal("9990", w.mainMoneytext.text);
     }
 
     [Fact]
@@ -238,15 +268,30 @@ public class DoubleWheelFunTargetTests
     }
 
     [Fact]
+    public void ChipsAndTwoTimesStopAtTheBalance()
+    {
+        using Play play = new Play();
+        webglDoubleWheel w = OpenWheel(play, "1002", "5678");
+        play.Run("click fiveHundredCoins\nclick 01\nclick 02");
+        Assert.Equal(new[] { 500f, 0f }, new[] { w.moneyclass[1].money, w.moneyclass[2].money });
+        play.Run("click twoTimes");
+        Assert.Equal(500f, w.moneyclass[1].money);
+        Assert.Equal("0", w.mainMoneytext.text);
+    }
+
+    [Fact]
     public void ATicketTheServerRefusesIsNotPrintedAndCannotBeDeleted()
     {
         using Play play = new Play();
         webglDoubleWheel w = OpenWheel(play, "1002", "5678");
-        play.Run("click fiveHundredCoins\nclick 01\nclick 02\nclick saveButton");
+        play.Run("click fiveHundredCoins\nclick 01");
+        play.Get("/ftapi.gamehost-one.example/Home/SaveTicket?memberid=1002&amount=100&points1=100");   // 100 spent elsewhere meanwhile
+        play.Run("click saveButton");
         play.Until(() => w.saveButton.interactable);
         Assert.False(w.deleteButton.interactable || w.repeat.interactable);
         Assert.Empty(Directory.GetFiles(play.Data + "/printHistory/sorat"));
-        Assert.Contains("500", play.Get("/gameapi.example/Home/GetSP_GET_POINT_BALANCE/?username=1002"));
+        Assert.Equal("500", w.mainMoneytext.text);   // the refused stake is back
+        Assert.Contains("400", play.Get("/gameapi.example/Home/GetSP_GET_POINT_BALANCE/?username=1002"));
     }
 
     // ---------------- Fun Target ----------------

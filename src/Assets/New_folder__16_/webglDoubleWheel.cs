@@ -343,11 +343,11 @@ public class webglDoubleWheel : MonoBehaviour
     {
 
 
-        if (Input.GetKeyDown(KeyCode.F6) && timer > 11 && saveButton.interactable)
+        if (Input.GetKeyDown(KeyCode.F6) && milli > 11 && saveButton.interactable)
         {
             showList();
         }
-        if (Input.GetKeyDown(KeyCode.F7) && timer > 11 && saveButton.interactable)
+        if (Input.GetKeyDown(KeyCode.F7) && milli > 11 && saveButton.interactable)
         {
             clearMoney();
         }
@@ -749,7 +749,7 @@ public class webglDoubleWheel : MonoBehaviour
     {
         moneyClass moneyClassRef = EventSystem.current.currentSelectedGameObject.GetComponent<moneyClass>();
         moneyClassRef.limiter += chipMoney;
-        if (moneyClassRef.limiter < 5001)
+        if (moneyClassRef.limiter < 5001 && mainMoney - chipMoney >= 0)
         {
             moneyClassRef.money += chipMoney;
             moneyClassRef.buttonImage.color = color;
@@ -774,7 +774,7 @@ public class webglDoubleWheel : MonoBehaviour
     public void assignMoneyExternal(moneyClass moneyC)
     {
         moneyC.limiter += chipMoney;
-        if (moneyC.limiter < 5001)
+        if (moneyC.limiter < 5001 && mainMoney - chipMoney >= 0)
         {
             moneyC.money += chipMoney;
             moneyC.buttonImage.color = color;
@@ -850,7 +850,7 @@ public class webglDoubleWheel : MonoBehaviour
                 moneyclass[i].limiter = moneyclass[i].money;
             }
         }
-        if (mainMoney - betCalc >= 0)
+        if (mainMoney > 0 && mainMoney - betCalc >= 0)
         {
             for (int i = 0; i < moneyclass.Length; i++)
             {
@@ -1080,7 +1080,7 @@ public class webglDoubleWheel : MonoBehaviour
             marble.transform.rotation = Quaternion.Euler(0, 0, rotateHelp[resultNum]);
             if (sceneName == "newWheel")
             {
-                marbleTwo.transform.rotation = Quaternion.Euler(0, 0, rotateHelpTwo[resultNum]);
+                marbleTwo.transform.rotation = Quaternion.Euler(0, 0, rotateHelpTwo[resultNumTwo]);
             }
             touchDisable.SetActive(false);
             winCheck();
@@ -1096,7 +1096,6 @@ public class webglDoubleWheel : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username="+loginID.logedId + "&usercode="+loginID.logedId);
         Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.urlFour + "&usercode="+ loginID.logedId);
         yield return www.SendWebRequest();
-        ticketInfoclass = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
         {
             if (www.error != null)
             {
@@ -1105,6 +1104,7 @@ public class webglDoubleWheel : MonoBehaviour
             }
             else
             {
+                ticketInfoclass = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
                 ticketNumprint = ticketInfoclass.SaveTicket_Generatenew2_result[0].Ticket_Number;
                 Debug.Log(www.downloadHandler.text);
                 ticketNumLength = ticketNumprint.Length + 2;
@@ -1121,7 +1121,6 @@ public class webglDoubleWheel : MonoBehaviour
         www.timeout = 4;
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        balanceclass = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
         {
             if (www.error != null)
             {
@@ -1130,6 +1129,7 @@ public class webglDoubleWheel : MonoBehaviour
             }
             else
             {
+                balanceclass = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
                 mainMoney = balanceclass.api_result[0].BALANCE_POINTS;
                 mainMoneytext.text = mainMoney.ToString("f0");
             }
@@ -1145,7 +1145,6 @@ public class webglDoubleWheel : MonoBehaviour
         yield return www.SendWebRequest();
         string apijson = "{\"api_result\":" + www.downloadHandler.text + "}";
         Debug.Log(apijson);
-        lastFiveClass = JsonUtility.FromJson<lastfiveObj>(apijson);
         {
             if (www.error != null)
             {
@@ -1155,6 +1154,7 @@ public class webglDoubleWheel : MonoBehaviour
             }
             else
             {
+                lastFiveClass = JsonUtility.FromJson<lastfiveObj>(apijson);
                 slowCoonection.SetActive(false);
                 Debug.Log(www.downloadHandler.text);
                 string numRandom = "";
@@ -1270,8 +1270,10 @@ public class webglDoubleWheel : MonoBehaviour
                         else
                         {
                             saveButton.interactable = true;
+                            mainMoney += betMoney;
                         }
                         cancelLocal();
+                        submitBet = false;
                         if (timer > 12)
                         {
 
@@ -1288,13 +1290,13 @@ public class webglDoubleWheel : MonoBehaviour
     {
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Logoutapp/?playerid=" + loginID.logedId);
         yield return www.SendWebRequest();
-        logoutObj valobj = JsonUtility.FromJson<logoutObj>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
         }
         else
         {
+            logoutObj valobj = JsonUtility.FromJson<logoutObj>(www.downloadHandler.text);
             Debug.Log("ran");
             if (valobj.Logoutapp_Result[0].Message == "Logout")
             {
@@ -1310,7 +1312,6 @@ public class webglDoubleWheel : MonoBehaviour
 
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        cancelBetArrayOf = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
         {
             if (www.error != null)
             {
@@ -1318,6 +1319,7 @@ public class webglDoubleWheel : MonoBehaviour
             }
             else
             {
+                cancelBetArrayOf = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
                 string result;
 
                 result = Print.path.Substring(0, Print.path.Length - 4);
@@ -1339,11 +1341,18 @@ public class webglDoubleWheel : MonoBehaviour
         Debug.Log(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + Info.scanNum.text.Substring(2));
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + Info.scanNum.text.Substring(2));
         yield return www.SendWebRequest();
-        claimPointsArrayOf = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
-        Debug.Log(www.downloadHandler.text);
+        if (www.error != null)
+        {
+            Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            claimPointsArrayOf = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
+            Debug.Log(www.downloadHandler.text);
 
-        mainMoney = claimPointsArrayOf.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-        mainMoneytext.text = mainMoney.ToString();
+            mainMoney = claimPointsArrayOf.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+            mainMoneytext.text = mainMoney.ToString();
+        }
 
         Info.scanNum.text = "";
     }
@@ -1354,13 +1363,13 @@ public class webglDoubleWheel : MonoBehaviour
         www.timeout = 4;
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        boolBool = JsonUtility.FromJson<statusBool>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
         }
         else
         {
+            boolBool = JsonUtility.FromJson<statusBool>(www.downloadHandler.text);
             string currentGame = "RoyalMobilePC";
             for (int i = 0; i < boolBool.games.Length; i++)
             {
@@ -1387,7 +1396,6 @@ public class webglDoubleWheel : MonoBehaviour
         Debug.Log("https://gameapi.example/Home/Fun_GET_sp_searchresult_datewise?drawdate1=" + day1 + "/" + month.options[month.value].text + "/20" + (year.options[year.value].text));
         yield return www.SendWebRequest();
         string apijson = "{\"api_result\":" + www.downloadHandler.text + "}";
-        listValue = JsonUtility.FromJson<resultsApi>(apijson);
         Debug.Log(apijson);
         
         if (www.error != null)
@@ -1398,6 +1406,7 @@ public class webglDoubleWheel : MonoBehaviour
         }
         else
         {
+            listValue = JsonUtility.FromJson<resultsApi>(apijson);
             foreach (Transform child in indiParent.transform)
             {
                 GameObject.Destroy(child.gameObject);
