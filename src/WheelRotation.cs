@@ -214,11 +214,11 @@ public class wheelRotation : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(Input.GetKeyDown(KeyCode.F6)&&timer>11&&saveButton.interactable)
+        if(Input.GetKeyDown(KeyCode.F6)&&milli>11&&saveButton.interactable)
         {
             showList();
         }
-        if (Input.GetKeyDown(KeyCode.F7) && timer > 11 && saveButton.interactable) 
+        if (Input.GetKeyDown(KeyCode.F7) && milli > 11 && saveButton.interactable) 
         {
             clearMoney();
         }
@@ -723,7 +723,7 @@ public class wheelRotation : MonoBehaviour
         moneyClass number = EventSystem.current.currentSelectedGameObject.GetComponent<moneyClass>();
 
         number.limiter += chipMoney;
-        if (number.limiter < 5001)
+        if (number.limiter < 5001 && mainMoney - chipMoney >= 0)
         {
             number.money += chipMoney;
             number.buttonImage.color = color;
@@ -754,7 +754,7 @@ public class wheelRotation : MonoBehaviour
     public void assignMoneyExternal(moneyClass moneyC)
     {
         moneyC.limiter += chipMoney;
-        if (moneyC.limiter < 5001)
+        if (moneyC.limiter < 5001 && mainMoney - chipMoney >= 0)
         {
             moneyC.money += chipMoney;
             moneyC.buttonImage.color = color;
@@ -847,7 +847,7 @@ public class wheelRotation : MonoBehaviour
         }
 
 
-        if (mainMoney - lastbetx2 >= 0)
+        if (mainMoney > 0 && mainMoney - lastbetx2 >= 0)
         {
             for (int i = 0; i < moneyclass.Length; i++)
             {
@@ -897,7 +897,7 @@ public class wheelRotation : MonoBehaviour
                 int rand = UnityEngine.Random.Range(0, 12);
                 while (tempList.Contains(rand))
                 {
-                    rand = UnityEngine.Random.Range(1, 12);
+                    rand = UnityEngine.Random.Range(0, 12);
                 }
                 tempList.Add(rand);
                 moneyclass[rand].limiter += chipMoney;
@@ -1189,8 +1189,6 @@ public class wheelRotation : MonoBehaviour
         UnityEngine.Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.urlFour + "&usercode=" + loginID.logedId);
         yield return zzz.SendWebRequest();
 
-        ticketnum = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
-
         if (zzz.error != null)
         {
             UnityEngine.Debug.Log("Error" + zzz.error);
@@ -1198,6 +1196,7 @@ public class wheelRotation : MonoBehaviour
         }
         else
         {
+            ticketnum = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
             ticketNumprint = ticketnum.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length + 2;
             UnityEngine.Debug.Log(zzz.downloadHandler.text);
@@ -1217,7 +1216,6 @@ public class wheelRotation : MonoBehaviour
         www.timeout = 4;
             yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        balanceall = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
         
 
             if (www.error != null)
@@ -1227,6 +1225,7 @@ public class wheelRotation : MonoBehaviour
         }
             else
             {
+                balanceall = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
                 mainMoney = balanceall.api_result[0].BALANCE_POINTS;
                 mainMoneytext.text = mainMoney.ToString("f0");
             }
@@ -1243,7 +1242,6 @@ public class wheelRotation : MonoBehaviour
 
         www.timeout = 4;
         yield return www.SendWebRequest();
-        lastfive = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
 
         if (www.error != null)
         {
@@ -1252,6 +1250,7 @@ public class wheelRotation : MonoBehaviour
         }
         else
         {
+            lastfive = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
             UnityEngine.Debug.Log(www.downloadHandler.text);
 
             mainMoneytext.text = mainMoney.ToString("f0");
@@ -1397,9 +1396,10 @@ public class wheelRotation : MonoBehaviour
                 {
                     saveButton.interactable = true;
                     prevTransaction.text = "Ticket Not Saved";
+                    mainMoney += betMoney;
                 }
                 cancelLocal();
-                if (timer > 12)
+                if (milli > 12)
                 {
                     touchDisable.SetActive(false);
                 }
@@ -1413,7 +1413,6 @@ public class wheelRotation : MonoBehaviour
 
         UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "Logoutapp/?playerid=" + loginID.logedId);
         yield return zzz.SendWebRequest();
-        logoutObj logout = JsonUtility.FromJson<logoutObj>(zzz.downloadHandler.text);
 
         if (zzz.error != null)
         {
@@ -1422,6 +1421,7 @@ public class wheelRotation : MonoBehaviour
         }
         else
         {
+            logoutObj logout = JsonUtility.FromJson<logoutObj>(zzz.downloadHandler.text);
             UnityEngine.Debug.Log("ran");
             if (logout.Logoutapp_Result[0].Message == "Logout")
             {
@@ -1441,7 +1441,6 @@ public class wheelRotation : MonoBehaviour
         yield return www.SendWebRequest();
 
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        cancelbet = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
 
         if (www.error != null)
         {
@@ -1449,6 +1448,7 @@ public class wheelRotation : MonoBehaviour
         }
         else
         {
+            cancelbet = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
             string justpath = Print.path.Substring(0, Print.path.Length - 4);
 
             System.IO.File.Move(Print.path, justpath + "  deleted.pdf");
@@ -1475,11 +1475,18 @@ public class wheelRotation : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + Info.scanNum.text.Substring(2));
 
         yield return www.SendWebRequest();
-        claim = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
+        if (www.error != null)
+        {
+            UnityEngine.Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            claim = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
 
-        UnityEngine.Debug.Log(www.downloadHandler.text);
-        mainMoney = claim.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-        mainMoneytext.text = mainMoney.ToString();
+            UnityEngine.Debug.Log(www.downloadHandler.text);
+            mainMoney = claim.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+            mainMoneytext.text = mainMoney.ToString();
+        }
         Info.scanNum.text = "";
 
     }
@@ -1493,7 +1500,6 @@ public class wheelRotation : MonoBehaviour
         yield return www.SendWebRequest();
 
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        statify = JsonUtility.FromJson<statusBool>(www.downloadHandler.text);
 
         if (www.error != null)
         {
@@ -1501,6 +1507,7 @@ public class wheelRotation : MonoBehaviour
         }
         else
         {
+            statify = JsonUtility.FromJson<statusBool>(www.downloadHandler.text);
             string gameN = "RoyalMobilePC";
             for (int i = 0; i < statify.games.Length; i++)
             {
@@ -1569,7 +1576,6 @@ public class wheelRotation : MonoBehaviour
         UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
         UnityEngine.Debug.Log(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
         yield return zzz.SendWebRequest();
-        dateResults = JsonUtility.FromJson<resultsApi>(zzz.downloadHandler.text);
 
         if (zzz.error != null)
         {
@@ -1579,6 +1585,7 @@ public class wheelRotation : MonoBehaviour
         }
         else
         {
+            dateResults = JsonUtility.FromJson<resultsApi>(zzz.downloadHandler.text);
             UnityEngine.Debug.Log(zzz.downloadHandler.text);
 
             dateClear.text = "20" + year.options[year.value].text + " - " + month.options[month.value].text + " - " + day.options[day.value].text;
@@ -1594,7 +1601,7 @@ public class wheelRotation : MonoBehaviour
             {
                 GameObject instobj = Instantiate(indiObj, indiParent);
                 indiResultAtwo insta = instobj.GetComponent<indiResultAtwo>();
-                insta.nums.text = dateResults.api_result[i].drawtime + " " + winType;
+                insta.nums.text = dateResults.api_result[i].drawtime + " " + dateResults.api_result[i].wintype;
                 insta.image.sprite = Info.imageRef[int.Parse(dateResults.api_result[i].result.Substring(4, 2))];
             }
         }

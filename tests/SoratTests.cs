@@ -289,6 +289,19 @@ public class SoratTests : IDisposable
     }
 
     [Fact]
+    public void ResultsByDateShowEachDrawsOwnWinType()
+    {
+        using Play play = new Play();
+        wheelRotation w = Open(play, 2);
+        play.Run("click openResults");
+        play.Until(() => w.indiParent.childCount > 0);
+        JsonElement rows = JsonDocument.Parse(play.Get("/api2.wheel-draws.example/Home/Fun_GET_sp_searchresult_datewise?DRAWDATE1="
+            + DateTime.Now.ToString("yyyy-MM-dd"))).RootElement.GetProperty("api_result");
+        Assert.All(Enumerable.Range(0, rows.GetArrayLength()), i => Assert.Equal(rows[i].GetProperty("drawtime").GetString() + " "
+            + rows[i].GetProperty("wintype").GetString(), w.indiParent.GetChild(i).GetComponent<indiResultAtwo>().nums.text));
+    }
+
+    [Fact]
     public void NewWheelStopsBothRingsOnTheDrawnNumberShowsTheMultiplierAndPrintsLuckyWheelTickets()
     {
         using Play play = new Play();
@@ -339,13 +352,28 @@ public class SoratTests : IDisposable
     {
         using Play play = new Play();
         wheelRotation w = Open(play, 2, "1002", "5678");
-        play.Run("click chips/thousandCoins\nclick board/1\nclick saveButton");
+        play.Run("click chips/fiveHundredCoins\nclick board/1");
+        play.Get("/ftapi.gamehost-one.example/Home/SaveTicket?memberid=1002&amount=100&points1=100");   // 100 spent elsewhere meanwhile
+        play.Run("click saveButton");
         play.Until(() => w.prevTransaction.text != "" && w.saveButton.interactable);
         Assert.Equal("Ticket Not Saved", w.prevTransaction.text);
         Assert.Empty(Pdfs(play, "sorat"));
         Assert.Equal(0f, w.betMoney);
-        Assert.Equal(500f, JsonDocument.Parse(play.Get("/api2.wheel-draws.example/Home/GetSP_GET_POINT_BALANCE/?username=1002"))
+        Assert.Equal(500f, w.mainMoney);   // the refused stake is back
+        Assert.Equal(400f, JsonDocument.Parse(play.Get("/api2.wheel-draws.example/Home/GetSP_GET_POINT_BALANCE/?username=1002"))
             .RootElement.GetProperty("api_result")[0].GetProperty("BALANCE_POINTS").GetSingle());
+    }
+
+    [Fact]
+    public void ASaveThatCannotReachTheServerGoesToTheSlowConnectionLogin()
+    {
+        using Play play = new Play();
+        wheelRotation w = Open(play, 2);
+        play.Run("click chips/tenCoins\nclick board/3");
+        play.Offline();
+        play.Run("click saveButton");
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
     }
 
     [Fact]
@@ -365,5 +393,17 @@ public class SoratTests : IDisposable
         Assert.Equal(new[] { 2000f, 0f, 0f }, w.moneyclass.Take(3).Select(c => c.money));
         Assert.Equal(8000f, w.mainMoney);
         Assert.Equal(2000f, w.betMoney);
+    }
+
+    [Fact]
+    public void ChipsAndTwoTimesStopAtTheBalance()
+    {
+        using Play play = new Play();
+        wheelRotation w = Open(play, 2, "1002", "5678");
+        play.Run("click chips/fiveHundredCoins\nclick board/1\nclick board/2");
+        Assert.Equal(new[] { 500f, 0f }, new[] { w.moneyclass[1].money, w.moneyclass[2].money });
+        play.Run("click twoTimes");
+        Assert.Equal(500f, w.moneyclass[1].money);
+        Assert.Equal(0f, w.mainMoney);
     }
 }
