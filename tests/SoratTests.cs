@@ -164,9 +164,7 @@ public class SoratTests : IDisposable
         Environment.SetEnvironmentVariable("PATH", printer + ":" + path);   // a printer that takes 3 s
         try
         {
-            wheelRotation w = Open(play, 2);
-            play.Run("click chips/tenCoins\nclick board/3\nclick saveButton");
-            play.Until(() => w.prevTransaction.text != "" && w.saveButton.interactable);
+            SaveAllCells(play, Open(play, 2));
             string printed = Path.Combine(play.Spool, Path.GetFileName(Assert.Single(Pdfs(play, "sorat"))));
             Assert.False(File.Exists(printed));
             play.Until(() => File.Exists(printed));
@@ -179,8 +177,7 @@ public class SoratTests : IDisposable
     {
         using Play play = new Play();
         wheelRotation w = Open(play, 2);
-        play.Run("click chips/tenCoins\nclick board/5\nclick saveButton");
-        play.Until(() => w.prevTransaction.text != "" && w.saveButton.interactable);
+        SaveAllCells(play, w);
         play.Run("click Reprint\nclick reprintPanel/" + w.Print.reprintObj[0].name + "\nclick ReprintButton\nclick closePrint");
         play.Until(() => Pdfs(play, "sorat").Any(f => f.EndsWith("  reprinted.pdf")));
     }
