@@ -114,7 +114,7 @@ public class SoratTests : IDisposable
         string text = PdfText(pdf);
         Assert.Contains("Ticket Number : 2S" + ticket, text);
         Assert.Contains("Qty : 40", text);
-        Assert.True(File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));
+        play.Until(() => File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));   // the game does not wait for the printer
         Assert.Equal(9960f, Balance(play));
         Assert.Equal(ticket, play.Script<allval>().lastsorat);
         Assert.True(w.deleteButton.interactable && w.repeat.interactable);
@@ -149,8 +149,37 @@ public class SoratTests : IDisposable
         play.Until(() => Pdfs(play, "sorat").Any(f => f.EndsWith(second + "(" + w.dateValue5.ToString("h_mm") + "(100(  reprinted.pdf")));
         play.Run("click closePrint");
         Assert.False(w.reprintObj.activeSelf);
-        Assert.Equal(2, Directory.GetFiles(play.Spool).Length);
+        play.Until(() => Directory.GetFiles(play.Spool).Length == 2);
         Assert.Equal("", errors.ToString());
+    }
+
+    [Fact]
+    public void TheGameRunsOnWhileTheTicketIsPrinting()
+    {
+        using Play play = new Play();
+        string printer = Path.Combine(Path.GetDirectoryName(play.Data), "slowPrinter"), path = Environment.GetEnvironmentVariable("PATH");
+        Directory.CreateDirectory(printer);
+        File.WriteAllText(Path.Combine(printer, "xdg-open"), "#!/bin/sh\nsleep 3\nmkdir -p \"$PRINTER_SPOOL\" && cp -- \"$1\" \"$PRINTER_SPOOL/\"\n");
+        File.SetUnixFileMode(Path.Combine(printer, "xdg-open"), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        Environment.SetEnvironmentVariable("PATH", printer + ":" + path);   // a printer that takes 3 s
+        try
+        {
+            SaveAllCells(play, Open(play, 2));
+            string printed = Path.Combine(play.Spool, Path.GetFileName(Assert.Single(Pdfs(play, "sorat"))));
+            Assert.False(File.Exists(printed));
+            play.Until(() => File.Exists(printed));
+        }
+        finally { Environment.SetEnvironmentVariable("PATH", path); }
+    }
+
+    [Fact]
+    public void AReprintClosedAtOnceStillMarksItsPdf()
+    {
+        using Play play = new Play();
+        wheelRotation w = Open(play, 2);
+        SaveAllCells(play, w);
+        play.Run("click Reprint\nclick reprintPanel/" + w.Print.reprintObj[0].name + "\nclick ReprintButton\nclick closePrint");
+        play.Until(() => Pdfs(play, "sorat").Any(f => f.EndsWith("  reprinted.pdf")));
     }
 
     [Fact]
@@ -257,6 +286,19 @@ public class SoratTests : IDisposable
     }
 
     [Fact]
+    public void ResultsByDateShowEachDrawsOwnWinType()
+    {
+        using Play play = new Play();
+        wheelRotation w = Open(play, 2);
+        play.Run("click openResults");
+        play.Until(() => w.indiParent.childCount > 0);
+        JsonElement rows = JsonDocument.Parse(play.Get("/api2.wheel-draws.example/Home/Fun_GET_sp_searchresult_datewise?DRAWDATE1="
+            + DateTime.Now.ToString("yyyy-MM-dd"))).RootElement.GetProperty("api_result");
+        Assert.All(Enumerable.Range(0, rows.GetArrayLength()), i => Assert.Equal(rows[i].GetProperty("drawtime").GetString() + " "
+            + rows[i].GetProperty("wintype").GetString(), w.indiParent.GetChild(i).GetComponent<indiResultAtwo>().nums.text));
+    }
+
+    [Fact]
     public void NewWheelStopsBothRingsOnTheDrawnNumberShowsTheMultiplierAndPrintsLuckyWheelTickets()
     {
         using Play play = new Play();
@@ -307,13 +349,28 @@ public class SoratTests : IDisposable
     {
         using Play play = new Play();
         wheelRotation w = Open(play, 2, "1002", "5678");
-        play.Run("click chips/thousandCoins\nclick board/1\nclick saveButton");
+        play.Run("click chips/fiveHundredCoins\nclick board/1");
+        play.Get("/ftapi.gamehost-one.example/Home/SaveTicket?memberid=1002&amount=100&points1=100");   // 100 spent elsewhere meanwhile
+        play.Run("click saveButton");
         play.Until(() => w.prevTransaction.text != "" && w.saveButton.interactable);
         Assert.Equal("Ticket Not Saved", w.prevTransaction.text);
         Assert.Empty(Pdfs(play, "sorat"));
         Assert.Equal(0f, w.betMoney);
-        Assert.Equal(500f, JsonDocument.Parse(play.Get("/api2.wheel-draws.example/Home/GetSP_GET_POINT_BALANCE/?username=1002"))
+        Assert.Equal(500f, w.mainMoney);   // the refused stake is back
+        Assert.Equal(400f, JsonDocument.Parse(play.Get("/api2.wheel-draws.example/Home/GetSP_GET_POINT_BALANCE/?username=1002"))
             .RootElement.GetProperty("api_result")[0].GetProperty("BALANCE_POINTS").GetSingle());
+    }
+
+    [Fact]
+    public void ASaveThatCannotReachTheServerGoesToTheSlowConnectionLogin()
+    {
+        using Play play = new Play();
+        wheelRotation w = Open(play, 2);
+        play.Run("click chips/tenCoins\nclick board/3");
+        play.Offline();
+        play.Run("click saveButton");
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
     }
 
     [Fact]
@@ -333,5 +390,17 @@ public class SoratTests : IDisposable
         Assert.Equal(new[] { 2000f, 0f, 0f }, w.moneyclass.Take(3).Select(c => c.money));
         Assert.Equal(8000f, w.mainMoney);
         Assert.Equal(2000f, w.betMoney);
+    }
+
+    [Fact]
+    public void ChipsAndTwoTimesStopAtTheBalance()
+    {
+        using Play play = new Play();
+        wheelRotation w = Open(play, 2, "1002", "5678");
+        play.Run("click chips/fiveHundredCoins\nclick board/1\nclick board/2");
+        Assert.Equal(new[] { 500f, 0f }, new[] { w.moneyclass[1].money, w.moneyclass[2].money });
+        play.Run("click twoTimes");
+        Assert.Equal(500f, w.moneyclass[1].money);
+        Assert.Equal(0f, w.mainMoney);
     }
 }
