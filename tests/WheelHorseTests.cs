@@ -92,6 +92,19 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void WheelOpenedOfflineGoesToTheSlowConnectionLogin()
+    {
+        using Play p = new Play();
+        p.Login();
+        p.Offline();
+        p.Load(5);
+        p.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        p.Offline(false);
+        p.Frames(1);
+        Assert.Equal("Slow Connection Detected", T("networkErrortext")); // the balance request's error branch
+    }
+
+    [Fact]
     public void WheelBetIsSavedDebitedPrintedWithPrefix()
     {
         using Play p = Open(5);
@@ -106,6 +119,18 @@ public class WheelHorseTests
         Assert.Contains("2W" + ticket, text);
         foreach (string row in new[] { "3 20", "5 10", "7 50", "Qty : 80" }) Assert.Contains(row, text);
         p.Until(() => File.Exists(Path.Combine(p.Spool, pdf)));
+    }
+
+    [Fact]
+    public void WheelBetSentOfflineGoesToTheSlowConnectionLogin()
+    {
+        using Play p = Open(5);
+        mainLogicATwoWheel1 w = W(p);
+        p.Offline();
+        p.Run("click tenCoins\nclick board/3\nkey F6");
+        p.Until(() => SceneManager.GetActiveScene().name == "loginSlow" || w.timer < 60); // well before the draw's own requests
+        p.Offline(false);
+        Assert.Equal("loginSlow", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -175,6 +200,21 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void WheelLastResultsFailingAfterATakeGoToTheSlowConnectionLogin()
+    {
+        using Play p = Open(5);
+        mainLogicATwoWheel1 w = W(p);
+        Send(p, AllNumbers);
+        WheelDraw(p);
+        p.Run("click resultButton");
+        p.Offline();
+        p.Run("click take"); // the take then asks for the last results alone
+        p.Until(() => SceneManager.GetActiveScene().name == "loginSlow" || w.timer < 60); // well before the draw's own requests
+        p.Offline(false);
+        Assert.Equal("loginSlow", SceneManager.GetActiveScene().name);
+    }
+
+    [Fact]
     public void WheelScanShowsEachStatusAndClaimCreditsOnce()
     {
         using Play p = Open(5);
@@ -203,6 +243,21 @@ public class WheelHorseTests
         Assert.Equal(before, Balance(p, WheelHost));
         Scan(p, "2W" + (W(p).resultNum == 0 ? one : zero));
         Assert.Equal("lost", inf.winImage.sprite.name);
+    }
+
+    [Fact]
+    public void WheelClaimOfflineGoesToTheSlowConnectionLogin()
+    {
+        using Play p = Open(5);
+        mainLogicATwoWheel1 w = W(p);
+        string all = Send(p, AllNumbers);
+        WheelDraw(p);
+        Scan(p, "2W" + all);
+        p.Offline();
+        p.Run("click claim");
+        p.Until(() => SceneManager.GetActiveScene().name == "loginSlow" || w.timer < 60); // well before the draw's own requests
+        p.Offline(false);
+        Assert.Equal("loginSlow", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -235,6 +290,33 @@ public class WheelHorseTests
         p.Run("click clearResult");
         p.Frames(1);
         Assert.Equal(0, w.indiParent.childCount);
+    }
+
+    [Fact]
+    public void WheelResultsByDateShowEachDrawsOwnWinType()
+    {
+        using Play p = Open(5);
+        mainLogicATwoWheel1 w = W(p);
+        p.Run("click openResults");
+        p.Until(() => w.indiParent.childCount > 0);
+        DateTime yesterday = DateTime.Now.AddDays(-1);
+        p.Run("pick results/year " + (yesterday.Year - 2024) + "\npick results/month " + (yesterday.Month - 1) + "\npick results/day " + (yesterday.Day - 1) + "\nclick dateChange");
+        p.Until(() => T("dateClear").EndsWith(yesterday.Day.ToString("00")) && w.indiParent.childCount == 720);
+        JsonElement rows = JsonDocument.Parse(p.Get(WheelHost + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=" + yesterday.ToString("yyyy-MM-dd"))).RootElement.GetProperty("api_result");
+        Assert.Equal(rows.EnumerateArray().Select(r => r.GetProperty("drawtime").GetString() + " " + r.GetProperty("wintype").GetString()),
+            Enumerable.Range(0, 720).Select(i => w.indiParent.GetChild(i).GetComponent<indiResultAtwo>().nums.text));
+    }
+
+    [Fact]
+    public void WheelResultsByDateOfflineGoToLogin()
+    {
+        using Play p = Open(5);
+        mainLogicATwoWheel1 w = W(p);
+        p.Offline();
+        p.Run("click openResults");
+        p.Until(() => SceneManager.GetActiveScene().name == "login" || w.timer < 60);
+        p.Offline(false);
+        Assert.Equal("login", SceneManager.GetActiveScene().name);
     }
 
     [Fact]

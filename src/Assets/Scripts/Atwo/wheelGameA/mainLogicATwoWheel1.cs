@@ -895,7 +895,6 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		www.timeout = 4;
 		yield return www.SendWebRequest();
 		Debug.Log(www.downloadHandler.text);
-		balSttom = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
 		if (www.error != null)
 		{
 			loginID.networkError = "Slow Connection Detected";
@@ -905,6 +904,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		}
 		else
 		{
+			balSttom = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
 			buttonLogic.mainMoney = balSttom.api_result[0].BALANCE_POINTS;
 			Debug.Log(buttonLogic.mainMoney);
 			mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
@@ -949,7 +949,6 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		www.timeout = 4;
 		yield return www.SendWebRequest();
 
-		ldue = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
 		if (www.error != null)
 		{
 
@@ -963,6 +962,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		{
 
 			Debug.Log(www.downloadHandler.text);
+			ldue = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
 			loginID.gameName = "Wheel Game";
 
 
@@ -1092,7 +1092,6 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 
 		yield return zzz.SendWebRequest();
 
-		ticNum = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
 		if (zzz.error != null)
 		{
 			loginID.networkError = "Slow Connection Detected";
@@ -1101,6 +1100,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		}
 		else
 		{
+			ticNum = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
 			ticketNumprint = ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number;
 			ticketNumLength = ticketNumprint.Length + 2;
 			Debug.Log(zzz.downloadHandler.text);
@@ -1288,7 +1288,6 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 
 		Debug.Log(www.downloadHandler.text);
 
-		cancelObj = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
 		if (www.error != null)
 		{
 			Debug.Log("Error" + www.error);
@@ -1296,6 +1295,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		}
 		else
 		{
+			cancelObj = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
 			string x = Print.path.Substring(0, Print.path.Length - 4);
 
 
@@ -1339,14 +1339,23 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		Debug.Log(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + ticketNumfield.text.Substring(2));
 		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + ticketNumfield.text.Substring(2));
 		yield return www.SendWebRequest();
-		claimArr = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
+		if (www.error != null)
+		{
+			loginID.networkError = "Slow Connection Detected";
+			Debug.Log("Error" + www.error);
+			SceneManager.LoadScene("loginSlow");
+		}
+		else
+		{
+			claimArr = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
 
 
-		Debug.Log(www.downloadHandler.text);
+			Debug.Log(www.downloadHandler.text);
 
-		buttonLogic.mainMoney = claimArr.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-		mainMoneyText.text = buttonLogic.mainMoney.ToString();
-		abinfo.scanNum.text = "";
+			buttonLogic.mainMoney = claimArr.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+			mainMoneyText.text = buttonLogic.mainMoney.ToString();
+			abinfo.scanNum.text = "";
+		}
 
 	}
 	IEnumerator extraRotation()
@@ -1434,7 +1443,6 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 
 		yield return zzz.SendWebRequest();
 
-		resApi = JsonUtility.FromJson<resultsApi>(zzz.downloadHandler.text);
 		if (zzz.error != null)
 		{
 			loginID.networkError = "Slow Connection Detected";
@@ -1445,6 +1453,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		else
 		{
 			Debug.Log(zzz.downloadHandler.text);
+			resApi = JsonUtility.FromJson<resultsApi>(zzz.downloadHandler.text);
 			dateClear.text = "20" + year.options[year.value].text + " - " + month.options[month.value].text + " - " + day.options[day.value].text;
 
 			foreach (Transform child in indiParent.transform)
@@ -1454,7 +1463,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 			for (int i = 0; i < resApi.api_result.Length; i++)
 			{
 				indiResultAtwo indi = Instantiate(indiObj, indiParent).GetComponent<indiResultAtwo>();
-				indi.nums.text = resApi.api_result[i].drawtime + " " + winType;
+				indi.nums.text = resApi.api_result[i].drawtime + " " + resApi.api_result[i].wintype;
 				indi.image.sprite = abinfo.imageRef[int.Parse(resApi.api_result[i].result.Substring(4, 2))];
 
 
