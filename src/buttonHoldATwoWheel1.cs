@@ -146,7 +146,7 @@ public class buttonHoldATwoWheel1 : MonoBehaviour, IPointerDownHandler, IPointer
     {
         buttonLogic.refund = 0;
         invokeHelp = 0;
-        if (buttonLogic.mainMoney >= Atwo.chipMoney && Atwo.chipMoney != 0)
+        if (buttonLogic.mainMoney >= thisVal && Atwo.chipMoney != 0)
         {
             middleMoney += Money;
             if(middleMoney > 5000)
@@ -160,10 +160,10 @@ public class buttonHoldATwoWheel1 : MonoBehaviour, IPointerDownHandler, IPointer
             Atwo.betText.text = Atwo.betDouble.ToString();
             Atwo.betMoneyTarget += thisVal;
             buttonLogic.mainMoney -= thisVal;
+            Atwo.coinCancelTarget += thisVal;
             Money *= 2;
 
             thisVal = Money;
-            Atwo.coinCancelTarget += thisVal;
             Atwo.mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
             Debug.Log(buttonLogic.coinCancel);
             moneyText.text = thisVal.ToString();

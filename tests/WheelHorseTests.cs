@@ -275,6 +275,14 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void WheelDoublesABetWhenTheChosenChipIsMoreThanTheBalance()
+    {
+        using Play p = Open(5, "1002", "5678");
+        p.Run("click tenCoins\nclick board/3\nclick fiveHundredCoins\nclick double");
+        Assert.Equal(("20", "480"), (T("money3"), T("mainMoneyText")));
+    }
+
+    [Fact]
     public void WheelResultsByDate()
     {
         using Play p = Open(5);
