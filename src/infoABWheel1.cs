@@ -69,7 +69,7 @@ public class infoABWheel1 : MonoBehaviour
         {
             if (scanNum.text[1].ToString() == "W" || scanNum.text[1].ToString() == "w")
             {
-                string st2 = wheelRot.ticketNumfield.text.Substring(2);
+                string st2 = scanNum.text.Substring(2);
                 Debug.Log(st2);
              StartCoroutine(scanAPI(st2));
             }
@@ -77,18 +77,18 @@ public class infoABWheel1 : MonoBehaviour
     }
     IEnumerator scanAPI(string k)
     {
-        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + k);
+        using UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + k);
         scanObj value = new scanObj();
         Debug.Log(loginID.url + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + scanNum.text);
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        value = JsonUtility.FromJson<scanObj>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
         }
         else
         {
+            value = JsonUtility.FromJson<scanObj>(www.downloadHandler.text);
             string[] Scanwinarray = value.Get_TICKETDETAILS_Result[0].NARRATION.Split(',');
             anim.SetActive(true);
             if (Scanwinarray[0] == "ALREADY CLAIMED")
