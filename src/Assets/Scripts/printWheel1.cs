@@ -118,7 +118,6 @@ public class printWheel1 : MonoBehaviour
                 FileName = printedPath,
                 Verb = "Print"
             };
-            printProcess.Start();
             printProcess.EnableRaisingEvents = true;
             printProcess.Exited += new System.EventHandler((sender, e) =>
             {
@@ -126,6 +125,7 @@ public class printWheel1 : MonoBehaviour
                 File.Move(printedPath, a + "  reprinted.pdf");
                 return;
             });
+            printProcess.Start();
         }
         catch (System.Exception ex)
         {
