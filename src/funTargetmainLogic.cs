@@ -829,8 +829,6 @@ public class funTargetmainLogic : MonoBehaviour
         www.timeout = 4;
 
         yield return www.SendWebRequest();
-        //storeing the result into the json object 
-        lastfiveobjtemp = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
         if (www.error != null)
         {
             //if any network error occurs 
@@ -841,6 +839,8 @@ public class funTargetmainLogic : MonoBehaviour
         else
         {
             Debug.Log(www.downloadHandler.text);
+            //storeing the result into the json object 
+            lastfiveobjtemp = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
             //user money
             buttonLogic.mainMoney = lastfiveobjtemp.getlast5records_Result[0].balance;
            //getting the result 
@@ -964,7 +964,6 @@ public class funTargetmainLogic : MonoBehaviour
         yield return zzz.SendWebRequest();
         string responseText = zzz.downloadHandler.text;
         Debug.Log(responseText);
-        lastfiveobjtemp = JsonUtility.FromJson<resultsInfo>(responseText);
         //if the error occurs the game wont have enough data to save the bet made 
         if (zzz.error != null)
         {
@@ -975,6 +974,7 @@ public class funTargetmainLogic : MonoBehaviour
         }
         else
         {
+            lastfiveobjtemp = JsonUtility.FromJson<resultsInfo>(responseText);
             //if the bet is sent succesfully then the message will be displayed
             instructions.text = " Your Bet has been Accepted";
             Debug.Log(lastfiveobjtemp.SaveTicket_Result[0].BALANCE_POINTS);
@@ -993,6 +993,14 @@ public class funTargetmainLogic : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlTwo + "gettakepoints?PlayerID=" + loginID.logedId + "&amount=" + remMoney.ToString());
         Debug.Log(loginID.url + "TakeAmount?PlayerID=" + loginID.logedId + "&amount=" + remMoney.ToString());
         yield return www.SendWebRequest();
+        if (www.error != null)
+        {
+            //if any network error occurs 
+            loginID.networkError = "Slow Connection Detected";
+            Debug.Log("Error" + www.error);
+            SceneManager.LoadScene(0);
+            yield break;
+        }
 
         Debug.Log(www.downloadHandler.text);
         //tthis is the animation that we see when the game takes occurs 
@@ -1063,7 +1071,7 @@ public class funTargetmainLogic : MonoBehaviour
         }
         else
         {
-            deductor = 1;
+            deductor = (int)(remMoney / 100);
         }
         Debug.Log(deductor);
         while (remMoney >= 0)

@@ -293,6 +293,17 @@ public class DoubleWheelFunTargetTests
     }
 
     [Fact]
+    public void FunTargetOpenedOfflineGoesBackToLogin()
+    {
+        using Play play = new Play();
+        play.Login();
+        play.Offline();
+        play.Load("funTarget");
+        play.Until(() => SceneManager.GetActiveScene().name == "login");
+        play.Offline(false);
+    }
+
+    [Fact]
     public void ChipsAndHoldingATargetPutTheChipOnIt()
     {
         using Play play = new Play();
@@ -323,6 +334,18 @@ public class DoubleWheelFunTargetTests
         Assert.Equal(9970f, r.GetProperty("balance").GetSingle());
         Click(play, "4");
         Assert.Equal(0f, ft.allTarget[4].Money);
+    }
+
+    [Fact]
+    public void ABetSentOfflineGoesBackToLogin()
+    {
+        using Play play = new Play();
+        funTargetmainLogic ft = OpenTarget(play);
+        play.Offline();
+        Click(play, "tenCoins 2 endBetbutton");
+        play.Until(() => SceneManager.GetActiveScene().name == "login" || ft.betLimit < 30); // well before the round's own requests
+        play.Offline(false);
+        Assert.Equal("login", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
@@ -380,6 +403,22 @@ public class DoubleWheelFunTargetTests
         Assert.All(ft.allTarget, t => Assert.Equal(1f, t.Money));
         Assert.Equal(10f, ft.betMoneyTarget);
         Assert.Equal(9989f, buttonLogic.mainMoney);
+    }
+
+    [Fact]
+    public void ATakeThatFailsCreditsNothingAndGoesBackToLogin()
+    {
+        using Play play = new Play();
+        funTargetmainLogic ft = OpenTarget(play);
+        Click(play, "0 1 2 3 4 5 6 7 8 9 endBetbutton");
+        play.Until(() => ft.instructions.text == " Your Bet has been Accepted");
+        Round(play, ft);
+        play.Offline();
+        Click(play, "takeButton");
+        play.Until(() => SceneManager.GetActiveScene().name == "login" || ft.betLimit < 30); // well before the round's own requests
+        play.Offline(false);
+        Assert.Equal("login", SceneManager.GetActiveScene().name);
+        Assert.Equal(9990f, buttonLogic.mainMoney);
     }
 
     [Fact]
