@@ -327,6 +327,16 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void HorseReprintClosedBeforeThePrintEndsIsMarkedReprinted()
+    {
+        using Play p = Open(7);
+        string ticket = Send(p, "click tenCoins\nclick board/1");
+        p.Run("click Reprint\nclick reprintPanel/slip0\nclick ReprintButton\nclick reprintPanel/closePrint");
+        p.Until(() => Pdfs(p, "horse").Single().EndsWith("reprinted.pdf"));
+        Assert.StartsWith(ticket, Pdfs(p, "horse").Single());
+    }
+
+    [Fact]
     public void HorseRaceIsWonByDrawnHorseThenReloadShowsWinAndTakeCredits()
     {
         using Play p = Open(7);

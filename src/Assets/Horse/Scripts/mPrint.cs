@@ -115,6 +115,7 @@ public class print2 : MonoBehaviour
             info.UseShellExecute = true;
             info.FileName = CurrentDataPath;
             info.Verb = "Print";
+            string printedPath = CurrentDataPath;
             Process p = new Process();
             p.StartInfo = info;
             p.Start();
@@ -122,9 +123,9 @@ public class print2 : MonoBehaviour
 
             p.Exited+=(sender,e)=>{
 
-                string tickNumName = CurrentDataPath.Remove(CurrentDataPath.Length - 4, 4);
+                string tickNumName = printedPath.Remove(printedPath.Length - 4, 4);
 
-                System.IO.File.Move(CurrentDataPath,tickNumName+"     reprinted.pdf");
+                System.IO.File.Move(printedPath,tickNumName+"     reprinted.pdf");
                 return;
             };
 
