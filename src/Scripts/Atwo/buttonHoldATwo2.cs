@@ -27,7 +27,7 @@ public class buttonHoldATwo2 : MonoBehaviour, IUpdateSelectedHandler, IPointerDo
     {
         if (isPressed)
         {
-            if (buttonLogic.mainMoney > 0 && !Atwo.touchDisable.activeInHierarchy && middleMoney + Atwo.chipMoney <= 1000 && animOver)
+            if (buttonLogic.mainMoney > 0 && !Atwo.touchDisable.activeInHierarchy && middleMoney + Atwo.chipMoney <= 5000 && animOver)
             {
                 newAnim = Instantiate(coinAnim, passer.transform.position, passer.transform.rotation); //instantiating anim coin
                 newAnim.transform.parent = transform;
@@ -119,7 +119,7 @@ public class buttonHoldATwo2 : MonoBehaviour, IUpdateSelectedHandler, IPointerDo
     public void assignMoneyFuncDouble()
     {
         buttonLogic.refund = 0; invokeHelp = 0;
-        if (buttonLogic.mainMoney >= Atwo.chipMoney && Atwo.chipMoney != 0)
+        if (buttonLogic.mainMoney >= thisVal && Atwo.chipMoney != 0)
         {
             middleMoney += Money;
             if (middleMoney > 5000)
@@ -131,9 +131,9 @@ public class buttonHoldATwo2 : MonoBehaviour, IUpdateSelectedHandler, IPointerDo
             Atwo.betDouble += Money; Atwo.betText.text = Atwo.betDouble.ToString();
             Atwo.betMoneyTarget += thisVal;
             buttonLogic.mainMoney -= thisVal;
+            Atwo.coinCancelTarget += thisVal;
             Money *= 2;
             thisVal = Money;
-            Atwo.coinCancelTarget += thisVal;
             Atwo.mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
             Debug.Log(buttonLogic.coinCancel);
             moneyText.text = thisVal.ToString();
