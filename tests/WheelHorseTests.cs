@@ -272,6 +272,16 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void HorseResumedOfflineGoesToLoginSlow()
+    {
+        using Play p = Open(7);
+        p.Offline();
+        p.Run("pause\nresume");
+        p.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        p.Offline(false);
+    }
+
+    [Fact]
     public void HorseBetIsSavedDebitedAndPrinted()
     {
         using Play p = Open(7);
@@ -284,6 +294,17 @@ public class WheelHorseTests
         Assert.Contains("Ticket Number : " + ticket, text);
         foreach (string row in new[] { "Horse 4 20", "Horse 6 10", "Horse 8 50", "Points : 80" }) Assert.Contains(row, text);
         p.Until(() => File.Exists(Path.Combine(p.Spool, pdf)));
+    }
+
+    [Fact]
+    public void HorseBetSentOfflineGoesToLoginSlow()
+    {
+        using Play p = Open(7);
+        p.Run("click tenCoins\nclick board/3");
+        p.Offline();
+        p.Run("click saveBet");
+        p.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        p.Offline(false);
     }
 
     [Fact]

@@ -50,13 +50,13 @@ public class infoAB2 : MonoBehaviour
         Debug.Log(loginID.url + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + scanNum.text);
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        Info = JsonUtility.FromJson<scanObj>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
         }
         else
         {
+            Info = JsonUtility.FromJson<scanObj>(www.downloadHandler.text);
             string[] arraysplit = Info.Get_TICKETDETAILS_Result[0].NARRATION.Split(char.Parse(","));
             anim.SetActive(true);
             if (arraysplit[0] == "ALREADY CLAIMED")

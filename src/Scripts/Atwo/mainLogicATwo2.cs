@@ -266,7 +266,6 @@ public class mainLogicATwo2 : MonoBehaviour
         www.timeout = 4;
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        allThings = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
@@ -274,6 +273,7 @@ public class mainLogicATwo2 : MonoBehaviour
         }
         else
         {
+            allThings = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
 
             buttonLogic.mainMoney = allThings.api_result[0].BALANCE_POINTS;
             Debug.Log(buttonLogic.mainMoney);
@@ -587,13 +587,13 @@ public class mainLogicATwo2 : MonoBehaviour
         Debug.Log(loginID.urlFour + "Fun_delete_last_ticket/?retailerid=" + loginID.logedId + "&drawid=" + ticketNumprint);
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        allThings = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
         }
         else
         {
+            allThings = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
             string withoutExtension = Print.path.Substring(0, Print.path.Length - 4);
             System.IO.File.Move(Print.path, withoutExtension + "  deleted.pdf");// usage of extensions to move the files
             buttonLogic.mainMoney = allThings.api_result[0].Balance;
@@ -721,7 +721,6 @@ public class mainLogicATwo2 : MonoBehaviour
         UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         yield return zzz.SendWebRequest();
-        allThings = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
         if (zzz.error != null)
         {
             Debug.Log("Error" + zzz.error);
@@ -729,6 +728,7 @@ public class mainLogicATwo2 : MonoBehaviour
         }
         else
         {
+            allThings = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
             ticketNumprint = allThings.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length;
 
@@ -926,7 +926,6 @@ public class mainLogicATwo2 : MonoBehaviour
         Debug.Log(loginID.urlFour + "Fun_sp_last5result/?PlayerID=" + loginID.logedId);
         www.timeout = 4;
         yield return www.SendWebRequest();
-        allThings = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
@@ -934,6 +933,7 @@ public class mainLogicATwo2 : MonoBehaviour
         }
         else
         {
+            allThings = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
             Debug.Log(www.downloadHandler.text);
 
             mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
@@ -1069,11 +1069,18 @@ public class mainLogicATwo2 : MonoBehaviour
 
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + ticketNumfield.text);
         yield return www.SendWebRequest();
-        claimpointsArray results = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
         Debug.Log(www.downloadHandler.text);
+        if (www.error != null)
+        {
+            Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            claimpointsArray results = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
 
-        buttonLogic.mainMoney = results.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-        mainMoneyText.text = buttonLogic.mainMoney.ToString();
+            buttonLogic.mainMoney = results.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+            mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        }
         abinfo.scanNum.text = "";
 
     }
