@@ -377,6 +377,24 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void HorseTakeOfflineKeepsTheWinAndTakeShowsTheCreditedBalance()
+    {
+        using Play p = Open(7);
+        Send(p, AllNumbers);
+        p.ToNextDraw(HorseHost);
+        p.Load(7);
+        p.Until(() => T("result") == "90");
+        p.Offline();
+        p.Run("click takeButton");
+        p.Wait(1);
+        Assert.Equal("90", T("result"));
+        p.Offline(false);
+        p.Run("click takeButton");
+        p.Until(() => T("mainMoneyText") == "9990");
+        Assert.Equal("0", T("result"));
+    }
+
+    [Fact]
     public void HorseScanShowsEachStatusAndClaimCreditsOnce()
     {
         using Play p = Open(7);

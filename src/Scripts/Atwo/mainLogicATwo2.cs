@@ -554,27 +554,35 @@ public class mainLogicATwo2 : MonoBehaviour
         Debug.Log(loginID.urlFour + "TakeAmount?PlayerID=" + loginID.logedId + "&amount=" + remMoney.ToString());
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        takeMoneyAnim.Play("New State");
-        Debug.Log("multiple?");
-        cancelBetOpti();
-        disableGlow();
-        nextRound = true;
-        result.text = "0";
-
-        previousbetButton.interactable = true;
-        timeBool = true;
-        oneTime = false;
-        betMoneyTarget = 0;
-        tickSound.Play();
-        touchDisable.SetActive(false);
-        submitBet = false;
-        StartCoroutine(lastfiveAPI());
-
-        if (timer < 10)
+        if (www.error != null)
         {
-            touchDisable.SetActive(true);
+            Debug.Log("Error" + www.error);
         }
-        previousbetButton.gameObject.SetActive(true);
+        else
+        {
+            takeMoneyAnim.Play("New State");
+            Debug.Log("multiple?");
+            cancelBetOpti();
+            disableGlow();
+            nextRound = true;
+            result.text = "0";
+
+            previousbetButton.interactable = true;
+            timeBool = true;
+            oneTime = false;
+            betMoneyTarget = 0;
+            tickSound.Play();
+            touchDisable.SetActive(false);
+            submitBet = false;
+            StartCoroutine(lastfiveAPI());
+            StartCoroutine(balanceAPI());
+
+            if (timer < 10)
+            {
+                touchDisable.SetActive(true);
+            }
+            previousbetButton.gameObject.SetActive(true);
+        }
     }
     public void deleteticket()
     {
