@@ -452,6 +452,18 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void HorseLookAtKeyKeepsTheCameraOnAHorse()
+    {
+        using Play p = Open(7);
+        raceMain race = HorseDraw(p);
+        Transform c = race.cam.transform;
+        p.Run("key L");
+        p.Wait(2, 0.05f);
+        Vector3 f = c.rotation * new Vector3(0, 0, 1);
+        Assert.Contains(race.horsespeed, x => { Vector3 d = x.transform.position - c.position; return (f * (float)Math.Sqrt(d.sqrMagnitude) - d).sqrMagnitude < 1; });
+    }
+
+    [Fact]
     public void HorseLeavesToReportOtherGameAndLobby()
     {
         using Play p = Open(7);

@@ -38,6 +38,8 @@ public class camera : MonoBehaviour
             else
                 sidePosFunc();
         }
+        if (lockat)
+        { cam.transform.LookAt(racemain.horsespeed[racemain.winner].transform.position); }
 
     }
 
