@@ -63,13 +63,10 @@ public class horseSpeed : MonoBehaviour
         else if (other.gameObject.CompareTag("Finish"))
         {
             other.gameObject.SetActive(false);
-            for (int i = 0; i < racemain.horsespeed.Length; i++)
-            {
-                cam.enabled = false;
-                one.startRace = false;
-                racemain.imageResult();
-                StartCoroutine(endGame());
-            }
+            cam.enabled = false;
+            one.startRace = false;
+            racemain.imageResult();
+            StartCoroutine(endGame());
         }
         if(other.gameObject.CompareTag("MainCamera"))
         {
