@@ -362,6 +362,16 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void HorseResumedOfflineGoesToLoginSlow()
+    {
+        using Play p = Open(7);
+        p.Offline();
+        p.Run("pause\nresume");
+        p.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        p.Offline(false);
+    }
+
+    [Fact]
     public void HorseBetIsSavedDebitedAndPrinted()
     {
         using Play p = Open(7);
@@ -374,6 +384,17 @@ public class WheelHorseTests
         Assert.Contains("Ticket Number : " + ticket, text);
         foreach (string row in new[] { "Horse 4 20", "Horse 6 10", "Horse 8 50", "Points : 80" }) Assert.Contains(row, text);
         p.Until(() => File.Exists(Path.Combine(p.Spool, pdf)));
+    }
+
+    [Fact]
+    public void HorseBetSentOfflineGoesToLoginSlow()
+    {
+        using Play p = Open(7);
+        p.Run("click tenCoins\nclick board/3");
+        p.Offline();
+        p.Run("click saveBet");
+        p.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        p.Offline(false);
     }
 
     [Fact]
@@ -417,6 +438,16 @@ public class WheelHorseTests
     }
 
     [Fact]
+    public void HorseReprintClosedBeforeThePrintEndsIsMarkedReprinted()
+    {
+        using Play p = Open(7);
+        string ticket = Send(p, "click tenCoins\nclick board/1");
+        p.Run("click Reprint\nclick reprintPanel/slip0\nclick ReprintButton\nclick reprintPanel/closePrint");
+        p.Until(() => Pdfs(p, "horse").Single().EndsWith("reprinted.pdf"));
+        Assert.StartsWith(ticket, Pdfs(p, "horse").Single());
+    }
+
+    [Fact]
     public void HorseRaceIsWonByDrawnHorseThenReloadShowsWinAndTakeCredits()
     {
         using Play p = Open(7);
@@ -433,6 +464,24 @@ public class WheelHorseTests
         p.Run("click takeButton");
         p.Until(() => T("result") == "0");
         Assert.Equal(9990, Balance(p, HorseHost));
+    }
+
+    [Fact]
+    public void HorseTakeOfflineKeepsTheWinAndTakeShowsTheCreditedBalance()
+    {
+        using Play p = Open(7);
+        Send(p, AllNumbers);
+        p.ToNextDraw(HorseHost);
+        p.Load(7);
+        p.Until(() => T("result") == "90");
+        p.Offline();
+        p.Run("click takeButton");
+        p.Wait(1);
+        Assert.Equal("90", T("result"));
+        p.Offline(false);
+        p.Run("click takeButton");
+        p.Until(() => T("mainMoneyText") == "9990");
+        Assert.Equal("0", T("result"));
     }
 
     [Fact]
@@ -490,6 +539,18 @@ public class WheelHorseTests
         p.Run("key O");
         p.Frames(1);
         Assert.True(view.otherSide); // the keys stop at the race's end
+    }
+
+    [Fact]
+    public void HorseLookAtKeyKeepsTheCameraOnAHorse()
+    {
+        using Play p = Open(7);
+        raceMain race = HorseDraw(p);
+        Transform c = race.cam.transform;
+        p.Run("key L");
+        p.Wait(2, 0.05f);
+        Vector3 f = c.rotation * new Vector3(0, 0, 1);
+        Assert.Contains(race.horsespeed, x => { Vector3 d = x.transform.position - c.position; return (f * (float)Math.Sqrt(d.sqrMagnitude) - d).sqrMagnitude < 1; });
     }
 
     [Fact]
