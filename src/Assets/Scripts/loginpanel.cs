@@ -97,7 +97,9 @@ public class loginPanel : MonoBehaviour
     {
         loginObj pl = new loginObj();
         Debug.Log(url + "LoginClient/?username=" + userName + "&password=***" + "&IMEIno=" + imei + "&mobiledesc=" + ram);
-        UnityWebRequest www  =UnityWebRequest.Get(url + "LoginClient/?username=" + UnityWebRequest.EscapeURL(userName) + "&password=" + UnityWebRequest.EscapeURL(passwordText) + "&IMEIno=" + UnityWebRequest.EscapeURL(imei) + "&mobiledesc=" + UnityWebRequest.EscapeURL(ram));        yield return www.SendWebRequest();
+        WWWForm form = new WWWForm();
+        form.AddField("password", passwordText);
+        using UnityWebRequest www  =UnityWebRequest.Post(url + "LoginClient/?username=" + UnityWebRequest.EscapeURL(userName) + "&IMEIno=" + UnityWebRequest.EscapeURL(imei) + "&mobiledesc=" + UnityWebRequest.EscapeURL(ram), form);        yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
         pl = JsonUtility.FromJson<loginObj>(www.downloadHandler.text);
         Debug.Log(pl.LoginClient_Result[0].Status);

@@ -46,7 +46,10 @@ public class passwordChange : MonoBehaviour
 
     IEnumerator takebuttonAPI(){
         passwordObj passclassObj = new passwordObj();
-                    UnityWebRequest www  = UnityWebRequest.Get("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + UnityWebRequest.EscapeURL(loginID.logedId ?? "") + "&oldpassword=" + UnityWebRequest.EscapeURL(oldPassword.text) + "&newpassword=" + UnityWebRequest.EscapeURL(newPassword.text));
+                    WWWForm form = new WWWForm();
+                    form.AddField("oldpassword", oldPassword.text);
+                    form.AddField("newpassword", newPassword.text);
+                    UnityWebRequest www  = UnityWebRequest.Post("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + UnityWebRequest.EscapeURL(loginID.logedId ?? ""), form);
                     
                     Debug.Log("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + loginID.logedId + "&oldpassword=***" + "&newpassword=***");
                     

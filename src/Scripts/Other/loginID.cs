@@ -151,7 +151,9 @@ public class loginID : MonoBehaviour
          imei = SystemInfo.deviceUniqueIdentifier;
         loginID.loginObj log = new loginID.loginObj();
 
-        UnityWebRequest www = UnityWebRequest.Get(urlFour + "LoginClient/?username=" + Uri.EscapeDataString(userName) + "&password=" + Uri.EscapeDataString(passwordText) + "&IMEIno=" +imei+ "&mobiledesc=" +ram);
+        WWWForm form = new WWWForm();
+        form.AddField("password", passwordText);
+        UnityWebRequest www = UnityWebRequest.Post(urlFour + "LoginClient/?username=" + Uri.EscapeDataString(userName) + "&IMEIno=" +imei+ "&mobiledesc=" +ram, form);
         UnityEngine.Debug.Log(urlFour + "LoginClient/?username=" + userName + "&password=***" + "&IMEIno=" + imei + "&mobiledesc=" + ram);
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
