@@ -379,7 +379,6 @@ public class resultTab : MonoBehaviour
         www.timeout = 4;
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        objs = JsonUtility.FromJson<sentObj>(www.downloadHandler.text);
         
         if (www.error != null)
         {
@@ -389,6 +388,7 @@ public class resultTab : MonoBehaviour
 
         else
         {
+            objs = JsonUtility.FromJson<sentObj>(www.downloadHandler.text);
             float curr = 0;
             for (int i = 0; i < objs.Fun_GET_SP_CASHSUMMARY_FROMTO_Result.Length; i++)
             {
@@ -452,7 +452,6 @@ public class resultTab : MonoBehaviour
         www.timeout = 4;
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        objs = JsonUtility.FromJson<ledgerobj>(www.downloadHandler.text);
 
         if (www.error != null)
         {
@@ -462,6 +461,7 @@ public class resultTab : MonoBehaviour
 
         else
         {
+            objs = JsonUtility.FromJson<ledgerobj>(www.downloadHandler.text);
             float curr = 0;
             for (int i = 0; i < objs.Fun_GET_SP_summarized_ledger_Result.Length; i++)
             {

@@ -178,7 +178,6 @@ public class claimHelp : MonoBehaviour
         yield return www.SendWebRequest();
         Debug.Log(loginID.url + "getticketdetials?id=" + id);
         Debug.Log(www.downloadHandler.text);
-        data = JsonUtility.FromJson<ticketObj>(www.downloadHandler.text);
 
         if (www.error != null)
         {
@@ -186,6 +185,7 @@ public class claimHelp : MonoBehaviour
         }
         else
         {
+            data = JsonUtility.FromJson<ticketObj>(www.downloadHandler.text);
             date.text = "Date : " + data.getticketdetials_Result[0].drawDate;
 
             time.text = "Time : " + data.getticketdetials_Result[0].TIMESLOT;

@@ -101,12 +101,12 @@ public class loginPanel : MonoBehaviour
         form.AddField("password", passwordText);
         using UnityWebRequest www  =UnityWebRequest.Post(url + "LoginClient/?username=" + UnityWebRequest.EscapeURL(userName) + "&IMEIno=" + UnityWebRequest.EscapeURL(imei) + "&mobiledesc=" + UnityWebRequest.EscapeURL(ram), form);        yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        pl = JsonUtility.FromJson<loginObj>(www.downloadHandler.text);
-        Debug.Log(pl.LoginClient_Result[0].Status);
         if(www.error!=null){
             Debug.Log("Error" + www.error);
         }
         else{
+            pl = JsonUtility.FromJson<loginObj>(www.downloadHandler.text);
+            Debug.Log(pl.LoginClient_Result[0].Status);
             testtext.text = www.downloadHandler.text;
             if(pl.LoginClient_Result[0].Status)
                 {

@@ -56,6 +56,10 @@ public class passwordChange : MonoBehaviour
                     {
                 yield return www.SendWebRequest();
                     Debug.Log(www.downloadHandler.text);
+                if(www.error != null){
+                    Debug.Log("Error" + www.error);
+                }
+                else{
                 passclassObj = JsonUtility.FromJson<passwordObj>(www.downloadHandler.text);
 
                 if(passclassObj.api_result[0].Column1 == "Password updated."){
@@ -66,6 +70,7 @@ public class passwordChange : MonoBehaviour
                 else{
                     passResult.text = "Invalid Password";
                     Debug.Log("password not updated");
+                }
                 }
                     }
            

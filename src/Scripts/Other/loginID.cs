@@ -157,7 +157,6 @@ public class loginID : MonoBehaviour
         UnityEngine.Debug.Log(urlFour + "LoginClient/?username=" + userName + "&password=***" + "&IMEIno=" + imei + "&mobiledesc=" + ram);
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        log = JsonUtility.FromJson<loginID.loginObj>(www.downloadHandler.text);
 
 
 
@@ -167,6 +166,7 @@ public class loginID : MonoBehaviour
         }
         else
         {   
+                 log = JsonUtility.FromJson<loginID.loginObj>(www.downloadHandler.text);
                  if (log.LoginClient_Result[0].version == Application.version){
             if (log.LoginClient_Result[0].Status)
             {
@@ -254,12 +254,15 @@ public class loginID : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Get(url + "getmynextdrawdetails?" + logedId);
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        log = JsonUtility.FromJson<loginID.loginObjdraw>(www.downloadHandler.text);
 
 
         if (www.error != null)
         {
             UnityEngine.Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            log = JsonUtility.FromJson<loginID.loginObjdraw>(www.downloadHandler.text);
         }
     }
 
