@@ -192,7 +192,7 @@ public class StartTests
         play.Run("type qty 2");
         Assert.Equal("120", m.totalmult.text);
         play.Run("click Buy");
-        play.Until(() => !m.lptog.isOn && File.Exists(Path.Combine(play.Spool, "printlp.pdf")));
+        play.Until(() => !m.lptog.isOn && File.Exists(Path.Combine(play.Spool, "printlp.pdf")) && !File.Exists(Path.Combine(play.Data, "printlp.pdf")));
         Assert.Equal(10000f - 120f, buttonLogic.mainMoney);
         Assert.Equal("9880", m.balance.text);
         Assert.False(File.Exists(Path.Combine(play.Data, "printlp.pdf")));
@@ -248,6 +248,94 @@ public class StartTests
         Assert.Equal(10000f, ServerBalance(play));
     }
 
+    [Fact]
+    public void LuckyPick_CostingMoreThanTheBalance_BuysNothing()
+    {
+        using Play play = new Play();
+        IntoRound(play, 300, 10);
+        menuCombine m = Lobby(play);
+        play.Run("click LP");
+        play.Until(() => m.lptog.interactable);
+        play.Run("type qty 200\nclick Buy"); // 200 x 60 = 12000 points, the balance is 10000
+        Assert.False(m.touchDisable.activeSelf);
+        play.Wait(1f);
+        Assert.Equal(10000f, ServerBalance(play));
+    }
+
+    [Fact]
+    public void LuckyPick_ATicketTheServerRefuses_IsNotPrinted()
+    {
+        using Play play = new Play();
+        IntoRound(play, 300, 10);
+        menuCombine m = Lobby(play);
+        Bet(play, "ng2api2.draws.example", "0", "9950"); // spent elsewhere: 50 points left for the 120 of the pick
+        play.Run("click LP");
+        play.Until(() => m.lptog.interactable);
+        play.Run("type qty 2\nclick Buy");
+        play.Until(() => Scene == "loginSlow");
+        play.Wait(1f);
+        Assert.False(File.Exists(Path.Combine(play.Spool, "printlp.pdf")));
+    }
+
+    [Fact]
+    public void LuckyPick_TurnedOnTwiceBeforeBuying_ScansTheTicketsBought()
+    {
+        using Play play = new Play();
+        IntoRound(play, 300, 10);
+        menuCombine m = Lobby(play);
+        play.Run("click LP");
+        play.Until(() => m.lptog.interactable);
+        play.Run("click LP\nclick LP");
+        play.Until(() => m.lptog.interactable);
+        play.Run("type qty 1\nclick Buy");
+        play.Until(() => !m.lptog.isOn && File.Exists(Path.Combine(play.Spool, "printlp.pdf")));
+        play.Run("type scanNum 2\nclick Scan");
+        play.Until(() => m.scanNum.text == "");
+        Assert.All(m.scanTextIm, im => Assert.Equal(m.notDecText, im.sprite));
+    }
+
+    [Fact]
+    public void LuckyPick_WhileThePrinterIsStillPrinting_TheLobbyRunsOn()
+    {
+        using Play play = new Play();
+        string path = Environment.GetEnvironmentVariable("PATH"), slow = Path.Combine(play.Data, "..", "slowPrinter");
+        Directory.CreateDirectory(slow);
+        File.WriteAllText(Path.Combine(slow, "xdg-open"), "#!/bin/sh\nsleep 2\nPATH=${PATH#*:} exec xdg-open \"$1\"\n"); // the printer, 2 s slower
+        File.SetUnixFileMode(Path.Combine(slow, "xdg-open"), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        Environment.SetEnvironmentVariable("PATH", slow + ":" + path);
+        IntoRound(play, 300, 10);
+        menuCombine m = Lobby(play);
+        play.Run("click LP");
+        play.Until(() => m.lptog.interactable);
+        play.Run("type qty 1\nclick Buy");
+        play.Until(() => !m.lptog.isOn);
+        Assert.False(File.Exists(Path.Combine(play.Spool, "printlp.pdf")));
+        play.Until(() => File.Exists(Path.Combine(play.Spool, "printlp.pdf")) && !File.Exists(Path.Combine(play.Data, "printlp.pdf")));
+        Environment.SetEnvironmentVariable("PATH", path);
+    }
+
+    [Fact]
+    public void LuckyPick_AFailedRequest_OpensLoginSlow()
+    {
+        using Play play = new Play();
+        IntoRound(play, 300, 10);
+        menuCombine m = Lobby(play);
+        play.Run("click LP");
+        play.Until(() => m.lptog.interactable);
+        play.Run("type scanNum 1\nclick Scan");
+        play.Until(() => m.scanNum.text == "");
+        m.winScans[0] = PlayerPrefs.GetString("1").Split(',')[0]; // as a scan that found a win leaves it
+        foreach (Action action in new Action[] { () => play.Run("click Claim"), () => play.Run("type scanNum 1\nclick Scan"), () => play.Run("click LP"), () => play.Load(1) })
+        {
+            play.Offline();
+            action();
+            play.Until(() => Scene == "loginSlow");
+            play.Offline(false);
+            m = Lobby(play);
+            play.Wait(5f); // the lobby asks the last results twice (Start, then Update's first frame): both done
+        }
+    }
+
     // ---- 5. the report ----
 
     [Fact]
@@ -290,6 +378,24 @@ public class StartTests
         play.Run("click Close");
         play.Frames(1);
         Assert.Equal("menu", Scene);
+    }
+
+    [Fact]
+    public void Report_AFailedResultOrLedgerRequest_OpensLoginSlow()
+    {
+        using Play play = new Play();
+        play.Login();
+        play.Offline();
+        play.Run("click Report");
+        play.Until(() => Scene == "loginSlow");
+        play.Offline(false);
+        play.Login();
+        play.Run("click Report");
+        play.Until(() => File.Exists(Path.Combine(play.Data, "Ticket.pdf")));
+        play.Offline();
+        play.Run("click Ledger");
+        play.Until(() => Scene == "loginSlow");
+        play.Offline(false);
     }
 
     [Fact]

@@ -273,7 +273,7 @@ public class menuCombine : MonoBehaviour
     public void ticketLocalButton() {
         int qtyCount;
         int.TryParse(qty.text, out qtyCount);
-        if (qtyCount <= buttonLogic.mainMoney && qtyCount != 0)
+        if (qtyCount * 60 <= buttonLogic.mainMoney && qtyCount != 0)
         {
             localTic = "";
             touchDisable.gameObject.SetActive(true);
@@ -428,7 +428,6 @@ public class menuCombine : MonoBehaviour
 
         Debug.Log(www.downloadHandler.text);
 
-        scanInfo = JsonUtility.FromJson<scanObj>(www.downloadHandler.text);
 
         if (www.error != null)
         {
@@ -437,6 +436,7 @@ public class menuCombine : MonoBehaviour
         }
         else
         {
+            scanInfo = JsonUtility.FromJson<scanObj>(www.downloadHandler.text);
             totalResults++;
             claimTicket = ticketNum;
             okButton.interactable = true;
@@ -1183,11 +1183,10 @@ public class menuCombine : MonoBehaviour
             printProcess.StartInfo.Verb = "Print";
             printProcess.Start();
             printProcess.EnableRaisingEvents = true;
-            printProcess.WaitForExit();
+            printProcess.Exited += (sender, e) => File.Delete(path);
             lptog.isOn = false;
             lptog.interactable = true;
             qty.text = "";
-            File.Delete(path);
         }
         catch (System.Exception e)
         {
@@ -1206,6 +1205,7 @@ public class menuCombine : MonoBehaviour
             tickNumStr = 1.ToString();
             PlayerPrefs.SetString("lastTic", tickNumStr);
         }
+        localTic = "";
 
 
         for (int i = 0; i < 6; i++)
@@ -1282,7 +1282,6 @@ public class menuCombine : MonoBehaviour
 
         yield return zzz.SendWebRequest();
 
-        ticketInfo = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
 
         if (zzz.error != null)
         {
@@ -1292,6 +1291,7 @@ public class menuCombine : MonoBehaviour
         }
         else
         {
+            ticketInfo = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
             ticketNumbers[i] = ticketInfo.SaveTicket_Generatenew2_result[0].Ticket_Number;
             localTic = localTic + ticketInfo.SaveTicket_Generatenew2_result[0].Ticket_Number + ",";
             Debug.Log(zzz.downloadHandler.text);
@@ -1334,11 +1334,19 @@ public class menuCombine : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + tickNum);
         yield return www.SendWebRequest();
 
-        claimInfo = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
-        Debug.Log(www.downloadHandler.text);
+        if (www.error != null)
+        {
+            Debug.Log("Error" + www.error);
+            SceneManager.LoadScene("loginSlow");
+        }
+        else
+        {
+            claimInfo = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
+            Debug.Log(www.downloadHandler.text);
 
-        buttonLogic.mainMoney = claimInfo.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-        balance.text = buttonLogic.mainMoney.ToString();
+            buttonLogic.mainMoney = claimInfo.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+            balance.text = buttonLogic.mainMoney.ToString();
+        }
 
         scanDone = true;
     }
@@ -1396,7 +1404,8 @@ public class menuCombine : MonoBehaviour
                 }
                 else
                 {
-                    taskdone = true;
+                    Debug.Log("Error" + zzz.downloadHandler.text);
+                    SceneManager.LoadScene("loginSlow");
                 }
 
 
@@ -1535,7 +1544,6 @@ public class menuCombine : MonoBehaviour
         Debug.Log(loginID.urlFour + "Fun_sp_last5result/?PlayerID=" + loginID.logedId);
         www.timeout = 4;
         yield return www.SendWebRequest();
-        lastview = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
@@ -1544,6 +1552,7 @@ public class menuCombine : MonoBehaviour
         }
         else
         {
+            lastview = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
             Debug.Log(www.downloadHandler.text);
 
             dateValue5 = System.DateTime.Parse(lastview.api_result[0].CURRENTDRAWTIME);
