@@ -98,7 +98,7 @@ public class resultTab : MonoBehaviour
             day.options.Clear();
             dayTwo.ClearOptions();
             
-            for (int i = 1; i < 31; i++)
+            for (int i = 1; i < (monthTwo.value == 1 ? 30 : 31); i++)
             {
                 dayTwo.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 day.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
@@ -132,7 +132,7 @@ public class resultTab : MonoBehaviour
             {
                 day.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
             }
-            if(day.value == 0)
+            if(temp == 0)
             {
                 label.text = "1";
             }
@@ -151,7 +151,7 @@ public class resultTab : MonoBehaviour
                 {
                     day.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 }
-                if (day.value == 0)
+                if (temp == 0)
                 {
                     label.text = "1";
                 }
@@ -168,7 +168,7 @@ public class resultTab : MonoBehaviour
                 {
                     day.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 }
-                if (day.value == 0)
+                if (temp == 0)
                 {
                     label.text = "1";
                 }
@@ -192,7 +192,7 @@ public class resultTab : MonoBehaviour
             {
                 dayTwo.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
             }
-            if (dayTwo.value == 0)
+            if (temp == 0)
             {
                 label21.text = "1";
             }
@@ -211,7 +211,7 @@ public class resultTab : MonoBehaviour
                 {
                     dayTwo.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 }
-                if (dayTwo.value == 0)
+                if (temp == 0)
                 {
                     label21.text = "1";
                 }
@@ -228,7 +228,7 @@ public class resultTab : MonoBehaviour
                 {
                     dayTwo.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 }
-                if (dayTwo.value == 0)
+                if (temp == 0)
                 {
                     label21.text = "1";
                 }

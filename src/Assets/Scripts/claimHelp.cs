@@ -98,7 +98,7 @@ public class claimHelp : MonoBehaviour
     IEnumerator takebuttonAPI(float amount)
     {
         takeMoneyclassObj data = new takeMoneyclassObj();
-        UnityWebRequest www = UnityWebRequest.Get(loginID.url + "gettakepoints?PlayerID=" + loginID.logedId+"&amount="+amount.ToString());
+        using UnityWebRequest www = UnityWebRequest.Get(loginID.url + "gettakepoints?PlayerID=" + loginID.logedId+"&amount="+amount.ToString(System.Globalization.CultureInfo.InvariantCulture));
         Debug.Log(loginID.url + "gettakepoints?PlayerID=" + loginID.logedId + "&amount=" + amount.ToString());
 
         yield return www.SendWebRequest();
@@ -174,7 +174,7 @@ public class claimHelp : MonoBehaviour
     IEnumerator ticketAPI() 
     {
         ticketObj data = new ticketObj();
-        UnityWebRequest www = UnityWebRequest.Get(loginID.url + "getticketdetials?id=" + id);
+        using UnityWebRequest www = UnityWebRequest.Get(loginID.url + "getticketdetials?id=" + id);
         yield return www.SendWebRequest();
         Debug.Log(loginID.url + "getticketdetials?id=" + id);
         Debug.Log(www.downloadHandler.text);
@@ -207,7 +207,7 @@ public class claimHelp : MonoBehaviour
             {
                 sent[0].time.text = data.getticketdetials_Result[0].point0;
                 sent[0].draw.text = timeSlot.ToString();
-                sent[0].qty.text = ((float.Parse(data.getticketdetials_Result[0].point0)) * timeSlot).ToString("f2");
+                sent[0].qty.text = ((float.Parse(data.getticketdetials_Result[0].point0)) * timeSlot).ToString("f3");
                 sent[0].result.text = "0";
             }
             else
