@@ -49,6 +49,16 @@ public class StartTests
         return m;
     }
 
+    // logs in 10 s into a round and turns the lucky pick on: its six ticket numbers fetched
+    static menuCombine LuckyPickOn(Play play)
+    {
+        IntoRound(play, 300, 10);
+        menuCombine m = Lobby(play);
+        play.Run("click LP");
+        play.Until(() => m.lptog.interactable);
+        return m;
+    }
+
     // ---- 1. the login scene ----
 
     [Fact]
@@ -252,10 +262,7 @@ public class StartTests
     public void LuckyPick_CostingMoreThanTheBalance_BuysNothing()
     {
         using Play play = new Play();
-        IntoRound(play, 300, 10);
-        menuCombine m = Lobby(play);
-        play.Run("click LP");
-        play.Until(() => m.lptog.interactable);
+        menuCombine m = LuckyPickOn(play);
         play.Run("type qty 200\nclick Buy"); // 200 x 60 = 12000 points, the balance is 10000
         Assert.False(m.touchDisable.activeSelf);
         play.Wait(1f);
@@ -266,11 +273,8 @@ public class StartTests
     public void LuckyPick_ATicketTheServerRefuses_IsNotPrinted()
     {
         using Play play = new Play();
-        IntoRound(play, 300, 10);
-        menuCombine m = Lobby(play);
+        menuCombine m = LuckyPickOn(play);
         Bet(play, "ng2api2.draws.example", "0", "9950"); // spent elsewhere: 50 points left for the 120 of the pick
-        play.Run("click LP");
-        play.Until(() => m.lptog.interactable);
         play.Run("type qty 2\nclick Buy");
         play.Until(() => Scene == "loginSlow");
         play.Wait(1f);
@@ -281,10 +285,7 @@ public class StartTests
     public void LuckyPick_TurnedOnTwiceBeforeBuying_ScansTheTicketsBought()
     {
         using Play play = new Play();
-        IntoRound(play, 300, 10);
-        menuCombine m = Lobby(play);
-        play.Run("click LP");
-        play.Until(() => m.lptog.interactable);
+        menuCombine m = LuckyPickOn(play);
         play.Run("click LP\nclick LP");
         play.Until(() => m.lptog.interactable);
         play.Run("type qty 1\nclick Buy");
@@ -303,10 +304,7 @@ public class StartTests
         File.WriteAllText(Path.Combine(slow, "xdg-open"), "#!/bin/sh\nsleep 2\nPATH=${PATH#*:} exec xdg-open \"$1\"\n"); // the printer, 2 s slower
         File.SetUnixFileMode(Path.Combine(slow, "xdg-open"), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
         Environment.SetEnvironmentVariable("PATH", slow + ":" + path);
-        IntoRound(play, 300, 10);
-        menuCombine m = Lobby(play);
-        play.Run("click LP");
-        play.Until(() => m.lptog.interactable);
+        menuCombine m = LuckyPickOn(play);
         play.Run("type qty 1\nclick Buy");
         play.Until(() => !m.lptog.isOn);
         Assert.False(File.Exists(Path.Combine(play.Spool, "printlp.pdf")));
@@ -318,10 +316,7 @@ public class StartTests
     public void LuckyPick_AFailedRequest_OpensLoginSlow()
     {
         using Play play = new Play();
-        IntoRound(play, 300, 10);
-        menuCombine m = Lobby(play);
-        play.Run("click LP");
-        play.Until(() => m.lptog.interactable);
+        menuCombine m = LuckyPickOn(play);
         play.Run("type scanNum 1\nclick Scan");
         play.Until(() => m.scanNum.text == "");
         m.winScans[0] = PlayerPrefs.GetString("1").Split(',')[0]; // as a scan that found a win leaves it
