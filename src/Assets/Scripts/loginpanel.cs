@@ -96,7 +96,7 @@ public class loginPanel : MonoBehaviour
     private IEnumerator logInCall(string userName, string passwordText)
     {
         loginObj pl = new loginObj();
-        Debug.Log(url + "LoginClient/?username=" + userName + "&password=***" + "&IMEIno=" + imei + "&mobiledesc=" + ram);
+        Debug.Log(url + "LoginClient/?username=" + userName + "&IMEIno=" + imei + "&mobiledesc=" + ram);
         WWWForm form = new WWWForm();
         form.AddField("password", passwordText);
         using UnityWebRequest www  =UnityWebRequest.Post(url + "LoginClient/?username=" + UnityWebRequest.EscapeURL(userName) + "&IMEIno=" + UnityWebRequest.EscapeURL(imei) + "&mobiledesc=" + UnityWebRequest.EscapeURL(ram), form);        yield return www.SendWebRequest();

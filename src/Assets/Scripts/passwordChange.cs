@@ -51,7 +51,7 @@ public class passwordChange : MonoBehaviour
                     form.AddField("newpassword", newPassword.text);
                     UnityWebRequest www  = UnityWebRequest.Post("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + UnityWebRequest.EscapeURL(loginID.logedId ?? ""), form);
                     
-                    Debug.Log("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + loginID.logedId + "&oldpassword=***" + "&newpassword=***");
+                    Debug.Log("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + loginID.logedId);
                     
                     {
                 yield return www.SendWebRequest();

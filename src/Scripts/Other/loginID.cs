@@ -154,7 +154,7 @@ public class loginID : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("password", passwordText);
         UnityWebRequest www = UnityWebRequest.Post(urlFour + "LoginClient/?username=" + Uri.EscapeDataString(userName) + "&IMEIno=" +imei+ "&mobiledesc=" +ram, form);
-        UnityEngine.Debug.Log(urlFour + "LoginClient/?username=" + userName + "&password=***" + "&IMEIno=" + imei + "&mobiledesc=" + ram);
+        UnityEngine.Debug.Log(urlFour + "LoginClient/?username=" + userName + "&IMEIno=" + imei + "&mobiledesc=" + ram);
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
