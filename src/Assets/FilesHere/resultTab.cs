@@ -98,7 +98,7 @@ public class resultTab : MonoBehaviour
             day.options.Clear();
             dayTwo.ClearOptions();
             
-            for (int i = 1; i < 31; i++)
+            for (int i = 1; i < (monthTwo.value == 1 ? 30 : 31); i++)
             {
                 dayTwo.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 day.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
@@ -132,7 +132,7 @@ public class resultTab : MonoBehaviour
             {
                 day.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
             }
-            if(day.value == 0)
+            if(temp == 0)
             {
                 label.text = "1";
             }
@@ -151,7 +151,7 @@ public class resultTab : MonoBehaviour
                 {
                     day.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 }
-                if (day.value == 0)
+                if (temp == 0)
                 {
                     label.text = "1";
                 }
@@ -168,7 +168,7 @@ public class resultTab : MonoBehaviour
                 {
                     day.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 }
-                if (day.value == 0)
+                if (temp == 0)
                 {
                     label.text = "1";
                 }
@@ -192,7 +192,7 @@ public class resultTab : MonoBehaviour
             {
                 dayTwo.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
             }
-            if (dayTwo.value == 0)
+            if (temp == 0)
             {
                 label21.text = "1";
             }
@@ -211,7 +211,7 @@ public class resultTab : MonoBehaviour
                 {
                     dayTwo.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 }
-                if (dayTwo.value == 0)
+                if (temp == 0)
                 {
                     label21.text = "1";
                 }
@@ -228,7 +228,7 @@ public class resultTab : MonoBehaviour
                 {
                     dayTwo.options.Add(new TMP_Dropdown.OptionData() { text = i.ToString() });
                 }
-                if (dayTwo.value == 0)
+                if (temp == 0)
                 {
                     label21.text = "1";
                 }
@@ -379,7 +379,6 @@ public class resultTab : MonoBehaviour
         www.timeout = 4;
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        objs = JsonUtility.FromJson<sentObj>(www.downloadHandler.text);
         
         if (www.error != null)
         {
@@ -389,6 +388,7 @@ public class resultTab : MonoBehaviour
 
         else
         {
+            objs = JsonUtility.FromJson<sentObj>(www.downloadHandler.text);
             float curr = 0;
             for (int i = 0; i < objs.Fun_GET_SP_CASHSUMMARY_FROMTO_Result.Length; i++)
             {
@@ -452,7 +452,6 @@ public class resultTab : MonoBehaviour
         www.timeout = 4;
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        objs = JsonUtility.FromJson<ledgerobj>(www.downloadHandler.text);
 
         if (www.error != null)
         {
@@ -462,6 +461,7 @@ public class resultTab : MonoBehaviour
 
         else
         {
+            objs = JsonUtility.FromJson<ledgerobj>(www.downloadHandler.text);
             float curr = 0;
             for (int i = 0; i < objs.Fun_GET_SP_summarized_ledger_Result.Length; i++)
             {

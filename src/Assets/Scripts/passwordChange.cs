@@ -46,13 +46,20 @@ public class passwordChange : MonoBehaviour
 
     IEnumerator takebuttonAPI(){
         passwordObj passclassObj = new passwordObj();
-                    UnityWebRequest www  = UnityWebRequest.Get("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + UnityWebRequest.EscapeURL(loginID.logedId ?? "") + "&oldpassword=" + UnityWebRequest.EscapeURL(oldPassword.text) + "&newpassword=" + UnityWebRequest.EscapeURL(newPassword.text));
+                    WWWForm form = new WWWForm();
+                    form.AddField("oldpassword", oldPassword.text);
+                    form.AddField("newpassword", newPassword.text);
+                    UnityWebRequest www  = UnityWebRequest.Post("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + UnityWebRequest.EscapeURL(loginID.logedId ?? ""), form);
                     
-                    Debug.Log("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + loginID.logedId + "&oldpassword=***" + "&newpassword=***");
+                    Debug.Log("https://ng2api1.draw-service.example/Home/Fun_Change_Password/?retailerid=" + loginID.logedId);
                     
                     {
                 yield return www.SendWebRequest();
                     Debug.Log(www.downloadHandler.text);
+                if(www.error != null){
+                    Debug.Log("Error" + www.error);
+                }
+                else{
                 passclassObj = JsonUtility.FromJson<passwordObj>(www.downloadHandler.text);
 
                 if(passclassObj.api_result[0].Column1 == "Password updated."){
@@ -63,6 +70,7 @@ public class passwordChange : MonoBehaviour
                 else{
                     passResult.text = "Invalid Password";
                     Debug.Log("password not updated");
+                }
                 }
                     }
            

@@ -151,11 +151,12 @@ public class loginID : MonoBehaviour
          imei = SystemInfo.deviceUniqueIdentifier;
         loginID.loginObj log = new loginID.loginObj();
 
-        UnityWebRequest www = UnityWebRequest.Get(urlFour + "LoginClient/?username=" + Uri.EscapeDataString(userName) + "&password=" + Uri.EscapeDataString(passwordText) + "&IMEIno=" +imei+ "&mobiledesc=" +ram);
-        UnityEngine.Debug.Log(urlFour + "LoginClient/?username=" + userName + "&password=***" + "&IMEIno=" + imei + "&mobiledesc=" + ram);
+        WWWForm form = new WWWForm();
+        form.AddField("password", passwordText);
+        UnityWebRequest www = UnityWebRequest.Post(urlFour + "LoginClient/?username=" + Uri.EscapeDataString(userName) + "&IMEIno=" +imei+ "&mobiledesc=" +ram, form);
+        UnityEngine.Debug.Log(urlFour + "LoginClient/?username=" + userName + "&IMEIno=" + imei + "&mobiledesc=" + ram);
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        log = JsonUtility.FromJson<loginID.loginObj>(www.downloadHandler.text);
 
 
 
@@ -165,6 +166,7 @@ public class loginID : MonoBehaviour
         }
         else
         {   
+                 log = JsonUtility.FromJson<loginID.loginObj>(www.downloadHandler.text);
                  if (log.LoginClient_Result[0].version == Application.version){
             if (log.LoginClient_Result[0].Status)
             {
@@ -252,12 +254,15 @@ public class loginID : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Get(url + "getmynextdrawdetails?" + logedId);
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
-        log = JsonUtility.FromJson<loginID.loginObjdraw>(www.downloadHandler.text);
 
 
         if (www.error != null)
         {
             UnityEngine.Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            log = JsonUtility.FromJson<loginID.loginObjdraw>(www.downloadHandler.text);
         }
     }
 
