@@ -46,6 +46,7 @@ public class Play : IDisposable
     {
         Engine.Reset();
         server.StopAsync().GetAwaiter().GetResult();
+        server.DisposeAsync().AsTask().GetAwaiter().GetResult();   // frees its file watchers (inotify instances are few)
     }
 
     // Loads a scene and steps until its first requests are answered.
