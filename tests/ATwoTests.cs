@@ -154,6 +154,17 @@ public class ATwoTests
     }
 
     [Fact]
+    public void ATwoOpenedOfflineGoesToTheSlowConnectionScene()
+    {
+        using Play play = new Play();
+        play.Login();
+        play.Offline();
+        play.Load(4);
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
+    }
+
+    [Fact]
     public void ATwoBetIsSavedDebitedAndPrinted()
     {
         using Play play = Open(4);
@@ -168,6 +179,17 @@ public class ATwoTests
         Assert.Contains("3 100 5 50 7 50", text);
         Assert.Contains("Points : 200", text);
         play.Until(() => File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));
+    }
+
+    [Fact]
+    public void ATwoBetOkOfflineGoesToTheSlowConnectionScene()
+    {
+        using Play play = Open(4);
+        play.Run("click chips/tenCoins\nclick board/3");
+        play.Offline();
+        play.Run("key F6");
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
     }
 
     [Fact]
@@ -332,6 +354,17 @@ public class ATwoTests
     // ---- Twelve Numbers
 
     [Fact]
+    public void TwelveOpenedOfflineGoesToTheSlowConnectionScene()
+    {
+        using Play play = new Play();
+        play.Login();
+        play.Offline();
+        play.Load(6);
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
+    }
+
+    [Fact]
     public void TwelveColourGroupBetsAndTheirUndo()
     {
         using Play play = Open(6);
@@ -397,6 +430,17 @@ public class ATwoTests
     }
 
     // ---- Dice
+
+    [Fact]
+    public void DiceOpenedOfflineGoesToTheSlowConnectionScene()
+    {
+        using Play play = new Play();
+        play.Login();
+        play.Offline();
+        play.Load(3);
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
+    }
 
     [Fact]
     public void DiceRangeBetThroughSuperSeven()

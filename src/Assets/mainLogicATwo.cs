@@ -265,7 +265,6 @@ public class mainLogicATwo : MonoBehaviour
         www.timeout = 4;
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        allThings = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
@@ -273,7 +272,7 @@ public class mainLogicATwo : MonoBehaviour
         }
         else
         {
-
+            allThings = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
             buttonLogic.mainMoney = allThings.api_result[0].BALANCE_POINTS;
             Debug.Log(buttonLogic.mainMoney);
             mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
@@ -586,13 +585,13 @@ public class mainLogicATwo : MonoBehaviour
         Debug.Log(loginID.urlFour + "Fun_delete_last_ticket/?retailerid=" + loginID.logedId + "&drawid=" + ticketNumprint);
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
-        allThings = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
         }
         else
         {
+            allThings = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
             string withoutExtension = Print.path.Substring(0, Print.path.Length - 4);
             System.IO.File.Move(Print.path, withoutExtension + "  deleted.pdf");// usage of extensions to move the files
             buttonLogic.mainMoney = allThings.api_result[0].Balance;
@@ -720,7 +719,6 @@ public class mainLogicATwo : MonoBehaviour
         UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         yield return zzz.SendWebRequest();
-        allThings = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
         if (zzz.error != null)
         {
             Debug.Log("Error" + zzz.error);
@@ -728,6 +726,7 @@ public class mainLogicATwo : MonoBehaviour
         }
         else
         {
+            allThings = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
             ticketNumprint = allThings.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length;
 
@@ -925,7 +924,6 @@ public class mainLogicATwo : MonoBehaviour
         Debug.Log(loginID.urlFour + "Fun_sp_last5result/?PlayerID=" + loginID.logedId);
         www.timeout = 4;
         yield return www.SendWebRequest();
-        allThings = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
@@ -933,6 +931,7 @@ public class mainLogicATwo : MonoBehaviour
         }
         else
         {
+            allThings = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
             Debug.Log(www.downloadHandler.text);
 
             mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");

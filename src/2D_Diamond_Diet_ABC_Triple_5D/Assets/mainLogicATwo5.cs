@@ -755,7 +755,6 @@ public class mainLogicATwo5 : MonoBehaviour
 
 
 
-        oureultsFin = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
 		if (www.error != null)
         {
 			Debug.Log("Error" + www.error);
@@ -763,6 +762,7 @@ public class mainLogicATwo5 : MonoBehaviour
         }
         else
         {
+            oureultsFin = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
 			buttonLogic.mainMoney = oureultsFin.api_result[0].BALANCE_POINTS;
 			Debug.Log(buttonLogic.mainMoney);
             mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
@@ -793,11 +793,6 @@ public class mainLogicATwo5 : MonoBehaviour
 
 
 
-        //Change into an object
-        lasatfiveObj = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
-
-
-
         //Checks if the API messed up 
         if (www.error != null)
         {
@@ -806,6 +801,8 @@ public class mainLogicATwo5 : MonoBehaviour
         }
         else
         {
+            //Change into an object
+            lasatfiveObj = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
             Debug.Log(www.downloadHandler.text);
 
             mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
@@ -954,11 +951,6 @@ public class mainLogicATwo5 : MonoBehaviour
         Debug.Log( loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         yield return zzz.SendWebRequest();
 
-        //Changes string to class object
-
-
-        zoomScroll = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
-
         if (zzz.error != null)
         {
             Debug.Log("Error" + zzz.error);
@@ -966,6 +958,8 @@ public class mainLogicATwo5 : MonoBehaviour
         }
         else
         {
+            //Changes string to class object
+            zoomScroll = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
             ticketNumprint = zoomScroll.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length;
             Debug.Log(zzz.downloadHandler.text);
@@ -1160,16 +1154,13 @@ public class mainLogicATwo5 : MonoBehaviour
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
 
-        ourVals = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
-
-
-
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
         }
         else
         {
+            ourVals = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
 
 
 

@@ -810,8 +810,6 @@ public class mainLogicATwo3 : MonoBehaviour {
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
-        arrayClassObj = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
-
         if (www.error != null)
         {
             UnityEngine.Debug.Log("Error" + www.error);
@@ -819,6 +817,7 @@ public class mainLogicATwo3 : MonoBehaviour {
         }
         else
         {
+            arrayClassObj = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
             buttonLogic.mainMoney = arrayClassObj.api_result[0].BALANCE_POINTS;
 
             UnityEngine.Debug.Log(buttonLogic.mainMoney);
@@ -840,9 +839,6 @@ public class mainLogicATwo3 : MonoBehaviour {
 
 
 
-        arrayClassObj = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
-
-        
         if (www.error != null)
         {
             UnityEngine.Debug.Log("Error" + www.error);
@@ -850,6 +846,7 @@ public class mainLogicATwo3 : MonoBehaviour {
         }
         else
         {
+            arrayClassObj = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
             UnityEngine.Debug.Log(www.downloadHandler.text);
 
             mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
@@ -929,8 +926,6 @@ public class mainLogicATwo3 : MonoBehaviour {
         UnityEngine.Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         yield return zzz.SendWebRequest();
 
-        arrayClassObj = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
-
         if (zzz.error != null)
         {
             UnityEngine.Debug.Log("Error" + zzz.error);
@@ -938,6 +933,7 @@ public class mainLogicATwo3 : MonoBehaviour {
         }
         else
         {
+            arrayClassObj = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
             ticketNumprint = arrayClassObj.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length;
 
@@ -1069,8 +1065,6 @@ public class mainLogicATwo3 : MonoBehaviour {
 
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
-        arrayClassObj = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
-
         if (www.error != null)
         {
             UnityEngine.Debug.Log("Error" + www.error);
@@ -1078,6 +1072,7 @@ public class mainLogicATwo3 : MonoBehaviour {
         }
         else
         {
+            arrayClassObj = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
             String dragDest = Print.path.Substring(0, Print.path.Length - 4);
 
             File.Move(Print.path, dragDest + "  deleted.pdf");
