@@ -292,6 +292,25 @@ public class ATwoTests
     }
 
     [Fact]
+    public void ATwoWinTakenOfflineStaysAndTheTakenWinIsShown()
+    {
+        using Play play = Open(4);
+        mainLogicATwo game = play.Script<mainLogicATwo>();
+        Bet(play, "fiveCoins", 0, 1, 2, 3, 4, 5, 6, 7, 8, 9);
+        Draw(play, game.timer, 4);
+        play.Until(() => game.glowImage.Any(g => g.startBlink));
+        play.Run("click resultButton");
+        play.Offline();
+        play.Run("click takeButton\nwait 0.5");
+        play.Offline(false);
+        Assert.Equal("45", Text("result"));
+        Assert.Equal(9950, Balance(play));
+        play.Run("click takeButton");
+        play.Until(() => Text("result") == "0");
+        Assert.Equal("9995", Text("mainMoneyText"));
+    }
+
+    [Fact]
     public void ATwoScanShowsEachStatusAndAWinIsClaimedOnce()
     {
         using Play play = Open(4);
@@ -414,6 +433,27 @@ public class ATwoTests
     }
 
     [Fact]
+    public void TwelveWinClaimedOrTakenOfflineStaysAndTheTakenWinIsShown()
+    {
+        using Play play = Open(6);
+        mainLogicATwo3 game = play.Script<mainLogicATwo3>();
+        Bet(play, "tenCoins", Enumerable.Range(0, 12).ToArray());
+        Draw(play, game.timer, 6);
+        play.Until(() => game.glowImage.Any(g => g.startBlink));
+        Scan(play, "1000001", "winImtext");
+        play.Run("click resultButton");
+        play.Offline();
+        play.Run("click claim\nclick takeButton\nwait 0.5");
+        play.Offline(false);
+        Assert.Equal("", Host.Find("scanNum").GetComponent<TMP_InputField>().text);
+        Assert.Equal("110", Text("result"));
+        Assert.Equal(9880, Balance(play, TW));
+        play.Run("click takeButton");
+        play.Until(() => Text("result") == "0");
+        Assert.Equal("9990", Text("mainMoneyText"));
+    }
+
+    [Fact]
     public void TwelveDeletesReprintsAndLeaves()
     {
         using Play play = Open(6);
@@ -493,6 +533,29 @@ public class ATwoTests
         play.Run("click takeButton");
         play.Until(() => Text("result") == "0");
         Assert.Equal(10000 - 15 + decimal.Parse(won), Balance(play, DI));
+    }
+
+    [Fact]
+    public void DiceWinClaimedOfflineClearsTheScan()
+    {
+        using Play play = Open(3);
+        mainLogicATwo5 game = play.Script<mainLogicATwo5>();
+        mainLogicSuperseven seven = play.Script<mainLogicSuperseven>();
+        foreach (int r in new[] { 0, 1, 2 })
+        {
+            play.Run("click ranges/" + r + "\nclick add\nclick saveBet");
+            play.Until(() => Text("lastTransaction") == "100000" + (r + 1));
+        }
+        Draw(play, game.timer, 3);
+        play.Until(() => seven.bwl.activeSelf);
+        int sum = int.Parse(LastResult(play, DI));
+        play.Wait(7.5f, 0.5f);
+        Scan(play, "100000" + (sum < 7 ? 1 : sum == 7 ? 2 : 3), "winImtext");
+        play.Offline();
+        play.Run("click claim\nwait 0.5");
+        play.Offline(false);
+        Assert.Equal("", Host.Find("scanNum").GetComponent<TMP_InputField>().text);
+        Assert.Equal(9985, Balance(play, DI));
     }
 
     [Fact]

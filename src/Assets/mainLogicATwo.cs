@@ -552,6 +552,13 @@ public class mainLogicATwo : MonoBehaviour
         Debug.Log(loginID.urlFour + "TakeAmount?PlayerID=" + loginID.logedId + "&amount=" + remMoney.ToString());
         yield return www.SendWebRequest();
         Debug.Log(www.downloadHandler.text);
+        if (www.error != null)
+        {
+            Debug.Log("Error" + www.error);
+            yield break;
+        }
+        allThings2 = JsonUtility.FromJson<takeallTargetObj>(www.downloadHandler.text);
+        buttonLogic.mainMoney += allThings2.gettakepoints_Result[0].WINAMOUNT;
         takeMoneyAnim.Play("New State");
         Debug.Log("multiple?");
         cancelBetOpti();
@@ -1061,11 +1068,17 @@ public class mainLogicATwo : MonoBehaviour
 
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + ticketNumfield.text);
         yield return www.SendWebRequest();
-        claimpointsArray results = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
         Debug.Log(www.downloadHandler.text);
-
-        buttonLogic.mainMoney = results.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-        mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        if (www.error != null)
+        {
+            Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            claimpointsArray results = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
+            buttonLogic.mainMoney = results.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+            mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        }
         abinfo.scanNum.text = "";
 
     }

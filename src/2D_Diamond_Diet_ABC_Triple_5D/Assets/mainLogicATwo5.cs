@@ -1106,6 +1106,13 @@ public class mainLogicATwo5 : MonoBehaviour
         yield return www.SendWebRequest();
 
         Debug.Log(www.downloadHandler.text);
+        if (www.error != null)
+        {
+            Debug.Log("Error" + www.error);
+            yield break;
+        }
+        ourVals = JsonUtility.FromJson<takeallTargetObj>(www.downloadHandler.text);
+        buttonLogic.mainMoney += ourVals.gettakepoints_Result[0].WINAMOUNT;
         takeMoneyAnim.Play("New State");
 
         Debug.Log("multiple?");
@@ -1218,12 +1225,17 @@ public class mainLogicATwo5 : MonoBehaviour
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + ticketNumfield.text);
 
         yield return www.SendWebRequest();
-        ourVals = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
-
-
         Debug.Log(www.downloadHandler.text);
-        buttonLogic.mainMoney = ourVals.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-        mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        if (www.error != null)
+        {
+            Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            ourVals = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
+            buttonLogic.mainMoney = ourVals.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+            mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        }
         abinfo.scanNum.text = "";
     }
 }

@@ -1035,7 +1035,13 @@ public class mainLogicATwo3 : MonoBehaviour {
 
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
-
+        if (www.error != null)
+        {
+            UnityEngine.Debug.Log("Error" + www.error);
+            yield break;
+        }
+        arrayClassObj = JsonUtility.FromJson<takeallTargetObj>(www.downloadHandler.text);
+        buttonLogic.mainMoney += arrayClassObj.gettakepoints_Result[0].WINAMOUNT;
         takeMoneyAnim.Play("New State");
         UnityEngine.Debug.Log("multiple?");
         cancelBetOpti();
@@ -1106,12 +1112,18 @@ public class mainLogicATwo3 : MonoBehaviour {
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + ticketNumfield.text);
         yield return www.SendWebRequest();
 
-        claimpointsArray tempObj = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
-
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
-        buttonLogic.mainMoney = tempObj.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-        mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        if (www.error != null)
+        {
+            UnityEngine.Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            claimpointsArray tempObj = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
+            buttonLogic.mainMoney = tempObj.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+            mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        }
 
         abinfo.scanNum.text = "";
 
