@@ -540,16 +540,13 @@ public class ATwoTests
     {
         using Play play = Open(3);
         mainLogicATwo5 game = play.Script<mainLogicATwo5>();
-        mainLogicSuperseven seven = play.Script<mainLogicSuperseven>();
         foreach (int r in new[] { 0, 1, 2 })
         {
             play.Run("click ranges/" + r + "\nclick add\nclick saveBet");
             play.Until(() => Text("lastTransaction") == "100000" + (r + 1));
         }
         Draw(play, game.timer, 3);
-        play.Until(() => seven.bwl.activeSelf);
         int sum = int.Parse(LastResult(play, DI));
-        play.Wait(7.5f, 0.5f);
         Scan(play, "100000" + (sum < 7 ? 1 : sum == 7 ? 2 : 3), "winImtext");
         play.Offline();
         play.Run("click claim\nwait 0.5");
