@@ -154,6 +154,17 @@ public class ATwoTests
     }
 
     [Fact]
+    public void ATwoOpenedOfflineGoesToTheSlowConnectionScene()
+    {
+        using Play play = new Play();
+        play.Login();
+        play.Offline();
+        play.Load(4);
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
+    }
+
+    [Fact]
     public void ATwoBetIsSavedDebitedAndPrinted()
     {
         using Play play = Open(4);
@@ -168,6 +179,17 @@ public class ATwoTests
         Assert.Contains("3 100 5 50 7 50", text);
         Assert.Contains("Points : 200", text);
         play.Until(() => File.Exists(Path.Combine(play.Spool, Path.GetFileName(pdf))));
+    }
+
+    [Fact]
+    public void ATwoBetOkOfflineGoesToTheSlowConnectionScene()
+    {
+        using Play play = Open(4);
+        play.Run("click chips/tenCoins\nclick board/3");
+        play.Offline();
+        play.Run("key F6");
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
     }
 
     [Fact]
@@ -289,6 +311,25 @@ public class ATwoTests
     }
 
     [Fact]
+    public void ATwoWinTakenOfflineStaysAndTheTakenWinIsShown()
+    {
+        using Play play = Open(4);
+        mainLogicATwo game = play.Script<mainLogicATwo>();
+        Bet(play, "fiveCoins", 0, 1, 2, 3, 4, 5, 6, 7, 8, 9);
+        Draw(play, game.timer, 4);
+        play.Until(() => game.glowImage.Any(g => g.startBlink));
+        play.Run("click resultButton");
+        play.Offline();
+        play.Run("click takeButton\nwait 0.5");
+        play.Offline(false);
+        Assert.Equal("45", Text("result"));
+        Assert.Equal(9950, Balance(play));
+        play.Run("click takeButton");
+        play.Until(() => Text("result") == "0");
+        Assert.Equal("9995", Text("mainMoneyText"));
+    }
+
+    [Fact]
     public void ATwoScanShowsEachStatusAndAWinIsClaimedOnce()
     {
         using Play play = Open(4);
@@ -351,6 +392,17 @@ public class ATwoTests
     // ---- Twelve Numbers
 
     [Fact]
+    public void TwelveOpenedOfflineGoesToTheSlowConnectionScene()
+    {
+        using Play play = new Play();
+        play.Login();
+        play.Offline();
+        play.Load(6);
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
+    }
+
+    [Fact]
     public void TwelveColourGroupBetsAndTheirUndo()
     {
         using Play play = Open(6);
@@ -400,6 +452,27 @@ public class ATwoTests
     }
 
     [Fact]
+    public void TwelveWinClaimedOrTakenOfflineStaysAndTheTakenWinIsShown()
+    {
+        using Play play = Open(6);
+        mainLogicATwo3 game = play.Script<mainLogicATwo3>();
+        Bet(play, "tenCoins", Enumerable.Range(0, 12).ToArray());
+        Draw(play, game.timer, 6);
+        play.Until(() => game.glowImage.Any(g => g.startBlink));
+        Scan(play, "1000001", "winImtext");
+        play.Run("click resultButton");
+        play.Offline();
+        play.Run("click claim\nclick takeButton\nwait 0.5");
+        play.Offline(false);
+        Assert.Equal("", Host.Find("scanNum").GetComponent<TMP_InputField>().text);
+        Assert.Equal("110", Text("result"));
+        Assert.Equal(9880, Balance(play, TW));
+        play.Run("click takeButton");
+        play.Until(() => Text("result") == "0");
+        Assert.Equal("9990", Text("mainMoneyText"));
+    }
+
+    [Fact]
     public void TwelveDeletesReprintsAndLeaves()
     {
         using Play play = Open(6);
@@ -425,6 +498,17 @@ public class ATwoTests
     }
 
     // ---- Dice
+
+    [Fact]
+    public void DiceOpenedOfflineGoesToTheSlowConnectionScene()
+    {
+        using Play play = new Play();
+        play.Login();
+        play.Offline();
+        play.Load(3);
+        play.Until(() => SceneManager.GetActiveScene().name == "loginSlow");
+        play.Offline(false);
+    }
 
     [Fact]
     public void DiceRangeBetThroughSuperSeven()
@@ -477,6 +561,26 @@ public class ATwoTests
         play.Run("click takeButton");
         play.Until(() => Text("result") == "0");
         Assert.Equal(10000 - 15 + decimal.Parse(won), Balance(play, DI));
+    }
+
+    [Fact]
+    public void DiceWinClaimedOfflineClearsTheScan()
+    {
+        using Play play = Open(3);
+        mainLogicATwo5 game = play.Script<mainLogicATwo5>();
+        foreach (int r in new[] { 0, 1, 2 })
+        {
+            play.Run("click ranges/" + r + "\nclick add\nclick saveBet");
+            play.Until(() => Text("lastTransaction") == "100000" + (r + 1));
+        }
+        Draw(play, game.timer, 3);
+        int sum = int.Parse(LastResult(play, DI));
+        Scan(play, "100000" + (sum < 7 ? 1 : sum == 7 ? 2 : 3), "winImtext");
+        play.Offline();
+        play.Run("click claim\nwait 0.5");
+        play.Offline(false);
+        Assert.Equal("", Host.Find("scanNum").GetComponent<TMP_InputField>().text);
+        Assert.Equal(9985, Balance(play, DI));
     }
 
     [Fact]

@@ -810,8 +810,6 @@ public class mainLogicATwo3 : MonoBehaviour {
         yield return www.SendWebRequest();
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
-        arrayClassObj = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
-
         if (www.error != null)
         {
             UnityEngine.Debug.Log("Error" + www.error);
@@ -819,6 +817,7 @@ public class mainLogicATwo3 : MonoBehaviour {
         }
         else
         {
+            arrayClassObj = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
             buttonLogic.mainMoney = arrayClassObj.api_result[0].BALANCE_POINTS;
 
             UnityEngine.Debug.Log(buttonLogic.mainMoney);
@@ -840,9 +839,6 @@ public class mainLogicATwo3 : MonoBehaviour {
 
 
 
-        arrayClassObj = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
-
-        
         if (www.error != null)
         {
             UnityEngine.Debug.Log("Error" + www.error);
@@ -850,6 +846,7 @@ public class mainLogicATwo3 : MonoBehaviour {
         }
         else
         {
+            arrayClassObj = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
             UnityEngine.Debug.Log(www.downloadHandler.text);
 
             mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
@@ -929,8 +926,6 @@ public class mainLogicATwo3 : MonoBehaviour {
         UnityEngine.Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         yield return zzz.SendWebRequest();
 
-        arrayClassObj = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
-
         if (zzz.error != null)
         {
             UnityEngine.Debug.Log("Error" + zzz.error);
@@ -938,6 +933,7 @@ public class mainLogicATwo3 : MonoBehaviour {
         }
         else
         {
+            arrayClassObj = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
             ticketNumprint = arrayClassObj.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length;
 
@@ -1039,7 +1035,13 @@ public class mainLogicATwo3 : MonoBehaviour {
 
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
-
+        if (www.error != null)
+        {
+            UnityEngine.Debug.Log("Error" + www.error);
+            yield break;
+        }
+        arrayClassObj = JsonUtility.FromJson<takeallTargetObj>(www.downloadHandler.text);
+        buttonLogic.mainMoney += arrayClassObj.gettakepoints_Result[0].WINAMOUNT;
         takeMoneyAnim.Play("New State");
         UnityEngine.Debug.Log("multiple?");
         cancelBetOpti();
@@ -1069,8 +1071,6 @@ public class mainLogicATwo3 : MonoBehaviour {
 
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
-        arrayClassObj = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
-
         if (www.error != null)
         {
             UnityEngine.Debug.Log("Error" + www.error);
@@ -1078,6 +1078,7 @@ public class mainLogicATwo3 : MonoBehaviour {
         }
         else
         {
+            arrayClassObj = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
             String dragDest = Print.path.Substring(0, Print.path.Length - 4);
 
             File.Move(Print.path, dragDest + "  deleted.pdf");
@@ -1111,12 +1112,18 @@ public class mainLogicATwo3 : MonoBehaviour {
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_ClaimDetails/?username=" + loginID.logedId + "&TICKETNUMBER=" + ticketNumfield.text);
         yield return www.SendWebRequest();
 
-        claimpointsArray tempObj = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
-
         UnityEngine.Debug.Log(www.downloadHandler.text);
 
-        buttonLogic.mainMoney = tempObj.Get_ClaimDetails_Result[0].BALANCE_POINTS;
-        mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        if (www.error != null)
+        {
+            UnityEngine.Debug.Log("Error" + www.error);
+        }
+        else
+        {
+            claimpointsArray tempObj = JsonUtility.FromJson<claimpointsArray>(www.downloadHandler.text);
+            buttonLogic.mainMoney = tempObj.Get_ClaimDetails_Result[0].BALANCE_POINTS;
+            mainMoneyText.text = buttonLogic.mainMoney.ToString();
+        }
 
         abinfo.scanNum.text = "";
 
