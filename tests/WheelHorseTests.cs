@@ -197,6 +197,7 @@ public class WheelHorseTests
         p.Run("click take");
         p.Until(() => T("result") == "0");
         Assert.Equal(9900 + win, Balance(p, WheelHost));
+        p.Until(() => T("mainMoneyText") == (9900 + win).ToString());   // the credited balance is shown
     }
 
     [Fact]

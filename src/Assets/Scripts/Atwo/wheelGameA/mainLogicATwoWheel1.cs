@@ -1249,6 +1249,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		touchDisable.SetActive(false);
 		submitBet = false;
 		StartCoroutine(lastfiveAPI());
+		StartCoroutine(balanceAPI());
 
 		if (timer < 10)
 		{
