@@ -18,6 +18,7 @@ public class Play : IDisposable
 {
     static readonly string Repo = FindRepo();
     readonly WebApplication server;
+    readonly string path = Environment.GetEnvironmentVariable("PATH");
     public readonly string Base, Data, Spool;
 
     public Play()
@@ -35,7 +36,6 @@ public class Play : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PREFS_FILE", Path.Combine(tmp, "prefs.json"));
         Environment.SetEnvironmentVariable("UNITY_VERSION", null);
         Environment.SetEnvironmentVariable("PRINTER_SPOOL", Spool);
-        string path = Environment.GetEnvironmentVariable("PATH");
         string printer = Path.Combine(Repo, "stubs/printer");
         if (!path.StartsWith(printer)) Environment.SetEnvironmentVariable("PATH", printer + ":" + path);
         Engine.Reset();
@@ -47,6 +47,17 @@ public class Play : IDisposable
         Engine.Reset();
         server.StopAsync().GetAwaiter().GetResult();
         server.DisposeAsync().AsTask().GetAwaiter().GetResult();   // frees its file watchers (inotify instances are few)
+        Environment.SetEnvironmentVariable("PATH", path);
+    }
+
+    // Puts a printer that waits the given seconds before printing in front of the printer stand-in, until disposed.
+    public void SlowPrinter(int seconds)
+    {
+        string slow = Path.Combine(Path.GetDirectoryName(Data), "slowPrinter");
+        Directory.CreateDirectory(slow);
+        File.WriteAllText(Path.Combine(slow, "xdg-open"), "#!/bin/sh\nsleep " + seconds + "\nPATH=${PATH#*:} exec xdg-open \"$1\"\n");
+        File.SetUnixFileMode(Path.Combine(slow, "xdg-open"), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
+        Environment.SetEnvironmentVariable("PATH", slow + ":" + Environment.GetEnvironmentVariable("PATH"));
     }
 
     // Loads a scene and steps until its first requests are answered.

@@ -157,19 +157,11 @@ public class SoratTests : IDisposable
     public void TheGameRunsOnWhileTheTicketIsPrinting()
     {
         using Play play = new Play();
-        string printer = Path.Combine(Path.GetDirectoryName(play.Data), "slowPrinter"), path = Environment.GetEnvironmentVariable("PATH");
-        Directory.CreateDirectory(printer);
-        File.WriteAllText(Path.Combine(printer, "xdg-open"), "#!/bin/sh\nsleep 3\nmkdir -p \"$PRINTER_SPOOL\" && cp -- \"$1\" \"$PRINTER_SPOOL/\"\n");
-        File.SetUnixFileMode(Path.Combine(printer, "xdg-open"), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
-        Environment.SetEnvironmentVariable("PATH", printer + ":" + path);   // a printer that takes 3 s
-        try
-        {
-            SaveAllCells(play, Open(play, 2));
-            string printed = Path.Combine(play.Spool, Path.GetFileName(Assert.Single(Pdfs(play, "sorat"))));
-            Assert.False(File.Exists(printed));
-            play.Until(() => File.Exists(printed));
-        }
-        finally { Environment.SetEnvironmentVariable("PATH", path); }
+        play.SlowPrinter(3);
+        SaveAllCells(play, Open(play, 2));
+        string printed = Path.Combine(play.Spool, Path.GetFileName(Assert.Single(Pdfs(play, "sorat"))));
+        Assert.False(File.Exists(printed));
+        play.Until(() => File.Exists(printed));
     }
 
     [Fact]

@@ -299,17 +299,12 @@ public class StartTests
     public void LuckyPick_WhileThePrinterIsStillPrinting_TheLobbyRunsOn()
     {
         using Play play = new Play();
-        string path = Environment.GetEnvironmentVariable("PATH"), slow = Path.Combine(play.Data, "..", "slowPrinter");
-        Directory.CreateDirectory(slow);
-        File.WriteAllText(Path.Combine(slow, "xdg-open"), "#!/bin/sh\nsleep 2\nPATH=${PATH#*:} exec xdg-open \"$1\"\n"); // the printer, 2 s slower
-        File.SetUnixFileMode(Path.Combine(slow, "xdg-open"), UnixFileMode.UserRead | UnixFileMode.UserWrite | UnixFileMode.UserExecute);
-        Environment.SetEnvironmentVariable("PATH", slow + ":" + path);
+        play.SlowPrinter(2);
         menuCombine m = LuckyPickOn(play);
         play.Run("type qty 1\nclick Buy");
         play.Until(() => !m.lptog.isOn);
         Assert.False(File.Exists(Path.Combine(play.Spool, "printlp.pdf")));
         play.Until(() => File.Exists(Path.Combine(play.Spool, "printlp.pdf")) && !File.Exists(Path.Combine(play.Data, "printlp.pdf")));
-        Environment.SetEnvironmentVariable("PATH", path);
     }
 
     [Fact]
