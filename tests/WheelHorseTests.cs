@@ -13,14 +13,15 @@ public class WheelHorseTests
 {
     const string WheelHost = "/api.example/Home/", HorseHost = "/ng5hoapi.draws.example/Home/";
 
-    // a fresh server with the retailer logged in, its clock at the start of a round, the scene loaded and answered
+    // a fresh server with the retailer logged in, its clock at the start of a round, the scene loaded and its draw and balance answered
     static Play Open(int scene, string id = "1001", string password = "1234")
     {
         Play p = new Play();
         p.Login(id, password);
         p.ToNextDraw(scene == 5 ? WheelHost : HorseHost);
+        buttonLogic.mainMoney = -1; // until the scene's balance request is answered, so no bet goes in before it
         p.Load(scene);
-        p.Until(() => T("nextDrawText") != "");
+        p.Until(() => T("nextDrawText") != "" && buttonLogic.mainMoney >= 0);
         return p;
     }
 
