@@ -557,32 +557,31 @@ public class mainLogicATwo2 : MonoBehaviour
         if (www.error != null)
         {
             Debug.Log("Error" + www.error);
+            yield break;
         }
-        else
+        allThings2 = JsonUtility.FromJson<takeallTargetObj>(www.downloadHandler.text);
+        buttonLogic.mainMoney += allThings2.gettakepoints_Result[0].WINAMOUNT;
+        takeMoneyAnim.Play("New State");
+        Debug.Log("multiple?");
+        cancelBetOpti();
+        disableGlow();
+        nextRound = true;
+        result.text = "0";
+
+        previousbetButton.interactable = true;
+        timeBool = true;
+        oneTime = false;
+        betMoneyTarget = 0;
+        tickSound.Play();
+        touchDisable.SetActive(false);
+        submitBet = false;
+        StartCoroutine(lastfiveAPI());
+
+        if (timer < 10)
         {
-            takeMoneyAnim.Play("New State");
-            Debug.Log("multiple?");
-            cancelBetOpti();
-            disableGlow();
-            nextRound = true;
-            result.text = "0";
-
-            previousbetButton.interactable = true;
-            timeBool = true;
-            oneTime = false;
-            betMoneyTarget = 0;
-            tickSound.Play();
-            touchDisable.SetActive(false);
-            submitBet = false;
-            StartCoroutine(lastfiveAPI());
-            StartCoroutine(balanceAPI());
-
-            if (timer < 10)
-            {
-                touchDisable.SetActive(true);
-            }
-            previousbetButton.gameObject.SetActive(true);
+            touchDisable.SetActive(true);
         }
+        previousbetButton.gameObject.SetActive(true);
     }
     public void deleteticket()
     {
