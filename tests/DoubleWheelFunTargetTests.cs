@@ -45,13 +45,15 @@ public class DoubleWheelFunTargetTests
     }
 
     // The countdown (client clock, from the server's last draw) runs out with large frames while the server clock is
-    // moved past that draw, so the server has made it when the script asks; then the rings spin and stop.
+    // moved past that draw, so the server has made it when the script asks; then, once its answer is in (game time
+    // crawling meanwhile, as the spin runs on it), the rings spin and stop.
     static void Draw(Play play, webglDoubleWheel w)
     {
         DateTime due = NextDraw(play);
         play.AdvanceServer((int)(due - DateTime.Now).TotalSeconds + 2);
         play.Until(() => w.milli < 2, 10, 1f);
-        play.Until(() => w.rotate, 10, 0.04f);
+        play.Until(() => w.milli > 100, 10, 0.04f);
+        play.Until(() => w.nextDraw.text == due.AddMinutes(10).ToString("hh:mm"), 10, 0.001f);
         play.Until(() => !w.rotate && !w.resetOptiOne && !w.resetOptiTwo, 10, 0.04f);
     }
 
