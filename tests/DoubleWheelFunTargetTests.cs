@@ -22,7 +22,7 @@ public class DoubleWheelFunTargetTests
         webglDoubleWheel w = play.Script<webglDoubleWheel>();
         play.Until(() => w.resultText.text != "" && w.mainMoneytext.text != "", 10, 0.04f);
         TimeSpan left = NextDraw(play) - DateTime.Now;
-        if (left.TotalSeconds < 20)   // opened at the end of a round (the client's clock): open it again on the next one
+        if (w.milli < 20)   // opened at the end of a round (the client's countdown, behind the clock by the first spin): open it again on the next one
         {
             Thread.Sleep(TimeSpan.FromSeconds(Math.Max(0, left.TotalSeconds) + 2));
             return OpenWheel(play, id, password);
@@ -312,12 +312,14 @@ public class DoubleWheelFunTargetTests
     static JsonElement Records(Play play, string id = "1001") =>
         JsonDocument.Parse(play.Get("/ftapi.gamehost-one.example/Home/getlast5records?PlayerID=" + id)).RootElement.GetProperty("getlast5records_Result")[0];
 
-    // The round runs out (the server clock moved to the next minute), the wheel spins and stops.
+    // The round runs out (the server clock moved to the next minute), the wheel spins and, once the round's answer is in, stops.
     static void Round(Play play, funTargetmainLogic ft)
     {
         play.AdvanceServer(61 - DateTime.Parse(Records(play).GetProperty("jackpotnumber").GetString()).Second);
         play.Until(() => ft.betLimit < 1, 10, 0.5f);
         play.Until(() => ft.rotate, 10, 0.04f);
+        string records = Records(play).GetProperty("last12records").GetString();
+        play.Until(() => ft.lastRecords.text == records, 10, 0.001f);   // the round's answer is in before the spin runs on
         play.Until(() => !ft.rotate && !ft.resetOpti, 15, 0.04f);
     }
 
