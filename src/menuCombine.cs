@@ -665,27 +665,27 @@ public class menuCombine : MonoBehaviour
                                 };
 
                                 document.Add(none);
-                                Paragraph blah = new Paragraph(string.Format("", new object[0]), font)
+                                Paragraph blankLine = new Paragraph(string.Format("", new object[0]), font)
                                 {
                                     Alignment = 0
                                 };
 
-                                document.Add(blah);
+                                document.Add(blankLine);
                                 iTextSharp.text.Image raw = iTextSharp.text.Image.GetInstance(Application.dataPath + "/Sprites/Print_sprites/" + y.ToString() + ".png");
                                 raw.ScaleToFit(70, 70);
-                                Paragraph pews = new Paragraph();
-                                pews.Add(new Chunk(raw, 0, 0));
-                                pews.Add(new Phrase(
+                                Paragraph spriteLine = new Paragraph();
+                                spriteLine.Add(new Chunk(raw, 0, 0));
+                                spriteLine.Add(new Phrase(
                                 "           " + points[y].ToString()
                                 , fontTwo));
-                                pews.Alignment = 0;
-                                document.Add(pews);
-                                Paragraph dew = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
+                                spriteLine.Alignment = 0;
+                                document.Add(spriteLine);
+                                Paragraph dashLine = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                                 {
                                     Alignment = 0
                                 };
 
-                                document.Add(dew);
+                                document.Add(dashLine);
                             }
 
                         }
@@ -741,62 +741,62 @@ public class menuCombine : MonoBehaviour
                         {
                             if (points[y] > 0)
                             {
-                              Paragraph pewsseven = new Paragraph();
+                              Paragraph horseLine = new Paragraph();
                                 switch (y) {
                                     case 0:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "                  " + points[y].ToString()
                                 , font));
                                         break;
                                     case 1:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "                  " + points[y].ToString()
                                 , font));
                                         break;
                                     case 2:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "                     " + points[y].ToString()
                                 , font));
                                         break;
                                     case 3:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "                  " + points[y].ToString()
                                 , font));
                                         break;
                                     case 4:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "              " + points[y].ToString()
                                 , font));
                                         break;
                                     case 5:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "                " + points[y].ToString()
                                 , font));
                                         break;
                                     case 6:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "        " + points[y].ToString()
                                 , font));
                                         break;
                                     case 7:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "                      " + points[y].ToString()
                                 , font));
                                         break;
                                     case 8:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "                   " + points[y].ToString()
                                 , font));
                                         break;
                                     case 9:
-                                        pewsseven.Add(new Phrase(
+                                        horseLine.Add(new Phrase(
                                 horseNames[y] + "                     " + points[y].ToString()
                                 , font));
                                         break;
                                 }
                                
-                                pewsseven.Alignment = 0;
-                                document.Add(pewsseven);
+                                horseLine.Alignment = 0;
+                                document.Add(horseLine);
                             }
 
                         }
@@ -850,18 +850,18 @@ public class menuCombine : MonoBehaviour
                         for (int y = 0; y < points.Length; y++)
                         {
                             if (points[y] > 0) {
-                                Paragraph pewsdfive = new Paragraph();
-                                pewsdfive.Add(new Phrase(
+                                Paragraph aTwoLine = new Paragraph();
+                                aTwoLine.Add(new Phrase(
                                 aTwoNames[y] + "             " + points[y].ToString()
                                 , font));
-                                pewsdfive.Alignment = 0;
-                                document.Add(pewsdfive);
-                                Paragraph dewtwo = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
+                                aTwoLine.Alignment = 0;
+                                document.Add(aTwoLine);
+                                Paragraph dashLine = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                                 {
                                     Alignment = 0
                                 };
 
-                                document.Add(dewtwo);
+                                document.Add(dashLine);
                             }
 
                         }
@@ -917,18 +917,18 @@ public class menuCombine : MonoBehaviour
                         {
                             if (points[y] > 0)
                             {
-                                Paragraph pewsten = new Paragraph();
-                                pewsten.Add(new Phrase(
+                                Paragraph wheelLine = new Paragraph();
+                                wheelLine.Add(new Phrase(
                                 y.ToString() + "             " + points[y].ToString()
                                 , font));
-                                pewsten.Alignment = 0;
-                                document.Add(pewsten);
-                                Paragraph deweleven = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
+                                wheelLine.Alignment = 0;
+                                document.Add(wheelLine);
+                                Paragraph dashLine = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                                 {
                                     Alignment = 0
                                 };
 
-                                document.Add(deweleven);
+                                document.Add(dashLine);
                             }
 
                         }
@@ -986,18 +986,18 @@ public class menuCombine : MonoBehaviour
                             points0 = y + 1;
                             if (points[y] > 0)
                             {
-                                Paragraph pewsfour = new Paragraph();
-                                pewsfour.Add(new Phrase(
+                                Paragraph twelveLine = new Paragraph();
+                                twelveLine.Add(new Phrase(
                                 points0.ToString() + "             " + points[y].ToString()
                                 , font));
-                                pewsfour.Alignment = 0;
-                                document.Add(pewsfour);
-                                Paragraph dewfive = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
+                                twelveLine.Alignment = 0;
+                                document.Add(twelveLine);
+                                Paragraph dashLine = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                                 {
                                     Alignment = 0
                                 };
 
-                                document.Add(dewfive);
+                                document.Add(dashLine);
                             }
 
                         }
@@ -1067,14 +1067,14 @@ public class menuCombine : MonoBehaviour
                         };
 
                         document.Add(paragraphsTwentyFive);
-                        iTextSharp.text.Image damn = iTextSharp.text.Image.GetInstance(Application.dataPath + "/Sprites/xerox.png");
-                        damn.ScaleToFit(130, 130);
-                        Paragraph pewsFive = new Paragraph();
-                        pewsFive.Add(new Chunk(damn, 0, 0));
-                        pewsFive.Alignment = 0;
-                        document.Add(pewsFive);
+                        iTextSharp.text.Image xeroxImage = iTextSharp.text.Image.GetInstance(Application.dataPath + "/Sprites/xerox.png");
+                        xeroxImage.ScaleToFit(130, 130);
+                        Paragraph xeroxLine = new Paragraph();
+                        xeroxLine.Add(new Chunk(xeroxImage, 0, 0));
+                        xeroxLine.Alignment = 0;
+                        document.Add(xeroxLine);
 
-                        Paragraph paragraphsTwentySeven = pewsFive;
+                        Paragraph paragraphsTwentySeven = xeroxLine;
                         if (betRange == 0)
                         {
                             paragraphsTwentySeven = new Paragraph(((
