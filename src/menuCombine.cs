@@ -1275,26 +1275,26 @@ public class menuCombine : MonoBehaviour
     IEnumerator ticketInfAPI(int i)
     {
         ticketNumarray ticketInfo = new ticketNumarray();
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
+        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
 
 
         Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
 
-        yield return zzz.SendWebRequest();
+        yield return www.SendWebRequest();
 
 
-        if (zzz.error != null)
+        if (www.error != null)
         {
-            Debug.Log("Error" + zzz.error);
+            Debug.Log("Error" + www.error);
             SceneManager.LoadScene("loginSlow");
 
         }
         else
         {
-            ticketInfo = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
+            ticketInfo = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
             ticketNumbers[i] = ticketInfo.SaveTicket_Generatenew2_result[0].Ticket_Number;
             localTic = localTic + ticketInfo.SaveTicket_Generatenew2_result[0].Ticket_Number + ",";
-            Debug.Log(zzz.downloadHandler.text);
+            Debug.Log(www.downloadHandler.text);
             Debug.Log(ticketInfo.SaveTicket_Generatenew2_result[0].Ticket_Number);
             PlayerPrefs.SetString(tickNumStr,localTic);
             Debug.Log(PlayerPrefs.GetString(tickNumStr));
@@ -1374,23 +1374,23 @@ public class menuCombine : MonoBehaviour
         infoSend.AddField("setnames", info3);
         infoSend.AddField("IMEIno", "IMEI_PLACEHOLDER");
         Debug.Log(info2);
-        UnityWebRequest zzz = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", infoSend);
-        yield return zzz.SendWebRequest();
-        Debug.Log(zzz.downloadHandler.text);
-        if (zzz.error != null)
+        UnityWebRequest www = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", infoSend);
+        yield return www.SendWebRequest();
+        Debug.Log(www.downloadHandler.text);
+        if (www.error != null)
         {
-            Debug.Log("Error" + zzz.error);
+            Debug.Log("Error" + www.error);
             SceneManager.LoadScene("loginSlow");
 
         }
         else
         {
 
-            resultInfo = JsonUtility.FromJson<resultsInfo>(zzz.downloadHandler.text);
+            resultInfo = JsonUtility.FromJson<resultsInfo>(www.downloadHandler.text);
 
-            if (zzz.error != null)
+            if (www.error != null)
             {
-                Debug.Log("Error" + zzz.error);
+                Debug.Log("Error" + www.error);
                 SceneManager.LoadScene(0);
 
             }
@@ -1404,7 +1404,7 @@ public class menuCombine : MonoBehaviour
                 }
                 else
                 {
-                    Debug.Log("Error" + zzz.downloadHandler.text);
+                    Debug.Log("Error" + www.downloadHandler.text);
                     SceneManager.LoadScene("loginSlow");
                 }
 
