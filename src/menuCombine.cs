@@ -603,55 +603,55 @@ public class menuCombine : MonoBehaviour
                         }
                         Paragraph game = new Paragraph(string.Format("ID : " + loginID.logedId, new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(game);
                         Paragraph para0 = new Paragraph(string.Format("Draw Time :" +nextDrawTime.text + "        Date: " +System.DateTime.Today.Date.ToString(), new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(para0);
                         Paragraph para8 = new Paragraph(string.Format("Ticket Number  : " +tickNumStr, new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(para8);
                         Paragraph para1 = new Paragraph(string.Format("DOP    :   " + System.DateTime.Now.ToString(), new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(para1);
                         Paragraph para3 = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(para3);
                         Paragraph para4 = new Paragraph(string.Format("Game  :      Sorat", new object[0]), fontTwo)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(para4);
                         Paragraph para5 = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(para5);
                         Paragraph para6 = new Paragraph(string.Format("Name                                Qty", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(para6);
                         Paragraph para7 = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(para7);
@@ -661,13 +661,13 @@ public class menuCombine : MonoBehaviour
                             {
                                 Paragraph none = new Paragraph(string.Format("                             ", new object[0]), font)
                                 {
-                                    Alignment = 0
+                                    Alignment = Element.ALIGN_LEFT
                                 };
 
                                 document.Add(none);
                                 Paragraph blankLine = new Paragraph(string.Format("", new object[0]), font)
                                 {
-                                    Alignment = 0
+                                    Alignment = Element.ALIGN_LEFT
                                 };
 
                                 document.Add(blankLine);
@@ -678,11 +678,11 @@ public class menuCombine : MonoBehaviour
                                 spriteLine.Add(new Phrase(
                                 "           " + points[y].ToString()
                                 , fontTwo));
-                                spriteLine.Alignment = 0;
+                                spriteLine.Alignment = Element.ALIGN_LEFT;
                                 document.Add(spriteLine);
                                 Paragraph dashLine = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                                 {
-                                    Alignment = 0
+                                    Alignment = Element.ALIGN_LEFT
                                 };
 
                                 document.Add(dashLine);
@@ -709,31 +709,31 @@ public class menuCombine : MonoBehaviour
                         }
                         Paragraph game4 = new Paragraph(string.Format("                                    ", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(game4);
                         Paragraph paragraphs4 = new Paragraph(string.Format("Game  :      Horse Game", new object[0]), fontTwo)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphs4);
                         Paragraph paragraphs5 = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphs5);
                         Paragraph paragraphsthree = new Paragraph(string.Format("Name                     Qty", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsthree);
                         Paragraph paragraphsseven = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsseven);
@@ -795,7 +795,7 @@ public class menuCombine : MonoBehaviour
                                         break;
                                 }
                                
-                                horseLine.Alignment = 0;
+                                horseLine.Alignment = Element.ALIGN_LEFT;
                                 document.Add(horseLine);
                             }
 
@@ -819,31 +819,31 @@ public class menuCombine : MonoBehaviour
                         }
                         Paragraph game1 = new Paragraph(string.Format("                                    ", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(game1);
                         Paragraph paragraphsfive = new Paragraph(string.Format(" Game  :       A2B2", new object[0]), fontTwo)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsfive);
                         Paragraph paragraphstwo = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphstwo);
                         Paragraph paragraphsfour = new Paragraph(string.Format("Num      Qty", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsfour);
                         Paragraph paragraphssix = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphssix);
@@ -854,11 +854,11 @@ public class menuCombine : MonoBehaviour
                                 aTwoLine.Add(new Phrase(
                                 aTwoNames[y] + "             " + points[y].ToString()
                                 , font));
-                                aTwoLine.Alignment = 0;
+                                aTwoLine.Alignment = Element.ALIGN_LEFT;
                                 document.Add(aTwoLine);
                                 Paragraph dashLine = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                                 {
-                                    Alignment = 0
+                                    Alignment = Element.ALIGN_LEFT
                                 };
 
                                 document.Add(dashLine);
@@ -885,31 +885,31 @@ public class menuCombine : MonoBehaviour
                         }
                         Paragraph game2 = new Paragraph(string.Format("                                    ", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(game2);
                         Paragraph paragraphseight = new Paragraph(string.Format("Game  :      Wheel Game", new object[0]), fontTwo)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphseight);
                         Paragraph paragraphsnine = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsnine);
                         Paragraph paragraphsten = new Paragraph(string.Format("Num      Qty", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsten);
                         Paragraph paragraphseleven = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphseleven);
@@ -921,11 +921,11 @@ public class menuCombine : MonoBehaviour
                                 wheelLine.Add(new Phrase(
                                 y.ToString() + "             " + points[y].ToString()
                                 , font));
-                                wheelLine.Alignment = 0;
+                                wheelLine.Alignment = Element.ALIGN_LEFT;
                                 document.Add(wheelLine);
                                 Paragraph dashLine = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                                 {
-                                    Alignment = 0
+                                    Alignment = Element.ALIGN_LEFT
                                 };
 
                                 document.Add(dashLine);
@@ -952,31 +952,31 @@ public class menuCombine : MonoBehaviour
                         }
                         Paragraph game3 = new Paragraph(string.Format("                                    ", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(game3);
                         Paragraph paragraphstwelve = new Paragraph(string.Format("Game  :      Twelve Numbers", new object[0]), fontTwo)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphstwelve);
                         Paragraph paragraphsthirteen = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsthirteen);
                         Paragraph paragraphsfourteen = new Paragraph(string.Format("Num      Qty", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsfourteen);
                         Paragraph paragraphsfifteen = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsfifteen);
@@ -990,11 +990,11 @@ public class menuCombine : MonoBehaviour
                                 twelveLine.Add(new Phrase(
                                 points0.ToString() + "             " + points[y].ToString()
                                 , font));
-                                twelveLine.Alignment = 0;
+                                twelveLine.Alignment = Element.ALIGN_LEFT;
                                 document.Add(twelveLine);
                                 Paragraph dashLine = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                                 {
-                                    Alignment = 0
+                                    Alignment = Element.ALIGN_LEFT
                                 };
 
                                 document.Add(dashLine);
@@ -1033,37 +1033,37 @@ public class menuCombine : MonoBehaviour
                         }
                         Paragraph paragraphsTwentyOne = new Paragraph(string.Format("Game  :     Dice", new object[0]), fontTwo)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsTwentyOne);
                         Paragraph par4 = new Paragraph(string.Format("----------------------------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(par4);
                         Paragraph paragraphsTwentyTwo = new Paragraph(string.Format("                                            ", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsTwentyTwo);
                         Paragraph paragraphsTwentyThree = new Paragraph(string.Format("                                            ", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsTwentyThree);
                         Paragraph paragraphsTwentyFour = new Paragraph(string.Format("                                            ", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsTwentyFour);
                         Paragraph paragraphsTwentyFive = new Paragraph(string.Format("                                            ", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsTwentyFive);
@@ -1071,7 +1071,7 @@ public class menuCombine : MonoBehaviour
                         xeroxImage.ScaleToFit(130, 130);
                         Paragraph xeroxLine = new Paragraph();
                         xeroxLine.Add(new Chunk(xeroxImage, 0, 0));
-                        xeroxLine.Alignment = 0;
+                        xeroxLine.Alignment = Element.ALIGN_LEFT;
                         document.Add(xeroxLine);
 
                         Paragraph paragraphsTwentySeven = xeroxLine;
@@ -1096,37 +1096,37 @@ public class menuCombine : MonoBehaviour
                             ), font);
                             Debug.Log(betRange);
                         }
-                        paragraphsTwentySeven.Alignment = 0;
+                        paragraphsTwentySeven.Alignment = Element.ALIGN_LEFT;
                             document.Add(paragraphsTwentySeven);
                        
 
                         Paragraph par3 = new Paragraph(string.Format("-----------------------------------------------------------", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(par3);
                         Paragraph paragraphsTwentySix = new Paragraph(string.Format("Points  : "+(moneyInput * 60)), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsTwentySix);
                         Paragraph paragraphsTwentyEight = new Paragraph(string.Format("FOR AMUSEMENT PURPOSE ONLY.", new object[0]), font)
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsTwentyEight);
                         Paragraph paragraphsTwentyNine = new Paragraph(string.Format("                                    ", new object[0]))
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsTwentyNine);
                         Paragraph paragraphsThirty = new Paragraph(string.Format("                                    ", new object[0]))
                         {
-                            Alignment = 0
+                            Alignment = Element.ALIGN_LEFT
                         };
 
                         document.Add(paragraphsThirty);
@@ -1141,7 +1141,7 @@ public class menuCombine : MonoBehaviour
                         iTextSharp.text.Image img128 = code128.CreateImageWithBarcode(cb, BaseColor.BLACK, BaseColor.BLACK);
                         Paragraph img = new Paragraph();
                         img.Add(new Chunk(img128, 0, 0));
-                        img.Alignment = 0;
+                        img.Alignment = Element.ALIGN_LEFT;
                         document.Add(img);
                         document.Close();
                         writer.Close();
