@@ -91,8 +91,7 @@ public class loginID : MonoBehaviour
         menuCombine.authenticate = true;
         deviceName = SystemInfo.deviceModel;
         imei = SystemInfo.deviceUniqueIdentifier;
-        int ram1 = SystemInfo.systemMemorySize;
-        ram = ram1.ToString();
+        ram = SystemInfo.systemMemorySize.ToString();
         networkErrortext.text = networkError;
     }
 
