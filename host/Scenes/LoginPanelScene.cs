@@ -1,4 +1,4 @@
-// Scene builder (the engine's part): the loginPanel login (loginpanel.cs), with the "allVal" object the lobby finds.
+// Scene builder (the engine's part): the loginPanel login (loginPanel.cs), with the "allVal" object the lobby finds.
 public static class LoginPanelScene
 {
     public static void Build()
