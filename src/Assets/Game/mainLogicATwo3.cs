@@ -366,22 +366,22 @@ public class mainLogicATwo3 : MonoBehaviour {
 
     public void showList()
     {
-        string tt = null, tt2 = null, tt3 = null;
+        string ticketnum = null, points = null, gamenum = null;
         if (betMoneyTarget > 0)
         {
             for (int i = 0; i < all.Length; i++)
             {
                 all[i].previousMoney = all[i].Money;
-                tt = tt + all[i].name.ToString() + ",";
-                tt2 = tt2 + all[i].Money.ToString() + ",";
-                tt3 = tt3 + "1,";
+                ticketnum = ticketnum + all[i].name.ToString() + ",";
+                points = points + all[i].Money.ToString() + ",";
+                gamenum = gamenum + "1,";
                 saveBet.interactable = false;
             }
-            UnityEngine.Debug.Log(tt);
+            UnityEngine.Debug.Log(ticketnum);
 
             submitBet = true;
             touchDisable.SetActive(true);
-            StartCoroutine(ticketInfAPI(tt, tt2, tt3));
+            StartCoroutine(ticketInfAPI(ticketnum, points, gamenum));
         }
     }
 
