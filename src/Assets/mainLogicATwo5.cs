@@ -947,22 +947,22 @@ public class mainLogicATwo5 : MonoBehaviour
 
 
         ticketNumarray zoomScroll = new ticketNumarray();
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
+        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         Debug.Log( loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
-        yield return zzz.SendWebRequest();
+        yield return www.SendWebRequest();
 
-        if (zzz.error != null)
+        if (www.error != null)
         {
-            Debug.Log("Error" + zzz.error);
+            Debug.Log("Error" + www.error);
             UnityEngine.SceneManagement.SceneManager.LoadScene("loginSlow");
         }
         else
         {
             //Changes string to class object
-            zoomScroll = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
+            zoomScroll = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
             ticketNumprint = zoomScroll.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length;
-            Debug.Log(zzz.downloadHandler.text);
+            Debug.Log(www.downloadHandler.text);
             Debug.Log(zoomScroll.SaveTicket_Generatenew2_result[0].Ticket_Number);
             StartCoroutine(sendInfoAPI(info, zoomScroll.SaveTicket_Generatenew2_result[0].Ticket_Number, info2, info3));
 
@@ -1007,22 +1007,22 @@ public class mainLogicATwo5 : MonoBehaviour
 
 
         Debug.Log(buttonLogic.betMoney);
-        UnityWebRequest zzz = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
+        UnityWebRequest www = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
 
 
 
 
-        yield return zzz.SendWebRequest();
+        yield return www.SendWebRequest();
 
 
 
 
 
 
-        Debug.Log(zzz.downloadHandler.text);
-        if (zzz.error != null)
+        Debug.Log(www.downloadHandler.text);
+        if (www.error != null)
         {
-            Debug.Log("Error" + zzz.error);
+            Debug.Log("Error" + www.error);
             UnityEngine.SceneManagement.SceneManager.LoadScene("loginSlow");
         }
         else
@@ -1034,13 +1034,13 @@ public class mainLogicATwo5 : MonoBehaviour
 
 
 
-            string jsonString = zzz.downloadHandler.text;
+            string jsonString = www.downloadHandler.text;
             Debug.Log(jsonString);
             zoomScroll = JsonUtility.FromJson<resultsInfo>(jsonString);
 
-            if (zzz.error != null)
+            if (www.error != null)
             {
-                Debug.Log("Error" + zzz.error);
+                Debug.Log("Error" + www.error);
                 loginID.networkError = "Slow Connection Detected";
                 UnityEngine.SceneManagement.SceneManager.LoadScene(0);
             }

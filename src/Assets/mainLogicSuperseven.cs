@@ -210,21 +210,21 @@ public class mainLogicSuperseven: MonoBehaviour {
     public IEnumerator sendInfo(string info){
         resultsInfo resI = new resultsInfo();
         WWWForm form = new WWWForm();
-        using UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlThree + "SaveTicket?memberid="+loginID.logedId+"&amount="+mgat.betMoneyTarget.ToString()+info+"&points3=0"+"&points4=0"+"&points5=0"+"&points6=0"+"&points7=0"+"&points8=0"+"&points9=0"+"&points10=0"+"&points11=0"+"&points12=0"+"&points18=0"+"&points16=0"+"&points15=0"+"&points14=0"+"&points13=0"+"&points17=0"+"&points24=0"+"&points22=0"+"&points21=0"+"&points20=0"+"&points19=0"+"&points23=0"+"&points30=0"+"&points28=0"+"&points27=0"+"&points26=0"+"&points25=0"+"&points29=0"+"&points36=0"+"&points34=0"+"&points33=0"+"&points32=0"+"&points31=0"+"&points35=0"+"&points00=0");
+        using UnityWebRequest www = UnityWebRequest.Get(loginID.urlThree + "SaveTicket?memberid="+loginID.logedId+"&amount="+mgat.betMoneyTarget.ToString()+info+"&points3=0"+"&points4=0"+"&points5=0"+"&points6=0"+"&points7=0"+"&points8=0"+"&points9=0"+"&points10=0"+"&points11=0"+"&points12=0"+"&points18=0"+"&points16=0"+"&points15=0"+"&points14=0"+"&points13=0"+"&points17=0"+"&points24=0"+"&points22=0"+"&points21=0"+"&points20=0"+"&points19=0"+"&points23=0"+"&points30=0"+"&points28=0"+"&points27=0"+"&points26=0"+"&points25=0"+"&points29=0"+"&points36=0"+"&points34=0"+"&points33=0"+"&points32=0"+"&points31=0"+"&points35=0"+"&points00=0");
         Debug.Log(loginID.urlTwo + "SaveTicket?memberid="+loginID.logedId+"&amount="+mgat.betMoneyTarget.ToString()+info+"&points3=0"+"&points4=0"+"&points5=0"+"&points6=0"+"&points7=0"+"&points8=0"+"&points9=0"+"&points10=0"+"&points11=0"+"&points12=0"+"&points18=0"+"&points16=0"+"&points15=0"+"&points14=0"+"&points13=0"+"&points17=0"+"&points24=0"+"&points22=0"+"&points21=0"+"&points20=0"+"&points19=0"+"&points23=0"+"&points30=0"+"&points28=0"+"&points27=0"+"&points26=0"+"&points25=0"+"&points29=0"+"&points36=0"+"&points34=0"+"&points33=0"+"&points32=0"+"&points31=0"+"&points35=0"+"&points00=0");
-        yield return zzz.SendWebRequest();
-        if(zzz.error != null){
+        yield return www.SendWebRequest();
+        if(www.error != null){
             loginID.networkError = "Slow Connection Detected";
-            Debug.Log("Error"+ zzz.error);
+            Debug.Log("Error"+ www.error);
             SceneManager.LoadScene(0);
         }
         else{
-            string json = zzz.downloadHandler.text;
+            string json = www.downloadHandler.text;
             Debug.Log(json);
             resI = JsonUtility.FromJson<resultsInfo>(json);
-            if(zzz.error != null)
+            if(www.error != null)
             {
-                Debug.Log("Error"+ zzz.error);
+                Debug.Log("Error"+ www.error);
                 loginID.networkError = "Slow Connection Detected";
                 SceneManager.LoadScene(0);
                 

@@ -922,22 +922,22 @@ public class mainLogicATwo3 : MonoBehaviour {
         ticketNumarray arrayClassObj = new ticketNumarray();
 
 
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
+        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         UnityEngine.Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
-        yield return zzz.SendWebRequest();
+        yield return www.SendWebRequest();
 
-        if (zzz.error != null)
+        if (www.error != null)
         {
-            UnityEngine.Debug.Log("Error" + zzz.error);
+            UnityEngine.Debug.Log("Error" + www.error);
             SceneManager.LoadScene("loginSlow");
         }
         else
         {
-            arrayClassObj = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
+            arrayClassObj = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
             ticketNumprint = arrayClassObj.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length;
 
-            UnityEngine.Debug.Log(zzz.downloadHandler.text);
+            UnityEngine.Debug.Log(www.downloadHandler.text);
             UnityEngine.Debug.Log(arrayClassObj.SaveTicket_Generatenew2_result[0].Ticket_Number);
             StartCoroutine(sendInfoAPI(info, arrayClassObj.SaveTicket_Generatenew2_result[0].Ticket_Number, info2, info3));
         }
@@ -947,46 +947,46 @@ public class mainLogicATwo3 : MonoBehaviour {
     {
         resultsInfo arrayClassObj = new resultsInfo();
 
-        WWWForm zzz6 = new WWWForm();
-        zzz6.AddField("drawtime", datetime3);
-        zzz6.AddField("drawid", currentdrawid);
-        zzz6.AddField("retailerid", loginID.logedId);
-        zzz6.AddField("ticketnumber", ticketNumber);
-        zzz6.AddField("totalqty", betMoneyTarget.ToString());
-        zzz6.AddField("totalpoints", betMoneyTarget.ToString());
-        zzz6.AddField("number", info);
-        zzz6.AddField("qty", info2);
-        zzz6.AddField("point", info3);
+        WWWForm form = new WWWForm();
+        form.AddField("drawtime", datetime3);
+        form.AddField("drawid", currentdrawid);
+        form.AddField("retailerid", loginID.logedId);
+        form.AddField("ticketnumber", ticketNumber);
+        form.AddField("totalqty", betMoneyTarget.ToString());
+        form.AddField("totalpoints", betMoneyTarget.ToString());
+        form.AddField("number", info);
+        form.AddField("qty", info2);
+        form.AddField("point", info3);
 
-        zzz6.AddField("numbers1", info);
-        zzz6.AddField("setnames", info3);
-        zzz6.AddField("IMEIno", imeii);
+        form.AddField("numbers1", info);
+        form.AddField("setnames", info3);
+        form.AddField("IMEIno", imeii);
 
 
 
         UnityEngine.Debug.Log(buttonLogic.betMoney);
-        UnityWebRequest zzz = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", zzz6);
-        yield return zzz.SendWebRequest();
+        UnityWebRequest www = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
+        yield return www.SendWebRequest();
 
-        UnityEngine.Debug.Log(zzz.downloadHandler.text);
+        UnityEngine.Debug.Log(www.downloadHandler.text);
 
-        if (zzz.error != null)
+        if (www.error != null)
         {
-            UnityEngine.Debug.Log("Error" + zzz.error);
+            UnityEngine.Debug.Log("Error" + www.error);
             SceneManager.LoadScene("loginSlow");
         }
         else
         {
             oneTime = false;
-            string temptext = zzz.downloadHandler.text;
+            string temptext = www.downloadHandler.text;
 
             UnityEngine.Debug.Log(temptext);
 
             arrayClassObj = JsonUtility.FromJson<resultsInfo>(temptext);
 
-            if (zzz.error != null)
+            if (www.error != null)
             {
-                UnityEngine.Debug.Log("Error" + zzz.error);
+                UnityEngine.Debug.Log("Error" + www.error);
                 SceneManager.LoadScene(0);
             }
             else
