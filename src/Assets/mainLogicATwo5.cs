@@ -743,7 +743,7 @@ public class mainLogicATwo5 : MonoBehaviour
 
 //APIS
     IEnumerator balanceAPI(){
-		balanceclassArray oureultsFin = new balanceclassArray();
+		balanceclassArray balanceReply = new balanceclassArray();
 
 		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "GetSP_GET_POINT_BALANCE/?username=" + loginID.logedId);
         Debug.Log( loginID.urlFour + "GetSP_GET_POINT_BALANCE/?username=" + loginID.logedId);
@@ -762,8 +762,8 @@ public class mainLogicATwo5 : MonoBehaviour
         }
         else
         {
-            oureultsFin = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
-			buttonLogic.mainMoney = oureultsFin.api_result[0].BALANCE_POINTS;
+            balanceReply = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
+			buttonLogic.mainMoney = balanceReply.api_result[0].BALANCE_POINTS;
 			Debug.Log(buttonLogic.mainMoney);
             mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
         }
