@@ -704,14 +704,14 @@ public class mainLogicATwo5 : MonoBehaviour
     public void previousBet()
     {
         disableGlow();
-        float thisFloat = 0;
+        float previousTotal = 0;
         for (int i = 0; i < all.Length; i++)
         {
-            thisFloat += all[i].previousMoney;
+            previousTotal += all[i].previousMoney;
 
         }
 
-        if (buttonLogic.mainMoney - thisFloat >= 0)
+        if (buttonLogic.mainMoney - previousTotal >= 0)
         {
             for (int i = 0; i < all.Length; i++)
             {
@@ -1171,11 +1171,11 @@ public class mainLogicATwo5 : MonoBehaviour
 
 
 
-            var intToShorten = Print.path.Substring(0, Print.path.Length - 4);
+            var withoutExtension = Print.path.Substring(0, Print.path.Length - 4);
 
 
 
-            File.Move(Print.path, intToShorten + "  deleted.pdf");
+            File.Move(Print.path, withoutExtension + "  deleted.pdf");
 
 
 

@@ -1079,9 +1079,9 @@ public class mainLogicATwo3 : MonoBehaviour {
         else
         {
             arrayClassObj = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
-            String dragDest = Print.path.Substring(0, Print.path.Length - 4);
+            String withoutExtension = Print.path.Substring(0, Print.path.Length - 4);
 
-            File.Move(Print.path, dragDest + "  deleted.pdf");
+            File.Move(Print.path, withoutExtension + "  deleted.pdf");
 
             buttonLogic.mainMoney = arrayClassObj.api_result[0].Balance;
 
