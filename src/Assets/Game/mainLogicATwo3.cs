@@ -531,8 +531,7 @@ public class mainLogicATwo3 : MonoBehaviour {
                 buttonHighlights[0].gameObject.SetActive(false);
             }
 
-            int r = UnityEngine.Random.Range(0, 10);
-            randTwo = r;
+            randTwo = UnityEngine.Random.Range(0, 10);
 
             buttonHighlights[buttonGlownum].gameObject.SetActive(true);
         }
