@@ -148,12 +148,12 @@ public class print2 : MonoBehaviour
             iTextSharp.text.Font normalFonts = FontFactory.GetFont("Arial", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
             Paragraph para = new Paragraph(string.Format("                        " + loginID.logedId), normalFonts);
 
-            String d = "Draw Time :", iFubfo = wheelrotation.nextDrawText.text,
+            String d = "Draw Time :", drawTime = wheelrotation.nextDrawText.text,
             e = "        Date: ";
             System.DateTime date = System.DateTime.Today;
             date = date.Date;
 
-            para = new Paragraph(string.Format(d + iFubfo + e + date.ToString()), normalFonts);
+            para = new Paragraph(string.Format(d + drawTime + e + date.ToString()), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
