@@ -186,7 +186,7 @@ public class print2 : MonoBehaviour
 
 
 
-            string c = "DOP    :   ", i = "Retailer ID  : " + loginID.logedId + "    Horse Game", dta = "--------------------------------------------------------", name = "Name", q = "Qty", sun = "--------------------------------------------------------";
+            string c = "DOP    :   ", i = "Retailer ID  : " + loginID.logedId + "    Horse Game", dta = "--------------------------------------------------------", name = "Name", q = "Qty", topDashes = "--------------------------------------------------------";
             para = new Paragraph(string.Format(c + System.DateTime.Now.ToString()), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
@@ -195,7 +195,7 @@ public class print2 : MonoBehaviour
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            para = new Paragraph(string.Format(sun), normalFonts);
+            para = new Paragraph(string.Format(topDashes), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
