@@ -255,18 +255,15 @@ public class print2 : MonoBehaviour
                 }
             }
 
-            string dtaa = "-----------------------------------------------------------";
-            para = new Paragraph(string.Format(dtaa), normalFonts);
+            para = new Paragraph(string.Format("-----------------------------------------------------------"), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            string total = "Points  : ";
-            para = new Paragraph(string.Format(total + wheelrotation.betMoneyTarget.ToString()), normalFonts);
+            para = new Paragraph(string.Format("Points  : " + wheelrotation.betMoneyTarget.ToString()), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            string last = "FOR AMUSEMENT PURPOSE ONLY.";
-            para = new Paragraph(string.Format(last), normalFonts);
+            para = new Paragraph(string.Format("FOR AMUSEMENT PURPOSE ONLY."), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
