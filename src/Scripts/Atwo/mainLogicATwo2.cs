@@ -725,22 +725,22 @@ public class mainLogicATwo2 : MonoBehaviour
     {
         ticketNumarray allThings = new ticketNumarray();
 
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
+        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
         Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
-        yield return zzz.SendWebRequest();
-        if (zzz.error != null)
+        yield return www.SendWebRequest();
+        if (www.error != null)
         {
-            Debug.Log("Error" + zzz.error);
+            Debug.Log("Error" + www.error);
             SceneManager.LoadScene("loginSlow");
         }
         else
         {
-            allThings = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
+            allThings = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
             ticketNumprint = allThings.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length;
 
             abinfo.scanNum.characterLimit = ticketNumprint.Length;
-            Debug.Log(zzz.downloadHandler.text);
+            Debug.Log(www.downloadHandler.text);
             Debug.Log(allThings.SaveTicket_Generatenew2_result[0].Ticket_Number);
 
             StartCoroutine(sendInfoAPI(info, allThings.SaveTicket_Generatenew2_result[0].Ticket_Number, info2, info3));
@@ -765,24 +765,24 @@ public class mainLogicATwo2 : MonoBehaviour
         form.AddField("setnames", info3);
         form.AddField("IMEIno", imeii);
         Debug.Log(buttonLogic.betMoney);
-        UnityWebRequest zzz = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
+        UnityWebRequest www = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
 
-        yield return zzz.SendWebRequest();
-        Debug.Log(zzz.downloadHandler.text);
+        yield return www.SendWebRequest();
+        Debug.Log(www.downloadHandler.text);
 
-        if (zzz.error != null)
+        if (www.error != null)
         {
-            Debug.Log("Error" + zzz.error);
+            Debug.Log("Error" + www.error);
             SceneManager.LoadScene("loginSlow");
         }
         else
         {
-            string tt = zzz.downloadHandler.text;
+            string tt = www.downloadHandler.text;
             Debug.Log(tt);
             resultinfo = JsonUtility.FromJson<resultsInfo>(tt);
-            if (zzz.error != null)
+            if (www.error != null)
             {
-                Debug.Log("Error" + zzz.error);
+                Debug.Log("Error" + www.error);
                 loginID.networkError = "Slow Connection Detected";
                 SceneManager.LoadScene(0);
             }
