@@ -148,12 +148,12 @@ public class print2 : MonoBehaviour
             iTextSharp.text.Font normalFonts = FontFactory.GetFont("Arial", 8, iTextSharp.text.Font.BOLD, BaseColor.BLACK);
             Paragraph para = new Paragraph(string.Format("                        " + loginID.logedId), normalFonts);
 
-            String d = "Draw Time :", iFubfo = wheelrotation.nextDrawText.text,
+            String d = "Draw Time :", drawTime = wheelrotation.nextDrawText.text,
             e = "        Date: ";
             System.DateTime date = System.DateTime.Today;
             date = date.Date;
 
-            para = new Paragraph(string.Format(d + iFubfo + e + date.ToString()), normalFonts);
+            para = new Paragraph(string.Format(d + drawTime + e + date.ToString()), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
@@ -186,7 +186,7 @@ public class print2 : MonoBehaviour
 
 
 
-            string c = "DOP    :   ", i = "Retailer ID  : " + loginID.logedId + "    Horse Game", dta = "--------------------------------------------------------", name = "Name", q = "Qty", sun = "--------------------------------------------------------";
+            string c = "DOP    :   ", i = "Retailer ID  : " + loginID.logedId + "    Horse Game", dta = "--------------------------------------------------------", name = "Name", q = "Qty", topDashes = "--------------------------------------------------------";
             para = new Paragraph(string.Format(c + System.DateTime.Now.ToString()), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
@@ -195,7 +195,7 @@ public class print2 : MonoBehaviour
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            para = new Paragraph(string.Format(sun), normalFonts);
+            para = new Paragraph(string.Format(topDashes), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
@@ -255,18 +255,15 @@ public class print2 : MonoBehaviour
                 }
             }
 
-            string dtaa = "-----------------------------------------------------------";
-            para = new Paragraph(string.Format(dtaa), normalFonts);
+            para = new Paragraph(string.Format("-----------------------------------------------------------"), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            string total = "Points  : ";
-            para = new Paragraph(string.Format(total + wheelrotation.betMoneyTarget.ToString()), normalFonts);
+            para = new Paragraph(string.Format("Points  : " + wheelrotation.betMoneyTarget.ToString()), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            string last = "FOR AMUSEMENT PURPOSE ONLY.";
-            para = new Paragraph(string.Format(last), normalFonts);
+            para = new Paragraph(string.Format("FOR AMUSEMENT PURPOSE ONLY."), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
