@@ -1493,7 +1493,7 @@ public class wheelRotation : MonoBehaviour
 
     IEnumerator boolApiFunc()
     {
-        statusBool statify = new statusBool();
+        statusBool status = new statusBool();
         UnityWebRequest www = UnityWebRequest.Get("https://status-service.example/getStatus");
 
         www.timeout = 4;
@@ -1507,11 +1507,11 @@ public class wheelRotation : MonoBehaviour
         }
         else
         {
-            statify = JsonUtility.FromJson<statusBool>(www.downloadHandler.text);
+            status = JsonUtility.FromJson<statusBool>(www.downloadHandler.text);
             string gameN = "RoyalMobilePC";
-            for (int i = 0; i < statify.games.Length; i++)
+            for (int i = 0; i < status.games.Length; i++)
             {
-                if (statify.games[i].gameName == gameN && statify.games[i].gameStatus == false)
+                if (status.games[i].gameName == gameN && status.games[i].gameStatus == false)
                 {
                     SceneManager.LoadScene(0);
                 }
