@@ -1331,7 +1331,7 @@ public class wheelRotation : MonoBehaviour
     }
     IEnumerator sendInfoAPI(string info, string ticketNumber,string info2,string info3)
     {
-        resultsInfo playbutton = new resultsInfo();
+        resultsInfo infoResult = new resultsInfo();
 
         WWWForm submitValues = new WWWForm();
         UnityEngine.Debug.Log(currentdrawid);
@@ -1364,7 +1364,7 @@ public class wheelRotation : MonoBehaviour
             opti = false;
             string responce = www.downloadHandler.text;
             UnityEngine.Debug.Log(responce);
-            playbutton = JsonUtility.FromJson<resultsInfo>(responce);
+            infoResult = JsonUtility.FromJson<resultsInfo>(responce);
             if (www.error != null)
             {
                 UnityEngine.Debug.Log("Error" + www.error);
@@ -1372,7 +1372,7 @@ public class wheelRotation : MonoBehaviour
             }
             else
             {
-                if (playbutton.api_result[0].Status != "False")
+                if (infoResult.api_result[0].Status != "False")
                 {
                     prevTransaction.text = ticketNumber;
 
