@@ -1358,7 +1358,7 @@ public class webglDoubleWheel : MonoBehaviour
     }
     IEnumerator boolApiFunc()
     {
-        statusBool boolBool = new statusBool();
+        statusBool status = new statusBool();
         UnityWebRequest www = UnityWebRequest.Get("https://statuscheck.example/getStatus");
         www.timeout = 4;
         yield return www.SendWebRequest();
@@ -1369,13 +1369,13 @@ public class webglDoubleWheel : MonoBehaviour
         }
         else
         {
-            boolBool = JsonUtility.FromJson<statusBool>(www.downloadHandler.text);
+            status = JsonUtility.FromJson<statusBool>(www.downloadHandler.text);
             string currentGame = "RoyalMobilePC";
-            for (int i = 0; i < boolBool.games.Length; i++)
+            for (int i = 0; i < status.games.Length; i++)
             {
-                if (boolBool.games[i].gameName == currentGame)
+                if (status.games[i].gameName == currentGame)
                 {
-                    if (!boolBool.games[i].gameStatus)
+                    if (!status.games[i].gameStatus)
                     {
                         SceneManager.LoadScene(0);
                     }
