@@ -319,7 +319,7 @@ public class webglDoubleWheel : MonoBehaviour
         DateTime now = System.DateTime.Now;
         Debug.Log(now);
         nextDraw.text = minu.ToString("t");
-        double result = seconds - (float)now.Second;
+        double result = seconds - now.Second;
         Debug.Log(result);
         timer = result;
     }
