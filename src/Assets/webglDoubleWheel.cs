@@ -273,8 +273,7 @@ public class webglDoubleWheel : MonoBehaviour
     void Start()
     {
         month.value = DateTime.Now.Month - 1;
-        string text = System.DateTime.Now.Year.ToString();
-        int result = int.Parse(text.Substring(2));
+        int result = int.Parse(System.DateTime.Now.Year.ToString().Substring(2));
         year.value = result - 22;
 
         if (dayContain.Contains(month.value))
@@ -312,8 +311,7 @@ public class webglDoubleWheel : MonoBehaviour
     }
     void timeFunc()
     {
-        DateTime today = DateTime.Now;
-        DateTime minu = today.AddMinutes(1.0);
+        DateTime minu = DateTime.Now.AddMinutes(1.0);
         float seconds = 60;
         Debug.Log(minu);
         DateTime now = System.DateTime.Now;
@@ -1162,7 +1160,6 @@ public class webglDoubleWheel : MonoBehaviour
                 Debug.Log(numRandom);
                 resultNum = Int32.Parse(numRandom[0].ToString());
                 resultNumTwo = Int32.Parse(numRandom[1].ToString());
-                string date2;
                 Debug.Log(resultNum.ToString() + " "+ resultNumTwo.ToString());
                 loginID.gameName = "Sorat";
                 currentdrawidd = lastFiveClass.api_result[0].CURRENTDRAWID;
@@ -1172,8 +1169,7 @@ public class webglDoubleWheel : MonoBehaviour
                 
 
                 datevalue2 = System.DateTime.Now;
-                date2 = lastFiveClass.api_result[0].drawtime;
-                DateTime date1 = DateTime.Parse(date2).AddMinutes(10);
+                DateTime date1 = DateTime.Parse(lastFiveClass.api_result[0].drawtime).AddMinutes(10);
                 datetime3 = lastFiveClass.api_result[0].drawtime;
 
                 DateTime mid = new DateTime(date1.Year, date1.Month, date1.Day, 23, 50, 00);
@@ -1320,10 +1316,8 @@ public class webglDoubleWheel : MonoBehaviour
             else
             {
                 cancelBetArrayOf = JsonUtility.FromJson<cancelbetarray>(www.downloadHandler.text);
-                string result;
 
-                result = Print.path.Substring(0, Print.path.Length - 4);
-                File.Move(Print.path, result + "  deleted.pdf");
+                File.Move(Print.path, Print.path.Substring(0, Print.path.Length - 4) + "  deleted.pdf");
 
                 mainMoney = cancelBetArrayOf.api_result[0].Balance;
                 mainMoneytext.text = mainMoney.ToString("f0");
@@ -1413,13 +1407,11 @@ public class webglDoubleWheel : MonoBehaviour
             }
             GameObject playerprefb = null;
             indiResultsSepOne indiResultSep = null;
-            TextMeshProUGUI num = null;
             for (int i = 0; i < listValue.api_result.Length; i++)
             {
                 playerprefb = Instantiate(indiObj, indiParent);
                 indiResultSep = playerprefb.GetComponent<indiResultsSepOne>();
-                num = indiResultSep.nums;
-                num.text = listValue.api_result[i].drawtime + "      " + listValue.api_result[i].result;
+                indiResultSep.nums.text = listValue.api_result[i].drawtime + "      " + listValue.api_result[i].result;
             }
 
         }
