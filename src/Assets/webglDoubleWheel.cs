@@ -1405,12 +1405,12 @@ public class webglDoubleWheel : MonoBehaviour
             {
                 GameObject.Destroy(child.gameObject);
             }
-            GameObject playerprefb = null;
+            GameObject instobj = null;
             indiResultsSepOne indiResultSep = null;
             for (int i = 0; i < listValue.api_result.Length; i++)
             {
-                playerprefb = Instantiate(indiObj, indiParent);
-                indiResultSep = playerprefb.GetComponent<indiResultsSepOne>();
+                instobj = Instantiate(indiObj, indiParent);
+                indiResultSep = instobj.GetComponent<indiResultsSepOne>();
                 indiResultSep.nums.text = listValue.api_result[i].drawtime + "      " + listValue.api_result[i].result;
             }
 
