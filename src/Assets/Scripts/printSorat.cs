@@ -172,10 +172,10 @@ public class printSorat : MonoBehaviour
             float betMoney = wheelrotation != null ? wheelrotation.betMoney : webWheel.betMoney;
             moneyClass[] moneyclass = wheelrotation != null ? wheelrotation.moneyclass : webWheel.moneyclass;
             if(sceneName != "newWheel"){
-            path = path = Application.dataPath + "/printHistory/sorat/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
+            path = Application.dataPath + "/printHistory/sorat/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
             }
             else{
-                path = path = Application.dataPath + "/printHistory/luckyWheel/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
+                path = Application.dataPath + "/printHistory/luckyWheel/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
             }
             using (FileStream stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write))
             {
