@@ -370,8 +370,7 @@ public class printSorat : MonoBehaviour
 
         try
             {
-                Process p = new Process();
-                p = new Process()
+                Process p = new Process()
                 {
                     StartInfo = new ProcessStartInfo()
                     {
