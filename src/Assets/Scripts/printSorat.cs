@@ -191,9 +191,9 @@ public class printSorat : MonoBehaviour
 
         iTextSharp.text.Font helv = FontFactory.GetFont("Arial" , 10,iTextSharp.text.Font.BOLD , BaseColor.BLACK); 
 
-            Paragraph wonder = new Paragraph(string.Format(loginPanel.logedId ?? ""), times);
-            wonder.Alignment = 0;
-            doc.Add(wonder);
+            Paragraph userId = new Paragraph(string.Format(loginPanel.logedId ?? ""), times);
+            userId.Alignment = 0;
+            doc.Add(userId);
 
               Paragraph headerBetween = new Paragraph(string.Format("---------------------------------------------------------------------"), times);
             headerBetween.Alignment = 0;
