@@ -172,10 +172,10 @@ public class printSorat : MonoBehaviour
             float betMoney = wheelrotation != null ? wheelrotation.betMoney : webWheel.betMoney;
             moneyClass[] moneyclass = wheelrotation != null ? wheelrotation.moneyclass : webWheel.moneyclass;
             if(sceneName != "newWheel"){
-            path = path = Application.dataPath + "/printHistory/sorat/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
+            path = Application.dataPath + "/printHistory/sorat/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
             }
             else{
-                path = path = Application.dataPath + "/printHistory/luckyWheel/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
+                path = Application.dataPath + "/printHistory/luckyWheel/" + prevTransaction + "(" + dateValue5.ToString("h_mm") + "(" + betMoney.ToString() + "(" + ".pdf";
             }
             using (FileStream stream = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Write))
             {
@@ -191,9 +191,9 @@ public class printSorat : MonoBehaviour
 
         iTextSharp.text.Font helv = FontFactory.GetFont("Arial" , 10,iTextSharp.text.Font.BOLD , BaseColor.BLACK); 
 
-            Paragraph wonder = new Paragraph(string.Format(loginPanel.logedId ?? ""), times);
-            wonder.Alignment = 0;
-            doc.Add(wonder);
+            Paragraph userId = new Paragraph(string.Format(loginPanel.logedId ?? ""), times);
+            userId.Alignment = 0;
+            doc.Add(userId);
 
               Paragraph headerBetween = new Paragraph(string.Format("---------------------------------------------------------------------"), times);
             headerBetween.Alignment = 0;
@@ -370,8 +370,7 @@ public class printSorat : MonoBehaviour
 
         try
             {
-                Process p = new Process();
-                p = new Process()
+                Process p = new Process()
                 {
                     StartInfo = new ProcessStartInfo()
                     {
