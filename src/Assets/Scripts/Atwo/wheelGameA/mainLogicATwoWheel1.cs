@@ -1085,25 +1085,25 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 
 		ticketNumarray ticNum = new ticketNumarray();
 
-		UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
+		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
 		Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
 
 
 
-		yield return zzz.SendWebRequest();
+		yield return www.SendWebRequest();
 
-		if (zzz.error != null)
+		if (www.error != null)
 		{
 			loginID.networkError = "Slow Connection Detected";
-			Debug.Log("Error" + zzz.error);
+			Debug.Log("Error" + www.error);
 			SceneManager.LoadScene("loginSlow");
 		}
 		else
 		{
-			ticNum = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
+			ticNum = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
 			ticketNumprint = ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number;
 			ticketNumLength = ticketNumprint.Length + 2;
-			Debug.Log(zzz.downloadHandler.text);
+			Debug.Log(www.downloadHandler.text);
 			Debug.Log(ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number);
 
 			StartCoroutine(sendInfoAPI(info, ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number, info2, info3));
@@ -1150,24 +1150,24 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 
 		Debug.Log(betMoneyTarget);
 		Debug.Log(info2);
-		UnityWebRequest zzz = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
+		UnityWebRequest www = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
 
-		yield return zzz.SendWebRequest();
-		Debug.Log(zzz.downloadHandler.text);
+		yield return www.SendWebRequest();
+		Debug.Log(www.downloadHandler.text);
 
 
-		if (zzz.error != null)
+		if (www.error != null)
 		{
-			Debug.Log("Error" + zzz.error);
+			Debug.Log("Error" + www.error);
 			SceneManager.LoadScene("loginSlow");
 		}
 		else
 		{
 
-			resInfo = JsonUtility.FromJson<resultsInfo>(zzz.downloadHandler.text);
-			if (zzz.error != null)
+			resInfo = JsonUtility.FromJson<resultsInfo>(www.downloadHandler.text);
+			if (www.error != null)
 			{
-				Debug.Log("Error" + zzz.error);
+				Debug.Log("Error" + www.error);
 				SceneManager.LoadScene("loginSlow");
 			}
 			else
@@ -1438,23 +1438,23 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	{
 		resultsApi resApi = new resultsApi();
 
-		UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
+		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
 
 		Debug.Log(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
 
-		yield return zzz.SendWebRequest();
+		yield return www.SendWebRequest();
 
-		if (zzz.error != null)
+		if (www.error != null)
 		{
 			loginID.networkError = "Slow Connection Detected";
-			Debug.Log("Error" + zzz.error);
+			Debug.Log("Error" + www.error);
 
 			SceneManager.LoadScene(0);
 		}
 		else
 		{
-			Debug.Log(zzz.downloadHandler.text);
-			resApi = JsonUtility.FromJson<resultsApi>(zzz.downloadHandler.text);
+			Debug.Log(www.downloadHandler.text);
+			resApi = JsonUtility.FromJson<resultsApi>(www.downloadHandler.text);
 			dateClear.text = "20" + year.options[year.value].text + " - " + month.options[month.value].text + " - " + day.options[day.value].text;
 
 			foreach (Transform child in indiParent.transform)
