@@ -888,7 +888,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	IEnumerator balanceAPI()
 	{
 
-		balanceclassArray balSttom = new balanceclassArray();
+		balanceclassArray balanceArr = new balanceclassArray();
 
 		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "GetSP_GET_POINT_BALANCE/?username=" + loginID.logedId);
 		Debug.Log(loginID.urlFour + "GetSP_GET_POINT_BALANCE/?username=" + loginID.logedId);
@@ -904,8 +904,8 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		}
 		else
 		{
-			balSttom = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
-			buttonLogic.mainMoney = balSttom.api_result[0].BALANCE_POINTS;
+			balanceArr = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
+			buttonLogic.mainMoney = balanceArr.api_result[0].BALANCE_POINTS;
 			Debug.Log(buttonLogic.mainMoney);
 			mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
 
@@ -939,7 +939,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	public IEnumerator lastfiveAPI()
 	{
 
-		lastfiveObj ldue = new lastfiveObj();
+		lastfiveObj lastFive = new lastfiveObj();
 
 		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Fun_sp_last5result/?PlayerID=" + loginID.logedId);
 
@@ -962,45 +962,45 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		{
 
 			Debug.Log(www.downloadHandler.text);
-			ldue = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
+			lastFive = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
 			loginID.gameName = "Wheel Game";
 
 
 
 
 			mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
-			dateValue5 = DateTime.Parse(ldue.api_result[0].CURRENTDRAWTIME);
+			dateValue5 = DateTime.Parse(lastFive.api_result[0].CURRENTDRAWTIME);
 			nextDrawText.text = dateValue5.ToString("h:mm");
 
 
 
-			currentdrawid = ldue.api_result[0].CURRENTDRAWID;
-			drawidText = ldue.api_result[0].DrawID;
-			drawtimetext = ldue.api_result[0].drawtime;
+			currentdrawid = lastFive.api_result[0].CURRENTDRAWID;
+			drawidText = lastFive.api_result[0].DrawID;
+			drawtimetext = lastFive.api_result[0].drawtime;
 
 
 
-			resultNum = int.Parse(ldue.api_result[0].RESULT);
+			resultNum = int.Parse(lastFive.api_result[0].RESULT);
 
 
-			remMoney = Mathf.Round(ldue.api_result[0].winner);
+			remMoney = Mathf.Round(lastFive.api_result[0].winner);
 
-			for (int i = 0; i < ldue.api_result.Length; i++)
+			for (int i = 0; i < lastFive.api_result.Length; i++)
 			{
-				splitArray[i] = ldue.api_result[i].RESULT;
+				splitArray[i] = lastFive.api_result[i].RESULT;
 			}
 
 			oneTime = false;
 
-			datevalue2 = DateTime.Parse(ldue.api_result[0].ServerTime);//Server Time
+			datevalue2 = DateTime.Parse(lastFive.api_result[0].ServerTime);//Server Time
 
-			DateTime datetime2 = DateTime.Parse(ldue.api_result[0].CURRENTDRAWTIME); //next draw time
-			datetime3 = ldue.api_result[0].CURRENTDRAWTIME;
+			DateTime datetime2 = DateTime.Parse(lastFive.api_result[0].CURRENTDRAWTIME); //next draw time
+			datetime3 = lastFive.api_result[0].CURRENTDRAWTIME;
 			Debug.Log(remMoney);
 
 
 			timer = (datetime2 - datevalue2).TotalSeconds;
-			winType = ldue.api_result[0].WINTYPE;
+			winType = lastFive.api_result[0].WINTYPE;
 
 			disableAll.SetActive(false);
 
@@ -1011,7 +1011,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 
 
 
-				if (ldue.api_result[0].ticketcount == 1)
+				if (lastFive.api_result[0].ticketcount == 1)
 				{
 					submitBet = true;
 					saveBetLocally();
