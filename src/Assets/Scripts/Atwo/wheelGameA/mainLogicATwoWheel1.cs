@@ -72,10 +72,10 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	}
 	public void evenButtons()
 	{
-		float checkoddmoney = 0f;
-		checkoddmoney = chipMoney * 5;
+		float checkevenmoney = 0f;
+		checkevenmoney = chipMoney * 5;
 
-		if (buttonLogic.mainMoney >= checkoddmoney)
+		if (buttonLogic.mainMoney >= checkevenmoney)
 		{
 			for (int i = 0; i < even.Length; i++)
 			{
