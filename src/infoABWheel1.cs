@@ -69,15 +69,15 @@ public class infoABWheel1 : MonoBehaviour
         {
             if (scanNum.text[1].ToString() == "W" || scanNum.text[1].ToString() == "w")
             {
-                string st2 = scanNum.text.Substring(2);
-                Debug.Log(st2);
-             StartCoroutine(scanAPI(st2));
+                string ticketNumber = scanNum.text.Substring(2);
+                Debug.Log(ticketNumber);
+             StartCoroutine(scanAPI(ticketNumber));
             }
         }
     }
-    IEnumerator scanAPI(string k)
+    IEnumerator scanAPI(string ticketNumber)
     {
-        using UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + k);
+        using UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + ticketNumber);
         scanObj value = new scanObj();
         Debug.Log(loginID.url + "Get_TICKETDETAILS?username=" + loginID.logedId + "&TICKETNUMBER=" + scanNum.text);
         yield return www.SendWebRequest();
