@@ -129,7 +129,7 @@ public class printWheel1 : MonoBehaviour
         }
         catch (System.Exception ex)
         {
-            UnityEngine.Debug.Log((object)ex);
+            UnityEngine.Debug.Log(ex);
         }
        
     }
@@ -292,7 +292,7 @@ public class printWheel1 : MonoBehaviour
         }
         catch (System.Exception e)
         {
-            UnityEngine.Debug.Log((object)e);
+            UnityEngine.Debug.Log(e);
         }
       
     }
