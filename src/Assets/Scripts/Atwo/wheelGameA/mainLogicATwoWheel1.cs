@@ -72,10 +72,10 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	}
 	public void evenButtons()
 	{
-		float checkoddmoney = 0f;
-		checkoddmoney = chipMoney * 5;
+		float checkevenmoney = 0f;
+		checkevenmoney = chipMoney * 5;
 
-		if (buttonLogic.mainMoney >= checkoddmoney)
+		if (buttonLogic.mainMoney >= checkevenmoney)
 		{
 			for (int i = 0; i < even.Length; i++)
 			{
@@ -888,7 +888,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	IEnumerator balanceAPI()
 	{
 
-		balanceclassArray balSttom = new balanceclassArray();
+		balanceclassArray balanceArr = new balanceclassArray();
 
 		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "GetSP_GET_POINT_BALANCE/?username=" + loginID.logedId);
 		Debug.Log(loginID.urlFour + "GetSP_GET_POINT_BALANCE/?username=" + loginID.logedId);
@@ -904,8 +904,8 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		}
 		else
 		{
-			balSttom = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
-			buttonLogic.mainMoney = balSttom.api_result[0].BALANCE_POINTS;
+			balanceArr = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
+			buttonLogic.mainMoney = balanceArr.api_result[0].BALANCE_POINTS;
 			Debug.Log(buttonLogic.mainMoney);
 			mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
 
@@ -939,7 +939,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	public IEnumerator lastfiveAPI()
 	{
 
-		lastfiveObj ldue = new lastfiveObj();
+		lastfiveObj lastFive = new lastfiveObj();
 
 		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Fun_sp_last5result/?PlayerID=" + loginID.logedId);
 
@@ -962,45 +962,45 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		{
 
 			Debug.Log(www.downloadHandler.text);
-			ldue = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
+			lastFive = JsonUtility.FromJson<lastfiveObj>(www.downloadHandler.text);
 			loginID.gameName = "Wheel Game";
 
 
 
 
 			mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
-			dateValue5 = DateTime.Parse(ldue.api_result[0].CURRENTDRAWTIME);
+			dateValue5 = DateTime.Parse(lastFive.api_result[0].CURRENTDRAWTIME);
 			nextDrawText.text = dateValue5.ToString("h:mm");
 
 
 
-			currentdrawid = ldue.api_result[0].CURRENTDRAWID;
-			drawidText = ldue.api_result[0].DrawID;
-			drawtimetext = ldue.api_result[0].drawtime;
+			currentdrawid = lastFive.api_result[0].CURRENTDRAWID;
+			drawidText = lastFive.api_result[0].DrawID;
+			drawtimetext = lastFive.api_result[0].drawtime;
 
 
 
-			resultNum = int.Parse(ldue.api_result[0].RESULT);
+			resultNum = int.Parse(lastFive.api_result[0].RESULT);
 
 
-			remMoney = Mathf.Round(ldue.api_result[0].winner);
+			remMoney = Mathf.Round(lastFive.api_result[0].winner);
 
-			for (int i = 0; i < ldue.api_result.Length; i++)
+			for (int i = 0; i < lastFive.api_result.Length; i++)
 			{
-				splitArray[i] = ldue.api_result[i].RESULT;
+				splitArray[i] = lastFive.api_result[i].RESULT;
 			}
 
 			oneTime = false;
 
-			datevalue2 = DateTime.Parse(ldue.api_result[0].ServerTime);//Server Time
+			datevalue2 = DateTime.Parse(lastFive.api_result[0].ServerTime);//Server Time
 
-			DateTime datetime2 = DateTime.Parse(ldue.api_result[0].CURRENTDRAWTIME); //next draw time
-			datetime3 = ldue.api_result[0].CURRENTDRAWTIME;
+			DateTime datetime2 = DateTime.Parse(lastFive.api_result[0].CURRENTDRAWTIME); //next draw time
+			datetime3 = lastFive.api_result[0].CURRENTDRAWTIME;
 			Debug.Log(remMoney);
 
 
 			timer = (datetime2 - datevalue2).TotalSeconds;
-			winType = ldue.api_result[0].WINTYPE;
+			winType = lastFive.api_result[0].WINTYPE;
 
 			disableAll.SetActive(false);
 
@@ -1011,7 +1011,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 
 
 
-				if (ldue.api_result[0].ticketcount == 1)
+				if (lastFive.api_result[0].ticketcount == 1)
 				{
 					submitBet = true;
 					saveBetLocally();
@@ -1080,33 +1080,33 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	{
 		public ticketNum[] SaveTicket_Generatenew2_result;
 	}
-	IEnumerator ticketInfAPI(string info, string info2, string info3)
+	IEnumerator ticketInfAPI(string numbers, string quantities, string points)
 	{
 
 		ticketNumarray ticNum = new ticketNumarray();
 
-		UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
+		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
 		Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
 
 
 
-		yield return zzz.SendWebRequest();
+		yield return www.SendWebRequest();
 
-		if (zzz.error != null)
+		if (www.error != null)
 		{
 			loginID.networkError = "Slow Connection Detected";
-			Debug.Log("Error" + zzz.error);
+			Debug.Log("Error" + www.error);
 			SceneManager.LoadScene("loginSlow");
 		}
 		else
 		{
-			ticNum = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
+			ticNum = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
 			ticketNumprint = ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number;
 			ticketNumLength = ticketNumprint.Length + 2;
-			Debug.Log(zzz.downloadHandler.text);
+			Debug.Log(www.downloadHandler.text);
 			Debug.Log(ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number);
 
-			StartCoroutine(sendInfoAPI(info, ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number, info2, info3));
+			StartCoroutine(sendInfoAPI(numbers, ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number, quantities, points));
 
 
 		}
@@ -1126,7 +1126,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		public resultInfo[] api_result;
 	}
 
-	IEnumerator sendInfoAPI(string info, string ticketNumber, string info2, string info3)
+	IEnumerator sendInfoAPI(string numbers, string ticketNumber, string quantities, string points)
 	{
 
 		resultsInfo resInfo = new resultsInfo();
@@ -1139,35 +1139,35 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		form.AddField("ticketnumber", ticketNumber);
 		form.AddField("totalqty", betMoneyTarget.ToString());
 		form.AddField("totalpoints", betMoneyTarget.ToString());
-		form.AddField("number", info);
-		form.AddField("qty", info2);
-		form.AddField("point", info3);
+		form.AddField("number", numbers);
+		form.AddField("qty", quantities);
+		form.AddField("point", points);
 
 
-		form.AddField("numbers1", info);
-		form.AddField("setnames", info3);
+		form.AddField("numbers1", numbers);
+		form.AddField("setnames", points);
 		form.AddField("IMEIno", imeii);
 
 		Debug.Log(betMoneyTarget);
-		Debug.Log(info2);
-		UnityWebRequest zzz = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
+		Debug.Log(quantities);
+		UnityWebRequest www = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
 
-		yield return zzz.SendWebRequest();
-		Debug.Log(zzz.downloadHandler.text);
+		yield return www.SendWebRequest();
+		Debug.Log(www.downloadHandler.text);
 
 
-		if (zzz.error != null)
+		if (www.error != null)
 		{
-			Debug.Log("Error" + zzz.error);
+			Debug.Log("Error" + www.error);
 			SceneManager.LoadScene("loginSlow");
 		}
 		else
 		{
 
-			resInfo = JsonUtility.FromJson<resultsInfo>(zzz.downloadHandler.text);
-			if (zzz.error != null)
+			resInfo = JsonUtility.FromJson<resultsInfo>(www.downloadHandler.text);
+			if (www.error != null)
 			{
-				Debug.Log("Error" + zzz.error);
+				Debug.Log("Error" + www.error);
 				SceneManager.LoadScene("loginSlow");
 			}
 			else
@@ -1438,23 +1438,23 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	{
 		resultsApi resApi = new resultsApi();
 
-		UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
+		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
 
 		Debug.Log(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
 
-		yield return zzz.SendWebRequest();
+		yield return www.SendWebRequest();
 
-		if (zzz.error != null)
+		if (www.error != null)
 		{
 			loginID.networkError = "Slow Connection Detected";
-			Debug.Log("Error" + zzz.error);
+			Debug.Log("Error" + www.error);
 
 			SceneManager.LoadScene(0);
 		}
 		else
 		{
-			Debug.Log(zzz.downloadHandler.text);
-			resApi = JsonUtility.FromJson<resultsApi>(zzz.downloadHandler.text);
+			Debug.Log(www.downloadHandler.text);
+			resApi = JsonUtility.FromJson<resultsApi>(www.downloadHandler.text);
 			dateClear.text = "20" + year.options[year.value].text + " - " + month.options[month.value].text + " - " + day.options[day.value].text;
 
 			foreach (Transform child in indiParent.transform)
