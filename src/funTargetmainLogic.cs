@@ -958,17 +958,17 @@ public class funTargetmainLogic : MonoBehaviour
     {
 
         resultsInfo lastfiveobjtemp = new resultsInfo();
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlTwo + "SaveTicket?memberid=" + loginID.logedId + "&amount=" + betMoneyTarget.ToString() + info + "&points10=0&points11=0&points12=0&points18=0&points16=0&points15=0&points14=0&points13=0&points17=0&points24=0&points22=0&points21=0&points20=0&points19=0&points23=0&points30=0&points28=0&points27=0&points26=0&points25=0&points29=0&points36=0&points34=0&points33=0&points32=0&points31=0&points35=0&points00=0");
+        UnityWebRequest www = UnityWebRequest.Get(loginID.urlTwo + "SaveTicket?memberid=" + loginID.logedId + "&amount=" + betMoneyTarget.ToString() + info + "&points10=0&points11=0&points12=0&points18=0&points16=0&points15=0&points14=0&points13=0&points17=0&points24=0&points22=0&points21=0&points20=0&points19=0&points23=0&points30=0&points28=0&points27=0&points26=0&points25=0&points29=0&points36=0&points34=0&points33=0&points32=0&points31=0&points35=0&points00=0");
         Debug.Log(loginID.urlTwo + "SaveTicket?memberid=" + loginID.logedId + "&amount=" + betMoneyTarget.ToString() + info + "points10=0&points11=0&points12=0&points18=0&points16=0&points15=0&points14=0&points13=0&points17=0&points24=0&points22=0&points21=0&points20=0&points19=0&points23=0&points30=0&points28=0&points27=0&points26=0&points25=0&points29=0&points36=0&points34=0&points33=0&points32=0&points31=0&points35=0&points00=0");
 
-        yield return zzz.SendWebRequest();
-        string responseText = zzz.downloadHandler.text;
+        yield return www.SendWebRequest();
+        string responseText = www.downloadHandler.text;
         Debug.Log(responseText);
         //if the error occurs the game wont have enough data to save the bet made 
-        if (zzz.error != null)
+        if (www.error != null)
         {
             //after seeing this message the user will get back to the home screen
-            Debug.Log("Error" + zzz.error);
+            Debug.Log("Error" + www.error);
             loginID.networkError = "Slow Connection Detected";
             SceneManager.LoadScene(0);
         }
