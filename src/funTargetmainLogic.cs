@@ -957,7 +957,7 @@ public class funTargetmainLogic : MonoBehaviour
     IEnumerator sendInfoAPI(string info)
     {
 
-        resultsInfo lastfiveobjtemp = new resultsInfo();
+        resultsInfo ticketResult = new resultsInfo();
         UnityWebRequest www = UnityWebRequest.Get(loginID.urlTwo + "SaveTicket?memberid=" + loginID.logedId + "&amount=" + betMoneyTarget.ToString() + info + "&points10=0&points11=0&points12=0&points18=0&points16=0&points15=0&points14=0&points13=0&points17=0&points24=0&points22=0&points21=0&points20=0&points19=0&points23=0&points30=0&points28=0&points27=0&points26=0&points25=0&points29=0&points36=0&points34=0&points33=0&points32=0&points31=0&points35=0&points00=0");
         Debug.Log(loginID.urlTwo + "SaveTicket?memberid=" + loginID.logedId + "&amount=" + betMoneyTarget.ToString() + info + "points10=0&points11=0&points12=0&points18=0&points16=0&points15=0&points14=0&points13=0&points17=0&points24=0&points22=0&points21=0&points20=0&points19=0&points23=0&points30=0&points28=0&points27=0&points26=0&points25=0&points29=0&points36=0&points34=0&points33=0&points32=0&points31=0&points35=0&points00=0");
 
@@ -974,10 +974,10 @@ public class funTargetmainLogic : MonoBehaviour
         }
         else
         {
-            lastfiveobjtemp = JsonUtility.FromJson<resultsInfo>(responseText);
+            ticketResult = JsonUtility.FromJson<resultsInfo>(responseText);
             //if the bet is sent succesfully then the message will be displayed
             instructions.text = " Your Bet has been Accepted";
-            Debug.Log(lastfiveobjtemp.SaveTicket_Result[0].BALANCE_POINTS);
+            Debug.Log(ticketResult.SaveTicket_Result[0].BALANCE_POINTS);
 
         }
 
