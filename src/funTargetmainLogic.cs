@@ -854,7 +854,7 @@ public class funTargetmainLogic : MonoBehaviour
             //getting the seconds we have left for the game to end
             var timeDiff = 60 - datevalue2.Second;
             //setting the time diff to get the time lost when the game is quit in between the seconds
-            betLimit = (float)timeDiff;
+            betLimit = timeDiff;
             //these are all to handle different cases where the time will result differently
             if (remMoney > 0 && betLimit < 54 && nextRound == false)
             {
