@@ -1,5 +1,5 @@
-// The A2B2 (4), Twelve Numbers (6) and Dice (3) scenes run against the server stand-in: one test per job, then the
-// rules and error paths they rest on; first the printer, blinking highlight and coin through their scripts.
+// The A2B2 (4), Twelve Numbers (6) and Dice (3) scenes run against the server stand-in: one test per thing a retailer
+// does, then the rules and error paths they rest on; first the printer, blinking highlight and coin through their scripts.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -137,7 +137,7 @@ public class ATwoTests
         Assert.Equal(10, play.Script<mainLogicATwo>().all[6].Money);
     }
 
-    // ---- A2B2: the jobs
+    // ---- A2B2
 
     [Fact]
     public void ATwoOpensWithTheBalanceTheLastResultsAndARunningCountdown()

@@ -1,4 +1,4 @@
-// Issue 7, jobs 3 and 4: the WebGL double wheel ("doubleWheel") and Fun Target ("funTarget") through the host's
+// The WebGL double wheel ("doubleWheel") and Fun Target ("funTarget") through the host's
 // scenes against the in-process server stand-in.
 using System;
 using System.IO;

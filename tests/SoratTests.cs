@@ -1,4 +1,4 @@
-// Issue 7, jobs 1 and 2: the Sorat wheel (scene 2) and the lucky double-ring wheel ("newWheel") through the host's
+// The Sorat wheel (scene 2) and the lucky double-ring wheel ("newWheel") through the host's
 // scenes against the in-process server stand-in.
 using System;
 using System.IO;

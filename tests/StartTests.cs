@@ -1,4 +1,4 @@
-// The start (issue 5): the login scene, the loginPanel login, the lobby with its lucky pick and local ticket scan,
+// The start: the login scene, the loginPanel login, the lobby with its lucky pick and local ticket scan,
 // and the report (cash summary, ledger, a ticket's details and claim, password change), through the host's scenes.
 using System;
 using System.Globalization;
