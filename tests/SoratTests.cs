@@ -18,7 +18,7 @@ public class SoratTests : IDisposable
     public SoratTests() { Console.SetError(errors); }
     public void Dispose() { Console.SetError(stderr); }
 
-    static string Host4(wheelRotation w) => w.sceneName == "newWheel" ? "/api4.wheel-draws.example/Home/" : "/api2.wheel-draws.example/Home/";
+    static string GameHost(wheelRotation w) => w.sceneName == "newWheel" ? "/api4.wheel-draws.example/Home/" : "/api2.wheel-draws.example/Home/";
 
     static wheelRotation Open(Play play, object scene, string id = "1001", string password = "1234")
     {
@@ -33,7 +33,7 @@ public class SoratTests : IDisposable
     }
 
     static JsonElement LastDraw(Play play, wheelRotation w) =>
-        JsonDocument.Parse(play.Get(Host4(w) + "Fun_sp_last5result/?PlayerID=1001")).RootElement.GetProperty("api_result")[0];
+        JsonDocument.Parse(play.Get(GameHost(w) + "Fun_sp_last5result/?PlayerID=1001")).RootElement.GetProperty("api_result")[0];
 
     static float Balance(Play play) =>
         JsonDocument.Parse(play.Get("/api2.wheel-draws.example/Home/GetSP_GET_POINT_BALANCE/?username=1001"))
