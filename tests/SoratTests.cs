@@ -328,7 +328,7 @@ public class SoratTests : IDisposable
         play.Run("click chips/fiveHundredCoins\nclick board/6");
         Assert.Equal(9500f, w.mainMoney);
         play.Until(() => w.milli < 10, 10, 0.5f);
-        play.Wait(0.02f);
+        play.Wait(Host.Frame);
         Assert.Equal(10000f, w.mainMoney);
         Assert.Equal(0f, w.moneyclass[6].money);
         Assert.True(w.BetTimeOver.activeSelf && w.touchDisable.activeSelf);

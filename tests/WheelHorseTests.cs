@@ -57,7 +57,7 @@ public class WheelHorseTests
         mainLogicATwoWheel1 w = W(p);
         p.ToNextDraw(WheelHost);
         while (w.timer > 1.5) p.Frames(1, (float)Math.Min(1.0, w.timer - 1.4));
-        p.Until(() => !w.rotate && w.speed == 0 && !w.resetOpti, 20, 0.02f);
+        p.Until(() => !w.rotate && w.speed == 0 && !w.resetOpti, 20, Host.Frame);
     }
 
     // steps the round to its draw until the race has started
