@@ -357,7 +357,7 @@ public class SoratTests : IDisposable
     public void ASaveThatCannotReachTheServerGoesToTheSlowConnectionLogin()
     {
         using Play play = new Play();
-        wheelRotation w = Open(play, 2);
+        Open(play, 2);
         play.Run("click chips/tenCoins\nclick board/3");
         play.Offline();
         play.Run("click saveButton");
