@@ -70,7 +70,7 @@ namespace UnityEngine
         {
             if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
             var src = original as GameObject ?? (original as Component)?.gameObject;
-            if (src == null) { root = null; return (T)((Object)original).MemberwiseClone(); }
+            if (src == null) { root = null; return (T)original.MemberwiseClone(); }
             var map = new Dictionary<Object, Object>();
             root = Cloner.CloneTree(src, map);
             root.name = src.name + "(Clone)";
