@@ -1,4 +1,4 @@
-// Issue 7, jobs 1 and 2: the Sorat wheel (scene 2) and the lucky double-ring wheel ("newWheel") through the host's
+// The Sorat wheel (scene 2) and the lucky double-ring wheel ("newWheel") through the host's
 // scenes against the in-process server stand-in.
 using System;
 using System.IO;
@@ -18,7 +18,7 @@ public class SoratTests : IDisposable
     public SoratTests() { Console.SetError(errors); }
     public void Dispose() { Console.SetError(stderr); }
 
-    static string Host4(wheelRotation w) => w.sceneName == "newWheel" ? "/api4.wheel-draws.example/Home/" : "/api2.wheel-draws.example/Home/";
+    static string GameHost(wheelRotation w) => w.sceneName == "newWheel" ? "/api4.wheel-draws.example/Home/" : "/api2.wheel-draws.example/Home/";
 
     static wheelRotation Open(Play play, object scene, string id = "1001", string password = "1234")
     {
@@ -33,7 +33,7 @@ public class SoratTests : IDisposable
     }
 
     static JsonElement LastDraw(Play play, wheelRotation w) =>
-        JsonDocument.Parse(play.Get(Host4(w) + "Fun_sp_last5result/?PlayerID=1001")).RootElement.GetProperty("api_result")[0];
+        JsonDocument.Parse(play.Get(GameHost(w) + "Fun_sp_last5result/?PlayerID=1001")).RootElement.GetProperty("api_result")[0];
 
     static float Balance(Play play) =>
         JsonDocument.Parse(play.Get("/api2.wheel-draws.example/Home/GetSP_GET_POINT_BALANCE/?username=1001"))
@@ -328,7 +328,7 @@ public class SoratTests : IDisposable
         play.Run("click chips/fiveHundredCoins\nclick board/6");
         Assert.Equal(9500f, w.mainMoney);
         play.Until(() => w.milli < 10, 10, 0.5f);
-        play.Wait(0.02f);
+        play.Wait(Host.Frame);
         Assert.Equal(10000f, w.mainMoney);
         Assert.Equal(0f, w.moneyclass[6].money);
         Assert.True(w.BetTimeOver.activeSelf && w.touchDisable.activeSelf);
@@ -357,7 +357,7 @@ public class SoratTests : IDisposable
     public void ASaveThatCannotReachTheServerGoesToTheSlowConnectionLogin()
     {
         using Play play = new Play();
-        wheelRotation w = Open(play, 2);
+        Open(play, 2);
         play.Run("click chips/tenCoins\nclick board/3");
         play.Offline();
         play.Run("click saveButton");
