@@ -1184,22 +1184,22 @@ public class wheelRotation : MonoBehaviour
 
         ticketNumarray ticketnum = new ticketNumarray();
 
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
+        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.logedId + "&usercode=" + loginID.logedId);
 
         UnityEngine.Debug.Log(loginID.urlFour + "SaveTicket_Generatenew2/?username=" + loginID.urlFour + "&usercode=" + loginID.logedId);
-        yield return zzz.SendWebRequest();
+        yield return www.SendWebRequest();
 
-        if (zzz.error != null)
+        if (www.error != null)
         {
-            UnityEngine.Debug.Log("Error" + zzz.error);
+            UnityEngine.Debug.Log("Error" + www.error);
             SceneManager.LoadScene("loginSlow");
         }
         else
         {
-            ticketnum = JsonUtility.FromJson<ticketNumarray>(zzz.downloadHandler.text);
+            ticketnum = JsonUtility.FromJson<ticketNumarray>(www.downloadHandler.text);
             ticketNumprint = ticketnum.SaveTicket_Generatenew2_result[0].Ticket_Number;
             ticketNumLength = ticketNumprint.Length + 2;
-            UnityEngine.Debug.Log(zzz.downloadHandler.text);
+            UnityEngine.Debug.Log(www.downloadHandler.text);
             UnityEngine.Debug.Log(ticketnum.SaveTicket_Generatenew2_result[0].Ticket_Number);
 
             StartCoroutine(sendInfoAPI(info,ticketnum.SaveTicket_Generatenew2_result[0].Ticket_Number,info2,info3));
@@ -1411,17 +1411,17 @@ public class wheelRotation : MonoBehaviour
     IEnumerator logOutAPI()
     {
 
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "Logoutapp/?playerid=" + loginID.logedId);
-        yield return zzz.SendWebRequest();
+        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Logoutapp/?playerid=" + loginID.logedId);
+        yield return www.SendWebRequest();
 
-        if (zzz.error != null)
+        if (www.error != null)
         {
-            UnityEngine.Debug.Log("Error" + zzz.error);
+            UnityEngine.Debug.Log("Error" + www.error);
 
         }
         else
         {
-            logoutObj logout = JsonUtility.FromJson<logoutObj>(zzz.downloadHandler.text);
+            logoutObj logout = JsonUtility.FromJson<logoutObj>(www.downloadHandler.text);
             UnityEngine.Debug.Log("ran");
             if (logout.Logoutapp_Result[0].Message == "Logout")
             {
@@ -1573,20 +1573,20 @@ public class wheelRotation : MonoBehaviour
     {
         resultsApi dateResults = new resultsApi();
 
-        UnityWebRequest zzz = UnityWebRequest.Get(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
+        UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
         UnityEngine.Debug.Log(loginID.urlFour + "Fun_GET_sp_searchresult_datewise?DRAWDATE1=20" + year.options[year.value].text + "-" + month.options[month.value].text + "-" + day.options[day.value].text);
-        yield return zzz.SendWebRequest();
+        yield return www.SendWebRequest();
 
-        if (zzz.error != null)
+        if (www.error != null)
         {
             loginID.networkError = "Slow Connection Detected";
-            UnityEngine.Debug.Log("Error" + zzz.error);
+            UnityEngine.Debug.Log("Error" + www.error);
             SceneManager.LoadScene(0);
         }
         else
         {
-            dateResults = JsonUtility.FromJson<resultsApi>(zzz.downloadHandler.text);
-            UnityEngine.Debug.Log(zzz.downloadHandler.text);
+            dateResults = JsonUtility.FromJson<resultsApi>(www.downloadHandler.text);
+            UnityEngine.Debug.Log(www.downloadHandler.text);
 
             dateClear.text = "20" + year.options[year.value].text + " - " + month.options[month.value].text + " - " + day.options[day.value].text;
 
