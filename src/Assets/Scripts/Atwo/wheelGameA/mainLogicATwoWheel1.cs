@@ -1080,7 +1080,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	{
 		public ticketNum[] SaveTicket_Generatenew2_result;
 	}
-	IEnumerator ticketInfAPI(string numbers, string quantities, string points)
+	IEnumerator ticketInfAPI(string info, string info2, string info3)
 	{
 
 		ticketNumarray ticNum = new ticketNumarray();
@@ -1106,7 +1106,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 			Debug.Log(www.downloadHandler.text);
 			Debug.Log(ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number);
 
-			StartCoroutine(sendInfoAPI(numbers, ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number, quantities, points));
+			StartCoroutine(sendInfoAPI(info, ticNum.SaveTicket_Generatenew2_result[0].Ticket_Number, info2, info3));
 
 
 		}
@@ -1126,7 +1126,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		public resultInfo[] api_result;
 	}
 
-	IEnumerator sendInfoAPI(string numbers, string ticketNumber, string quantities, string points)
+	IEnumerator sendInfoAPI(string info, string ticketNumber, string info2, string info3)
 	{
 
 		resultsInfo resInfo = new resultsInfo();
@@ -1139,17 +1139,17 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		form.AddField("ticketnumber", ticketNumber);
 		form.AddField("totalqty", betMoneyTarget.ToString());
 		form.AddField("totalpoints", betMoneyTarget.ToString());
-		form.AddField("number", numbers);
-		form.AddField("qty", quantities);
-		form.AddField("point", points);
+		form.AddField("number", info);
+		form.AddField("qty", info2);
+		form.AddField("point", info3);
 
 
-		form.AddField("numbers1", numbers);
-		form.AddField("setnames", points);
+		form.AddField("numbers1", info);
+		form.AddField("setnames", info3);
 		form.AddField("IMEIno", imeii);
 
 		Debug.Log(betMoneyTarget);
-		Debug.Log(quantities);
+		Debug.Log(info2);
 		UnityWebRequest www = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
 
 		yield return www.SendWebRequest();
