@@ -416,23 +416,23 @@ public class mainLogicATwo2 : MonoBehaviour
 
     public void showList()
     {
-        string numbers = null;
-        string quantities = null;
-        string points = null;
+        string b = null;
+        string b2 = null;
+        string b3 = null;
         if (betMoneyTarget > 0)
         {
             for (int i = 0; i < all.Length; i++)
             {
                 all[i].previousMoney = all[i].Money;
-                numbers += all[i].name.ToString() + ",";
-                quantities += all[i].Money.ToString() + ",";
-                points += "1,";
+                b += all[i].name.ToString() + ",";
+                b2 += all[i].Money.ToString() + ",";
+                b3 += "1,";
             }
             saveBet.interactable = false;
-            Debug.Log(numbers);
+            Debug.Log(b);
             submitBet = true;
             touchDisable.SetActive(true);
-            StartCoroutine(ticketInfAPI(numbers, quantities, points));
+            StartCoroutine(ticketInfAPI(b, b2, b3));
         }
     }
 
@@ -721,7 +721,7 @@ public class mainLogicATwo2 : MonoBehaviour
     }
 
     int ticketNumarrayLength;
-    private IEnumerator ticketInfAPI(string numbers, string quantities, string points)
+    private IEnumerator ticketInfAPI(string info, string info2, string info3)
     {
         ticketNumarray allThings = new ticketNumarray();
 
@@ -743,11 +743,11 @@ public class mainLogicATwo2 : MonoBehaviour
             Debug.Log(www.downloadHandler.text);
             Debug.Log(allThings.SaveTicket_Generatenew2_result[0].Ticket_Number);
 
-            StartCoroutine(sendInfoAPI(numbers, allThings.SaveTicket_Generatenew2_result[0].Ticket_Number, quantities, points));
+            StartCoroutine(sendInfoAPI(info, allThings.SaveTicket_Generatenew2_result[0].Ticket_Number, info2, info3));
         }
     }
 
-    private IEnumerator sendInfoAPI(string numbers, string ticketNumber, string quantities, string points)
+    private IEnumerator sendInfoAPI(string info, string ticketNumber, string info2, string info3)
     {
         resultsInfo resultinfo = new resultsInfo();
         WWWForm form = new WWWForm();
@@ -758,11 +758,11 @@ public class mainLogicATwo2 : MonoBehaviour
         form.AddField("ticketnumber", ticketNumber);
         form.AddField("totalqty", betMoneyTarget.ToString());
         form.AddField("totalpoints", betMoneyTarget.ToString());
-        form.AddField("number", numbers);
-        form.AddField("qty", quantities);
-        form.AddField("point", points);
-        form.AddField("numbers1", numbers);
-        form.AddField("setnames", points);
+        form.AddField("number", info);
+        form.AddField("qty", info2);
+        form.AddField("point", info3);
+        form.AddField("numbers1", info);
+        form.AddField("setnames", info3);
         form.AddField("IMEIno", imeii);
         Debug.Log(buttonLogic.betMoney);
         UnityWebRequest www = UnityWebRequest.Post(loginID.urlFour + "SaveTicket_advance10/", form);
