@@ -416,23 +416,23 @@ public class mainLogicATwo2 : MonoBehaviour
 
     public void showList()
     {
-        string b = null;
-        string b2 = null;
-        string b3 = null;
+        string ticketnum = null;
+        string points = null;
+        string gamenum = null;
         if (betMoneyTarget > 0)
         {
             for (int i = 0; i < all.Length; i++)
             {
                 all[i].previousMoney = all[i].Money;
-                b += all[i].name.ToString() + ",";
-                b2 += all[i].Money.ToString() + ",";
-                b3 += "1,";
+                ticketnum += all[i].name.ToString() + ",";
+                points += all[i].Money.ToString() + ",";
+                gamenum += "1,";
             }
             saveBet.interactable = false;
-            Debug.Log(b);
+            Debug.Log(ticketnum);
             submitBet = true;
             touchDisable.SetActive(true);
-            StartCoroutine(ticketInfAPI(b, b2, b3));
+            StartCoroutine(ticketInfAPI(ticketnum, points, gamenum));
         }
     }
 
