@@ -187,7 +187,7 @@ public class print : MonoBehaviour
 
 
 
-            string c = "DOP    :   ", i = "Retailer ID  : " + loginID.logedId + "    A2B2", dta = "--------------------------------------------------------", name = "Name", q = "Qty", sun = "--------------------------------------------------------";
+            string c = "DOP    :   ", i = "Retailer ID  : " + loginID.logedId + "    A2B2", dta = "--------------------------------------------------------", name = "Name", q = "Qty", topDashes = "--------------------------------------------------------";
             para = new Paragraph(string.Format(c + System.DateTime.Now.ToString()), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
@@ -196,7 +196,7 @@ public class print : MonoBehaviour
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            para = new Paragraph(string.Format(sun), normalFonts);
+            para = new Paragraph(string.Format(topDashes), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
@@ -256,18 +256,15 @@ public class print : MonoBehaviour
                 }
             }
 
-            string dtaa = "-----------------------------------------------------------";
-            para = new Paragraph(string.Format(dtaa), normalFonts);
+            para = new Paragraph(string.Format("-----------------------------------------------------------"), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            string total = "Points  : ";
-            para = new Paragraph(string.Format(total + wheelrotation.betMoneyTarget.ToString()), normalFonts);
+            para = new Paragraph(string.Format("Points  : " + wheelrotation.betMoneyTarget.ToString()), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
-            string last = "FOR AMUSEMENT PURPOSE ONLY.";
-            para = new Paragraph(string.Format(last), normalFonts);
+            para = new Paragraph(string.Format("FOR AMUSEMENT PURPOSE ONLY."), normalFonts);
             para.Alignment = Element.ALIGN_LEFT;
             doc.Add(para);
 
