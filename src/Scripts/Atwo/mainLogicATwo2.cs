@@ -777,9 +777,9 @@ public class mainLogicATwo2 : MonoBehaviour
         }
         else
         {
-            string tt = www.downloadHandler.text;
-            Debug.Log(tt);
-            resultinfo = JsonUtility.FromJson<resultsInfo>(tt);
+            string jsonString = www.downloadHandler.text;
+            Debug.Log(jsonString);
+            resultinfo = JsonUtility.FromJson<resultsInfo>(jsonString);
             if (www.error != null)
             {
                 Debug.Log("Error" + www.error);
