@@ -192,41 +192,41 @@ public class printSorat : MonoBehaviour
         iTextSharp.text.Font helv = FontFactory.GetFont("Arial" , 10,iTextSharp.text.Font.BOLD , BaseColor.BLACK); 
 
             Paragraph userId = new Paragraph(string.Format(loginPanel.logedId ?? ""), times);
-            userId.Alignment = 0;
+            userId.Alignment = Element.ALIGN_LEFT;
             doc.Add(userId);
 
               Paragraph headerBetween = new Paragraph(string.Format("---------------------------------------------------------------------"), times);
-            headerBetween.Alignment = 0;
+            headerBetween.Alignment = Element.ALIGN_LEFT;
              doc.Add(headerBetween);
             
-            headerBetween.Alignment = 0;
+            headerBetween.Alignment = Element.ALIGN_LEFT;
              
             string DrawT = "Draw Time :";
             string drawId = wheelrotation != null ? wheelrotation.currentdrawid.text : webWheel.nextDraw.text;
             string date1 = "        Date: ";
             
              Paragraph date = new Paragraph(string.Format(DrawT + drawId +date1 + System.DateTime.Today.Date.ToString("d")), times);
-            date.Alignment = 0;
+            date.Alignment = Element.ALIGN_LEFT;
              doc.Add(date);
         
             if(sceneName != "newWheel"){
              Paragraph toketNo = new Paragraph(string.Format("Ticket Number  : 2S" + prevTransaction), times);
-            toketNo.Alignment = 0;
+            toketNo.Alignment = Element.ALIGN_LEFT;
              doc.Add(toketNo);
             }
             else
             {
                 Paragraph toketNo = new Paragraph(string.Format("Ticket Number  : 2L" + prevTransaction), times);
-            toketNo.Alignment = 0;
+            toketNo.Alignment = Element.ALIGN_LEFT;
              doc.Add(toketNo);
             }
             
           Paragraph pargap1 = new Paragraph(string.Format("                                    "), times);
-            pargap1.Alignment = 0;
+            pargap1.Alignment = Element.ALIGN_LEFT;
              doc.Add(pargap1);
            
             Paragraph pargap2 = new Paragraph(string.Format("                                    "), times);
-            pargap2.Alignment = 0;
+            pargap2.Alignment = Element.ALIGN_LEFT;
              doc.Add(pargap2);
             
             PdfContentByte cb = writer.DirectContent;
@@ -248,40 +248,40 @@ public class printSorat : MonoBehaviour
             iTextSharp.text.Image code128Image = code128.CreateImageWithBarcode(cb, BaseColor.BLACK, BaseColor.BLACK);
             Paragraph bars = new Paragraph();
             bars.Add(new Chunk(code128Image, 0, 0));
-              bars.Alignment = 0;
+              bars.Alignment = Element.ALIGN_LEFT;
             doc.Add(bars);
       
 
             string DoP = "DOP    :   ";
             Paragraph DopTime = new Paragraph(string.Format(DoP + System.DateTime.Now.ToString()), times);
-            DopTime.Alignment = 0;
+            DopTime.Alignment = Element.ALIGN_LEFT;
              doc.Add(DopTime);
 
               Paragraph retId = new Paragraph(string.Format("Retailer ID  : " + loginID.logedId), times);
-            retId.Alignment = 0;
+            retId.Alignment = Element.ALIGN_LEFT;
              doc.Add(retId);
            
             Paragraph headerBetween2 = new Paragraph(string.Format(" ----------------------------------------------------------"), times);
-            headerBetween2.Alignment = 0;
+            headerBetween2.Alignment = Element.ALIGN_LEFT;
              doc.Add(headerBetween2);
 
             if(sceneName != "newWheel"){
                  Paragraph name1 = new Paragraph(string.Format(" Name                 Qty       " ), helv);
-            name1.Alignment = 0;
+            name1.Alignment = Element.ALIGN_LEFT;
              doc.Add(name1);
             }
             else{
                 Paragraph name1 = new Paragraph(string.Format(" Name       Qty      " ), helv);
-            name1.Alignment = 0;
+            name1.Alignment = Element.ALIGN_LEFT;
              doc.Add(name1);
             }
            
              Paragraph headerBetween3 = new Paragraph(string.Format("  ----------------------------------------------------------"), times);
-            headerBetween3.Alignment = 0;
+            headerBetween3.Alignment = Element.ALIGN_LEFT;
              doc.Add(headerBetween3);
 
              Paragraph downyGap = new Paragraph(string.Format("                             "), times);
-            downyGap.Alignment = 0;
+            downyGap.Alignment = Element.ALIGN_LEFT;
              doc.Add(downyGap);
            
             iTextSharp.text.Font imFont = FontFactory.GetFont("Arial" , 10,iTextSharp.text.Font.BOLD , BaseColor.BLACK); 
@@ -292,7 +292,7 @@ public class printSorat : MonoBehaviour
                 if(moneyclass[i].money > 0){
 
                      Paragraph headerBetween4 = new Paragraph(string.Format(""), times);
-            headerBetween4.Alignment = 0;
+            headerBetween4.Alignment = Element.ALIGN_LEFT;
              doc.Add(headerBetween4);
 
                 if(sceneName != "newWheel"){
@@ -302,7 +302,7 @@ public class printSorat : MonoBehaviour
             Paragraph imCode = new Paragraph();
             imCode.Add(new Chunk(imgMain, 0, 0));
             imCode.Add(new Phrase("    " + moneyclass[i].money.ToString(),imFont));
-            imCode.Alignment = 0;
+            imCode.Alignment = Element.ALIGN_LEFT;
             doc.Add(imCode);
         
            
@@ -314,13 +314,13 @@ public class printSorat : MonoBehaviour
             Paragraph imCode = new Paragraph();
             imCode.Add(new Chunk(imgMain, 0, 0));
             imCode.Add(new Phrase("    " + moneyclass[i].money.ToString(),imFont));
-            imCode.Alignment = 0;
+            imCode.Alignment = Element.ALIGN_LEFT;
             doc.Add(imCode);
                 }
         
                     if(i != moneyclass.Length - 1){
              Paragraph downyGap1 = new Paragraph(string.Format("                             "), times);
-            downyGap1.Alignment = 0;
+            downyGap1.Alignment = Element.ALIGN_LEFT;
              doc.Add(downyGap1);
                     }
                 }
@@ -329,20 +329,20 @@ public class printSorat : MonoBehaviour
                 
                
                 Paragraph headerBetween5 = new Paragraph(string.Format(" -----------------------------------------------------------"), times);
-            headerBetween5.Alignment = 0;
+            headerBetween5.Alignment = Element.ALIGN_LEFT;
              doc.Add(headerBetween5);
            
             Paragraph qty = new Paragraph(string.Format("Qty : " + betMoney.ToString() ), helv);
-            qty.Alignment = 0;
+            qty.Alignment = Element.ALIGN_LEFT;
              doc.Add(qty);
            
             Paragraph headerBetween6 = new Paragraph(string.Format(" -----------------------------------------------------------"), times);
-            headerBetween6.Alignment = 0;
+            headerBetween6.Alignment = Element.ALIGN_LEFT;
              doc.Add(headerBetween6);
             
             Paragraph freeline = new Paragraph(string.Format("FOR AMUSEMENT PURPOSE ONLY." ), times);
 
-            freeline.Alignment = 0;
+            freeline.Alignment = Element.ALIGN_LEFT;
              doc.Add(freeline);
 
             doc.Close();
