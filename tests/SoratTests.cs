@@ -129,6 +129,7 @@ public class SoratTests : IDisposable
         play.Run("click chips/hundredCoins\nclick board/5\nclick saveButton");
         play.Until(() => w.prevTransaction.text != "" && w.saveButton.interactable);
         string first = w.prevTransaction.text;
+        play.Until(() => Directory.Exists(play.Spool) && Directory.GetFiles(play.Spool).Length == 1);   // printed before it is deleted
         play.Run("click deleteButton");
         play.Until(() => Pdfs(play, "sorat").Any(f => f.EndsWith("  deleted.pdf")));
         play.Wait(0.1f);
