@@ -888,7 +888,7 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 	IEnumerator balanceAPI()
 	{
 
-		balanceclassArray balanceArr = new balanceclassArray();
+		balanceclassArray balanceReply = new balanceclassArray();
 
 		UnityWebRequest www = UnityWebRequest.Get(loginID.urlFour + "GetSP_GET_POINT_BALANCE/?username=" + loginID.logedId);
 		Debug.Log(loginID.urlFour + "GetSP_GET_POINT_BALANCE/?username=" + loginID.logedId);
@@ -904,8 +904,8 @@ public class mainLogicATwoWheel1 : MonoBehaviour
 		}
 		else
 		{
-			balanceArr = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
-			buttonLogic.mainMoney = balanceArr.api_result[0].BALANCE_POINTS;
+			balanceReply = JsonUtility.FromJson<balanceclassArray>(www.downloadHandler.text);
+			buttonLogic.mainMoney = balanceReply.api_result[0].BALANCE_POINTS;
 			Debug.Log(buttonLogic.mainMoney);
 			mainMoneyText.text = buttonLogic.mainMoney.ToString("f0");
 
